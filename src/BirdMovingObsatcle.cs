@@ -1,0 +1,34 @@
+using DG.Tweening;
+using EduUtils.Visual;
+using UnityEngine;
+
+public class BirdMovingObsatcle : MonoBehaviour
+{
+    /// <summary>
+    /// TimeCalculator turns distance into tween duration so the speed stays the same both ways.
+    /// </summary>
+    public TimeCalculator tweenSpeed = new TimeCalculator(11, 5);
+    private Vector3 startPosition;
+    private Vector3 endPosition;
+    void Start()
+    {
+        startPosition = this.transform.position;
+        // The first child marks the far end of the patrol. Its position is read only once, here.
+        endPosition = this.transform.GetChild(0).position;
+        move(true);
+    }
+
+    void move(bool toEnd)
+    {
+        Vector3 target = toEnd ? endPosition : startPosition;
+        float time = tweenSpeed.calcTime(this.transform.position, target);
+        // At each end the bird reverses direction and flips its x scale so it faces the way it is
+        // going.
+        this.transform.DOMove(target, time).SetEase(Ease.Linear).OnComplete(()=> {
+            move(!toEnd);
+            Vector3 current = this.transform.localScale;
+            current.x *= -1;
+            this.transform.localScale = current;
+        });
+    }
+}

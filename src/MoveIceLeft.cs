@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MoveIceLeft : MonoBehaviour
+{
+    public float speed;
+
+    private void Update()
+    {
+        this.transform.Translate(Vector3.left * speed * Time.deltaTime);
+
+        // Ice pieces that drift past x = -20 are removed.
+        if(transform.position.x <= -20f)
+        {
+            Destroy(this.gameObject);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ObjectController : MonoBehaviour {
+
+    public int x;
+    public int y;
+    public bool isWall;
+}

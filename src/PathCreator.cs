@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using DG.Tweening.Plugins.Options;
+using UnityEngine;
+
+/// <summary>
+/// Runs in the editor too, so the line can be rebuilt while waypoints are moved; genPath is the
+/// switch for that.
+/// </summary>
+[ExecuteInEditMode]
+public class PathCreator : MonoBehaviour
+{
+	public Transform startObject;
+
+	public Transform[] IntermediateObject;
+
+	public Transform endObject;
+
+	public LineRenderer pathRenderer;
+
+	public bool genPath;
+
+	public void Awake()
+	{
+		// Regeneration is for edit time only, so play mode always starts with it off.
+		if (Application.isPlaying)
+		{
+			genPath = false;
+		}
+	}
+
+	public void Update()
+	{
+		if (!genPath || startObject == null || endObject == null)
+		{
+			return;
+		}
+		Vector3[] editorPath = getEditorPath();
+		if (editorPath != null)
+		{
+			pathRenderer.positionCount = editorPath.Length;
+			pathRenderer.SetPositions(editorPath);
+		}
+	}
+
+	public void setGrayscale()
+	{
+		Transform[] intermediateObject = IntermediateObject;
+		foreach (Transform val in intermediateObject)
+		{
+			val.gameObject.AddComponent<_2dxFX_GrayScale>();
+		}
+	}
+
+	private Vector3[] getEditorPath()
+	{
+		// A paused zero-length tween is built only to sample the CatmullRom curve; it never plays.
+		Tweener val = base.transform.DOPath(getRealPath(), 0f, PathType.CatmullRom, PathMode.TopDown2D, 20).Pause<Tweener>();
+		val.ForceInit();
+		List<Vector3> list = new List<Vector3>();
+		float num = 300f;
+		// 301 samples, t from 0 to 1 inclusive, e.g. i = 150 gives t = 0.5.
+		for (int i = 0; (float)i <= num; i++)
+		{
+			float num2 = (float)(i * 100) / num / 100f;
+			Vector3 val2 = val.PathGetPoint(num2);
+			// Fixed z of -1 for every sampled point of the drawn line.
+			val2.z = -1f;
+			list.Add(val2);
+		}
+		// The sampling tween is killed so each Update does not leave one behind.
+		val.Kill(false);
+		return list.ToArray();
+	}
+
+	public Vector3[] getRealPath()
+	{
+		List<Vector3> list = new List<Vector3>();
+		// Moves this object onto the start point, since DOPath starts from its own position and
+		// the list holds only later waypoints.
+		base.gameObject.transform.position = startObject.transform.position;
+		Transform[] intermediateObject = IntermediateObject;
+		foreach (Transform val in intermediateObject)
+		{
+			list.Add(val.position);
+		}
+		list.Add(endObject.position);
+		return list.ToArray();
+	}
+}

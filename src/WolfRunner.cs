@@ -1,0 +1,114 @@
+using System.Collections;
+using DG.Tweening;
+using DG.Tweening.Plugins.Options;
+using EduUtils.Events;
+using EduUtils.Visual;
+using UnityEngine;
+
+public class WolfRunner : MonoBehaviour
+{
+	private Vector3 WolfGoPosition;
+
+	private Vector3 WolfInitialPosition;
+
+	public SheepShootTheWolf wolf;
+
+	public SheepShootTheWolf mainScript;
+
+	public GameObject sheeps;
+
+	public ParticleSystemCleaner wolfEffect;
+
+	public ParticleSystemCleaner WolfEnterEffect;
+
+	public ParticleSystemCleaner pumpkinEffect;
+
+	public float RunDuration;
+
+	public float Delay;
+
+	[ReadOnly]
+	public int Asked;
+
+	public bool canInvoke = true;
+
+	public int ToAsk = 6;
+
+	private bool stopTrigger = true;
+
+	private void Start()
+	{
+		// The run target is 24 units left of the start point at the same y, with z 0.
+		WolfGoPosition = new Vector3(base.transform.position.x - 24f, base.transform.position.y);
+		WolfInitialPosition = base.transform.position;
+		base.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += WolfStoleSheep;
+		Run();
+	}
+
+	private void WolfStoleSheep(ColliderEventSystem eventTarget, Collider2D other)
+	{
+		// stopTrigger limits a run to one stolen sheep; it is set again when the wolf resets.
+		if (other.name.Contains("sheep") && stopTrigger)
+		{
+			stopTrigger = false;
+			Object.Instantiate(WolfEnterEffect, other.transform.position, base.transform.rotation);
+			mainScript.sManager.Play(mainScript.badFXClip);
+			Object.Destroy(other.gameObject);
+			// A count of 1 or less is read before the destroyed sheep leaves the hierarchy, so
+			// this is the last sheep.
+			if (sheeps.transform.childCount <= 1)
+			{
+				Debug.Log("END GAME BAD!!!");
+				canInvoke = false;
+				mainScript.die(0);
+				return;
+			}
+		}
+		// Objects tagged "ac" are hits: the run stops, the wolf fades out, returns to its start
+		// and runs again after Delay.
+		if (other.tag == "ac")
+		{
+			stopTrigger = false;
+			Object.Destroy(other.gameObject);
+			base.transform.DOKill(false);
+			Object.Instantiate(wolfEffect, base.transform.position, base.transform.rotation);
+			mainScript.sManager.Play(mainScript.goodFXClip);
+			base.transform.gameObject.GetComponent<SpriteRenderer>().DOFade(0f, 0.5f).SetEase(Ease.Linear)
+				.OnComplete(delegate
+				{
+					base.transform.position = WolfInitialPosition;
+					base.transform.gameObject.GetComponent<SpriteRenderer>().DOFade(1f, 0.5f).SetEase(Ease.Linear);
+					stopTrigger = true;
+					StartCoroutine(WolfNewInstance(Delay));
+				});
+		}
+		if (other.name.Contains("bullet2"))
+		{
+			mainScript.sManager.Play(mainScript.goodFXClip);
+			Object.Instantiate(pumpkinEffect, base.transform.position, base.transform.rotation);
+		}
+	}
+
+	public void Run()
+	{
+		// At the end the wolf jumps back to its start and runs again after Delay unless canInvoke
+		// was cleared.
+		base.transform.DOMove(WolfGoPosition, RunDuration).SetEase(Ease.Linear).OnComplete(delegate
+		{
+			base.transform.position = WolfInitialPosition;
+			if (canInvoke)
+			{
+				StartCoroutine(WolfNewInstance(Delay));
+			}
+			stopTrigger = true;
+		});
+	}
+
+	private IEnumerator WolfNewInstance(float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		// Asked counts each restart.
+		Asked++;
+		Run();
+	}
+}
