@@ -1,7 +1,6 @@
 using System;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Runs in the editor too, so sorting orders update when renderIndex is changed in the inspector.

@@ -1,5 +1,6 @@
 using DG.Tweening;
 using EduUtils.GameUtil;
+using RandomizerRules = EduUtils.GameUtil.RandomizerRules;
 using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;

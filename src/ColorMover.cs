@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using EduUtils.GameUtil;
+using RandomizerRules = EduUtils.GameUtil.RandomizerRules;
 using UnityEngine;
 using EduUtils.Interface;
 using EduUtils.Common;

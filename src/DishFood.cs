@@ -1,12 +1,7 @@
 using UnityEngine;
 using EduUtils;
-using EduUtils.Data;
 using EduUtils.GameUtil;
-using UnityEngine.Networking;
-using EduMiniGame;
 using EduUtils.Interface;
-using EduUtils.Interface.Model.Core;
-using EduUtils.Resource;
 using EduUtils.Visual;
 
 

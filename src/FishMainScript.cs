@@ -3,11 +3,9 @@ using EduUtils.Interface;
 using EduUtils.Visual;
 using DG.Tweening;
 using System.Collections;
-using web = EduUtils.Web;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Sound;
-using EduUtils.Data;
 using System.Collections.Generic;
 
 

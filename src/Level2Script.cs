@@ -4,7 +4,6 @@ using UnityEngine;
 using EduUtils.Interface;
 using EduUtils.Events;
 using DG.Tweening;
-using TMPro;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 

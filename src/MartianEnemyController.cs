@@ -1,5 +1,5 @@
 using UnityEngine;
-using SelbeRio.Visual;
+using EduUtils.Visual;
 using DG.Tweening;
 
 /// <summary>

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using SelbeRio.GameUtil;
-using SelbeRio.Events;
-using SelbeRio.Visual;
-using SelbeRio.Sound;
-using SelbeRio.Common;
-using SelbeRio.Interface;
+using EduUtils.GameUtil;
+using EduUtils.Events;
+using EduUtils.Visual;
+using EduUtils.Sound;
+using EduUtils.Common;
+using EduUtils.Interface;
 
 /// <summary>
 /// Maths round: each house shows a two-digit number plus or minus a small one, and a falling

@@ -1,7 +1,6 @@
 using EduUtils.Interface;
 using EduUtils.Events;
 using EduUtils.GameUtil;
-using EduUtils.Debugging;
 using EduUtils.Visual;
 using DG.Tweening;
 using EduUtils.Sound;

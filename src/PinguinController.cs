@@ -1,4 +1,3 @@
-using EduUtils.Debugging;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;

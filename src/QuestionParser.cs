@@ -6,14 +6,13 @@ using UnityEngine.UI;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SelbeRio.Interface.Navigation;
+using EduUtils.Interface.Navigation;
 
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Common;
-using SelbeRio.Sound;
-using SelbeRio.Visual;
-using IxreTor.Json;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Common;
+using EduUtils.Sound;
+using EduUtils.Visual;
 using Debug = UnityEngine.Debug;
 
 

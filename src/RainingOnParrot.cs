@@ -1,9 +1,9 @@
 using UnityEngine;
 using DG.Tweening;
-using SelbeRio.Sound;
-using SelbeRio.Events;
-using SelbeRio.Visual;
-using SelbeRio.Interface;
+using EduUtils.Sound;
+using EduUtils.Events;
+using EduUtils.Visual;
+using EduUtils.Interface;
 using System.Collections;
 using UnityEngine.Events;
 

@@ -1,7 +1,7 @@
-using SelbeRio.Sound;
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
+using EduUtils.Sound;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
 using UnityEngine;
 using UnityEngine.Events;
 

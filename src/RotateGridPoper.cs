@@ -8,7 +8,6 @@ using EduUtils.Events;
 using DG.Tweening;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
-using TMPro;
 
 /// <summary>
 /// Match-three board that the player rotates in 90 degree steps; after each rotation or pop the

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using MilkShake;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using EduUtils.Interface;
 using EduUtils.Visual;

@@ -1,12 +1,12 @@
 using DG.Tweening;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Visual;
-using SelbeRio.Sound;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Visual;
+using EduUtils.Sound;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SelbeRio.Events;
+using EduUtils.Events;
 
 /// <summary>
 /// Minigame controller: each round places one correct shape on one of four circles and decoys on

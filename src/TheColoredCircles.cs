@@ -1,9 +1,9 @@
-using SelbeRio.GameUtil;
-using SelbeRio.Sound;
-using SelbeRio.Events;
+using EduUtils.GameUtil;
+using EduUtils.Sound;
+using EduUtils.Events;
 using DG.Tweening;
-using SelbeRio.Visual;
-using SelbeRio.Interface;
+using EduUtils.Visual;
+using EduUtils.Interface;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;

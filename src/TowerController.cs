@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Follows the mouse until placed, then fires every shotInterval at the closest enemy within

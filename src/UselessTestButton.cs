@@ -1,9 +1,9 @@
 using UnityEngine;
 
-using SelbeRio.Events;
+using EduUtils.Events;
 using UE = UnityEngine;
-using SelbeRio.Interface;
-using SelbeRio.Interface.Navigation;
+using EduUtils.Interface;
+using EduUtils.Interface.Navigation;
 
 /// <summary>
 /// Menu button. It opens the quiz when MainInterface.ownsGame is set; otherwise it greys itself out

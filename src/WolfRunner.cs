@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using EduUtils.Events;
 using EduUtils.Visual;
 using UnityEngine;
