@@ -1,7 +1,8 @@
 // Stand-in for Unity's Application: the game always runs in play mode.
-namespace UnityEngine;
-
-public static class Application
+namespace UnityEngine
 {
-    public static bool isPlaying => true;
+    public static class Application
+    {
+        public static bool isPlaying => true;
+    }
 }

@@ -1,77 +1,78 @@
 // Stand-in for Unity's inspector attributes and small enums (KeyCode, ForceMode2D, RigidbodyType2D).
 using System;
 
-namespace UnityEngine;
-
-public abstract class PropertyAttribute : Attribute
+namespace UnityEngine
 {
-}
-
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class SerializeField : Attribute
-{
-}
-
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class HideInInspector : Attribute
-{
-}
-
-[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-public class HeaderAttribute : PropertyAttribute
-{
-    public HeaderAttribute(string header)
+    public abstract class PropertyAttribute : Attribute
     {
     }
-}
 
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class RangeAttribute : PropertyAttribute
-{
-    public RangeAttribute(float min, float max)
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
     {
     }
-}
 
-[AttributeUsage(AttributeTargets.Class)]
-public sealed class ExecuteInEditMode : Attribute
-{
-}
-
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public sealed class RequireComponent : Attribute
-{
-    public RequireComponent(Type requiredComponent)
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
     {
     }
-}
 
-public enum KeyCode
-{
-    A,
-    D,
-    S,
-    W,
-    UpArrow,
-    DownArrow,
-    RightArrow,
-    LeftArrow,
-    LeftControl
-}
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute
+    {
+        public HeaderAttribute(string header)
+        {
+        }
+    }
 
-public enum ForceMode2D
-{
-    Force,
-    Impulse
-}
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public RangeAttribute(float min, float max)
+        {
+        }
+    }
 
-public enum RigidbodyType2D
-{
-    Dynamic,
-    Kinematic,
-    Static
-}
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
 
-public struct LayerMask
-{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public RequireComponent(Type requiredComponent)
+        {
+        }
+    }
+
+    public enum KeyCode
+    {
+        A,
+        D,
+        S,
+        W,
+        UpArrow,
+        DownArrow,
+        RightArrow,
+        LeftArrow,
+        LeftControl
+    }
+
+    public enum ForceMode2D
+    {
+        Force,
+        Impulse
+    }
+
+    public enum RigidbodyType2D
+    {
+        Dynamic,
+        Kinematic,
+        Static
+    }
+
+    public struct LayerMask
+    {
+    }
 }

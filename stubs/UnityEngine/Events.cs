@@ -2,34 +2,35 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Events;
-
-public delegate void UnityAction();
-
-public delegate void UnityAction<T0>(T0 arg0);
-
-[Serializable]
-public class UnityEvent
+namespace UnityEngine.Events
 {
-    private List<UnityAction> calls = new List<UnityAction>();
+    public delegate void UnityAction();
 
-    public void AddListener(UnityAction call)
-    {
-        calls.Add(call);
-    }
+    public delegate void UnityAction<T0>(T0 arg0);
 
-    // Each listener runs guarded: an exception is logged and the rest still run.
-    public void Invoke()
+    [Serializable]
+    public class UnityEvent
     {
-        foreach (UnityAction call in calls.ToArray())
+        private List<UnityAction> calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
         {
-            try
+            calls.Add(call);
+        }
+
+        // Each listener runs guarded: an exception is logged and the rest still run.
+        public void Invoke()
+        {
+            foreach (UnityAction call in calls.ToArray())
             {
-                call();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
+                try
+                {
+                    call();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }

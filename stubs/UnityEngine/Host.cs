@@ -1,4 +1,4 @@
-// Not Unity API: the driver that stands in for the Unity player. It loads scenes, runs the frame loop and feeds input.
+// Stand-in for the Unity player (not Unity API): the driver that loads scenes, runs the frame loop and feeds input.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,33 +3,34 @@ using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
 
-namespace UnityEngine;
-
-public static class JsonUtility
+namespace UnityEngine
 {
-    private static readonly JsonSerializerOptions Options = new JsonSerializerOptions
+    public static class JsonUtility
     {
-        IncludeFields = true,
-        TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { AddSerializeFields } },
-    };
-
-    // Fields missing from the text keep their defaults.
-    public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
-
-    private static void AddSerializeFields(JsonTypeInfo info)
-    {
-        if (info.Kind != JsonTypeInfoKind.Object)
+        private static readonly JsonSerializerOptions Options = new JsonSerializerOptions
         {
-            return;
-        }
-        foreach (FieldInfo f in info.Type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            IncludeFields = true,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { AddSerializeFields } },
+        };
+
+        // Fields missing from the text keep their defaults.
+        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
+
+        private static void AddSerializeFields(JsonTypeInfo info)
         {
-            if (f.IsDefined(typeof(SerializeField)))
+            if (info.Kind != JsonTypeInfoKind.Object)
             {
-                JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
-                p.Get = f.GetValue;
-                p.Set = f.SetValue;
-                info.Properties.Add(p);
+                return;
+            }
+            foreach (FieldInfo f in info.Type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (f.IsDefined(typeof(SerializeField)))
+                {
+                    JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
+                    p.Get = f.GetValue;
+                    p.Set = f.SetValue;
+                    info.Properties.Add(p);
+                }
             }
         }
     }

@@ -2,28 +2,29 @@
 using System;
 using UnityEngine.Events;
 
-namespace UnityEngine.UI;
-
-public class Button : MonoBehaviour
+namespace UnityEngine.UI
 {
-    [Serializable]
-    public class ButtonClickedEvent : UnityEvent
+    public class Button : MonoBehaviour
     {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
-    public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-}
+    public class Text : MonoBehaviour
+    {
+        public string text = "";
+    }
 
-public class Text : MonoBehaviour
-{
-    public string text = "";
-}
+    public class InputField : MonoBehaviour
+    {
+        public string text = "";
+    }
 
-public class InputField : MonoBehaviour
-{
-    public string text = "";
-}
-
-public class Image : MonoBehaviour
-{
+    public class Image : MonoBehaviour
+    {
+    }
 }
