@@ -30,13 +30,26 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        // The state last asked for by Play.
+        // The state last asked for by Play, when, and how long every clip lasts.
         internal string state;
+        internal float playTime;
+        internal float clipLength = 1f;
 
         public void Play(string stateName, int layer)
         {
             state = stateName;
+            playTime = Time.time;
         }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { normalizedTime = state == null ? 0 : (Time.time - playTime) / clipLength };
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public float normalizedTime;
     }
 
     public class ParticleSystem : Component

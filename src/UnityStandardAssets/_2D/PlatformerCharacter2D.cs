@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
-using SelbeRio.Events;
-using SelbeRio.Visual;
+using EduUtils.Events;
+using EduUtils.Visual;
 
 namespace UnityStandardAssets._2D
 {

@@ -1,0 +1,7 @@
+namespace EduUtils.Events
+{
+    public enum KeyboardEventType
+    {
+        DOWN
+    }
+}
