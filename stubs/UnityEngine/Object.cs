@@ -100,7 +100,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (all || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)))
+                    if (all || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) || f.IsDefined(typeof(SerializeField)))
                         yield return f;
                 }
             }
