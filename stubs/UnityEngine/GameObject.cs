@@ -198,11 +198,6 @@ namespace UnityEngine
             return copy;
         }
 
-        internal void Activate()
-        {
-            Refresh();
-        }
-
         internal void DestroyNow()
         {
             foreach (Transform child in transform.children.ToArray())

@@ -79,7 +79,7 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform))
                     CopyFields(c, (Component)pair.Value, map);
             }
-            copy.Activate();
+            copy.Refresh();
             return (T)map[original];
         }
 
