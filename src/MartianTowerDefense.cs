@@ -255,7 +255,7 @@ public class MartianTowerDefense : MainGameScript
         float newCityScaleX = cityBarTransform.localScale.x;
         newCityScaleX += 0.1f;
 
-        if (newCityScaleX >= 1.001f) // 1.0f may cause problem when damageRedution is % small
+        if (newCityScaleX >= 0.999f) // just under 1.0f, so float drift in the 0.1f steps cannot skip the full bar
         {
             //BAD GAME END
             isGameOver = true;

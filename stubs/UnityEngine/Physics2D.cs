@@ -31,13 +31,14 @@ namespace UnityEngine
                 body.Step(dt);
             }
             List<Collider2D> colliders = Host.Live<Collider2D>().Where(c => c.enabled).ToList();
+            Rigidbody2D[] bodies = colliders.Select(c => c.Body).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>(new PairComparer());
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.Body, rb = b.Body;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || !a.Overlaps(b, Skin))
                     {
                         continue;
