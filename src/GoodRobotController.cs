@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// A good robot at work: it goes by the middle point to its mountain, mines, carries the load the
 /// same way back to the factory, lowers that factory's bar and lets the game check for a win, then
-/// goes again until the bar is empty. A new order replaces the current trip.
+/// goes again until the bar is empty. A new order replaces the current trip. Meeting the attacking
+/// bad robot, it destroys the attacker and itself.
 /// </summary>
 public class GoodRobotController : MonoBehaviour
 {
@@ -31,6 +32,31 @@ public class GoodRobotController : MonoBehaviour
     /// How much of the factory bar's x scale one load takes away.
     /// </summary>
     public float deliverAmount = 0.25f;
+
+    /// <summary>
+    /// How near the attacking bad robot must come for the two to destroy each other.
+    /// </summary>
+    public float fightRange = 0.75f;
+
+    GatherResourceOnMars mainScript;
+
+    void Awake()
+    {
+        mainScript = FindObjectOfType<GatherResourceOnMars>();
+    }
+
+    void Update()
+    {
+        GameObject enemy = mainScript.currentBadRobot;
+        if (mainScript.isEnd || enemy == null || Vector3.Distance(enemy.transform.position, transform.position) > fightRange)
+        {
+            return;
+        }
+        mainScript.DestroyEnemy();
+        mainScript.RemoveGoodRobotFromList(gameObject);
+        transform.DOKill();
+        Destroy(gameObject);
+    }
 
     public void StartWorking()
     {
@@ -57,7 +83,6 @@ public class GoodRobotController : MonoBehaviour
         Vector3 scale = factoryToDeliverBar.localScale;
         factoryToDeliverBar.localScale = new Vector3(Math.Max(0, scale.x - deliverAmount), scale.y, scale.z);
 
-        GatherResourceOnMars mainScript = FindObjectOfType<GatherResourceOnMars>();
         mainScript.CheckForWin();
         if (!mainScript.isEnd && factoryToDeliverBar.localScale.x > 0)
         {
