@@ -145,7 +145,12 @@ namespace UnityEngine
                     if (co.Ready(false))
                         co.Resume();
                 }
-                RunInvokes(mb);
+            }
+            // As in Unity, Invoke and InvokeRepeating go on while their object is inactive or the script disabled.
+            foreach (MonoBehaviour mb in objects.Where(o => o.Live).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            {
+                if (!mb.destroyed)
+                    RunInvokes(mb);
             }
             DG.Tweening.DOTween.Tick(FrameTime);
             Broadcast("LateUpdate");

@@ -112,6 +112,8 @@ namespace UnityEngine
             {
                 case null:
                     return null;
+                case string text:
+                    return text;
                 case Object o:
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case Array a:
