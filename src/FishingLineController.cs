@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Swings the fishing line about z like a pendulum while canRotate is true; each swing starts
-/// from straight down.
+/// While canRotate is true the fishing line turns about z, its pivot at the top, so that the hook at
+/// length below the pivot goes under the pointer: the player aims the hook with the mouse. It turns
+/// at most maxAngle from straight down, turnSpeed degrees a second.
 /// </summary>
 public class FishingLineController : MonoBehaviour
 {
@@ -12,20 +13,25 @@ public class FishingLineController : MonoBehaviour
     public float maxAngle = 30f;
 
     /// <summary>
-    /// Seconds for one swing there and back.
+    /// Distance from the pivot to the hook.
     /// </summary>
-    public float swingTime = 2f;
+    public float length = 10f;
 
-    private float swingClock;
+    public float turnSpeed = 90f;
+
+    private float angle;
 
     void Update()
     {
         if (!canRotate)
         {
-            swingClock = 0;
+            angle = 0;
             return;
         }
-        swingClock += Time.deltaTime;
-        transform.rotation = Quaternion.Euler(0, 0, maxAngle * MathF.Sin(swingClock * 2 * MathF.PI / swingTime));
+        float dx = Camera.main.ScreenToWorldPoint(Input.mousePosition).x - transform.position.x;
+        float target = Mathf.Clamp(MathF.Asin(Mathf.Clamp(dx / length, -1, 1)) * 180 / MathF.PI, -maxAngle, maxAngle);
+        float step = turnSpeed * Time.deltaTime;
+        angle += Mathf.Clamp(target - angle, -step, step);
+        transform.rotation = Quaternion.Euler(0, 0, angle);
     }
 }
