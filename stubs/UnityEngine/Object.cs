@@ -111,7 +111,8 @@ namespace UnityEngine
             switch (value)
             {
                 case null:
-                    return null;
+                case string _:
+                    return value;
                 case Object o:
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case Array a:
