@@ -145,9 +145,9 @@ public static class Program
             ObjectSequence sequence = go.GetComponent<ObjectSequence>();
             if ((collider == null || !collider.enabled) && sequence == null)
                 continue;
-            // What the object shows: an ObjectSequence's frame, else the pictures on it.
+            // What the object shows: an ObjectSequence's frame, else the pictures on it that are not see-through.
             string shows = sequence != null ? sequence.CurrentChild?.name
-                : string.Join(" ", Tree(go).Skip(1).Where(g => g.activeInHierarchy && g.transform.childCount == 0 && g.GetComponent<SpriteRenderer>() != null).Select(g => g.name));
+                : string.Join(" ", Tree(go).Skip(1).Where(g => g.activeInHierarchy && g.transform.childCount == 0 && g.GetComponent<SpriteRenderer>() != null && g.GetComponent<SpriteRenderer>().color.a > 0).Select(g => g.name));
             Vector3 p = go.transform.position;
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##})", Path(go), p.x, p.y)
                 + (string.IsNullOrEmpty(shows) ? "" : " shows " + shows));
