@@ -174,7 +174,8 @@ public class SchemeScript : EduUtils.Interface.MainGameScript
         goodIndex = GetGoodSchemeRnd.getRandom();
         int index = 0;
 
-        for (int l = 0; l < Capsule.Length; l++)
+        // The good slot is filled first, so the wrong ones are checked against this round's diagram.
+        for (int k = 0, l = goodIndex; k < Capsule.Length; k++, l = (goodIndex + k) % Capsule.Length)
         {
             // The correct diagram must not have appeared as a correct answer before; once all 15
             // are used this loop cannot exit.
