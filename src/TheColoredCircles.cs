@@ -235,12 +235,13 @@ public class TheColoredCircles : MainGameScript
     void TrowTheCircle(int targetIndex)
     {
         Asked++;
-        // The callbacks chained inside run once for each toucan child, so the reparent, move and
-        // jump are started once per child.
+        // Every toucan child turns back; the first to finish starts the throw, so the reparent, move
+        // and jump are started once.
         for (int i = 0; i < (Tucan.transform.childCount); i++)
         {
             Tucan.transform.GetChild(i).transform.DORotate(Vector3.zero, 0.1f).SetEase(Ease.Linear).SetDelay((0.2f)).OnComplete(() =>
             {
+                if (circles[targetIndex].transform.parent == Tucan.transform) return;
                 circles[targetIndex].transform.parent = Tucan.transform;
                 Tucan.transform.DOMoveX(14.0f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
                 {

@@ -49,11 +49,13 @@ namespace UnityEngine
                     }
                     if (!a.isTrigger && !b.isTrigger)
                     {
-                        if (ra != null && ra.bodyType == RigidbodyType2D.Dynamic)
+                        // Between two dynamic bodies the faster gives way, so a falling body comes to rest on a resting one.
+                        bool da = ra != null && ra.bodyType == RigidbodyType2D.Dynamic, db = rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
+                        if (da && (!db || ra.velocity.magnitude >= rb.velocity.magnitude))
                         {
                             PushOut(a, ra, b);
                         }
-                        else if (rb != null && rb.bodyType == RigidbodyType2D.Dynamic)
+                        else if (db)
                         {
                             PushOut(b, rb, a);
                         }
