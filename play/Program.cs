@@ -26,6 +26,11 @@ public static class Program
     public static MonoBehaviour Start(string scene, int seed)
     {
         RegisterScenes();
+        // The desktop's folder opener is the stand-in copied next to the program (stubs/xdg-open).
+        string desktop = AppContext.BaseDirectory + "desktop" + System.IO.Path.PathSeparator;
+        string path = Environment.GetEnvironmentVariable("PATH") ?? "";
+        if (!path.StartsWith(desktop))
+            Environment.SetEnvironmentVariable("PATH", desktop + path);
         Host.Reset(seed);
         return Host.Load(scene);
     }
@@ -137,6 +142,13 @@ public static class Program
         return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 
+    // The name of the sprite an object shows (a game may swap it), else the object's name.
+    private static string Picture(GameObject go)
+    {
+        Sprite sprite = go.GetComponent<SpriteRenderer>().sprite;
+        return sprite != null && sprite.name != "" ? sprite.name : go.name;
+    }
+
     private static void List()
     {
         foreach (GameObject go in Roots().SelectMany(Tree).Where(g => g.activeInHierarchy))
@@ -147,7 +159,7 @@ public static class Program
                 continue;
             // What the object shows: an ObjectSequence's frame, else the pictures on it.
             string shows = sequence != null ? sequence.CurrentChild?.name
-                : string.Join(" ", Tree(go).Skip(1).Where(g => g.activeInHierarchy && g.transform.childCount == 0 && g.GetComponent<SpriteRenderer>() != null).Select(g => g.name));
+                : string.Join(" ", Tree(go).Skip(1).Where(g => g.activeInHierarchy && g.transform.childCount == 0 && g.GetComponent<SpriteRenderer>() != null).Select(g => Picture(g)));
             Vector3 p = go.transform.position;
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##})", Path(go), p.x, p.y)
                 + (string.IsNullOrEmpty(shows) ? "" : " shows " + shows));

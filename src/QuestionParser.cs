@@ -212,7 +212,7 @@ public class QuestionParser : MonoBehaviour
             saved = true;
             DumpRenderTexture(resultTexture, mb_path + "diploma" + k.ToString() + ".png");
             // Opens the folder in the system shell so the saved image can be seen.
-            Process.Start(mb_path);
+            Process.Start(new ProcessStartInfo(mb_path) { UseShellExecute = true });
         }
 
 
