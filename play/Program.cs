@@ -38,9 +38,11 @@ public static class Program
     public static int Main(string[] args)
     {
         RegisterScenes();
-        if (args.Length == 0 || !Host.Scenes.ContainsKey(args[0]))
+        // The quiz opens from the Interface menu, behind the purchase check: it is not a start of its own.
+        string[] starts = Host.Scenes.Keys.Where(k => k != "UselessTest").OrderBy(k => k).ToArray();
+        if (args.Length == 0 || !starts.Contains(args[0]))
         {
-            Console.WriteLine((args.Length == 0 ? "" : "error: no scene " + args[0] + "\n") + "usage: play <Scene> [--seed N]\nscenes: " + string.Join(" ", Host.Scenes.Keys.OrderBy(k => k)));
+            Console.WriteLine((args.Length == 0 ? "" : "error: no scene " + args[0] + "\n") + "usage: play <Scene> [--seed N]\nscenes: " + string.Join(" ", starts));
             return args.Length == 0 ? 0 : 1;
         }
         int seed = args.Length > 2 && args[1] == "--seed" ? int.Parse(args[2]) : 0;

@@ -105,12 +105,18 @@ public class UselessTestTests
     [Fact]
     public void CloseReturnsToTheMenu()
     {
-        Program.Start("UselessTest", 3);
-        Host.Step(0.1f);
-        Host.Click(Player.Find("Close"));
-        Host.Step(0.1f);
-        Player.Find("QuizButton");
-        Assert.Null(GameObject.Find("Question"));
-        Assert.Equal(0, Host.Exceptions);
+        try
+        {
+            OpenQuiz(3);
+            Host.Click(Player.Find("Close"));
+            Host.Step(0.1f);
+            Player.Find("QuizButton");
+            Assert.Null(GameObject.Find("Question"));
+            Assert.Equal(0, Host.Exceptions);
+        }
+        finally
+        {
+            MainInterface.ownsGame = false;
+        }
     }
 }
