@@ -119,7 +119,7 @@ public class RainingOnParrotLevelManager : MainGameScript
                 Debug.Log("END GAME BAD");
                 if(currentLevel != null)
                 {
-                    Destroy(currentLevel);
+                    Destroy(currentLevel.gameObject);
                     currentLevel = null;
                 }
                 

@@ -49,13 +49,16 @@ namespace UnityEngine
                     }
                     if (!a.isTrigger && !b.isTrigger)
                     {
-                        if (ra != null && ra.bodyType == RigidbodyType2D.Dynamic)
+                        bool dynamicA = ra != null && ra.bodyType == RigidbodyType2D.Dynamic;
+                        bool dynamicB = rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
+                        // Two dynamic bodies (mass 1 each) share the way out.
+                        if (dynamicA)
                         {
-                            PushOut(a, ra, b);
+                            PushOut(a, ra, b, dynamicB ? 0.5f : 1f);
                         }
-                        else if (rb != null && rb.bodyType == RigidbodyType2D.Dynamic)
+                        if (dynamicB)
                         {
-                            PushOut(b, rb, a);
+                            PushOut(b, rb, a, 1f);
                         }
                     }
                 }
@@ -70,8 +73,8 @@ namespace UnityEngine
             contacts = now;
         }
 
-        // Moves the body so that its collider leaves the other along the shallower axis; velocity on that axis stops.
-        private static void PushOut(Collider2D own, Rigidbody2D body, Collider2D other)
+        // Moves the body so that its collider leaves the other (by share of the overlap) along the shallower axis; velocity on that axis stops.
+        private static void PushOut(Collider2D own, Rigidbody2D body, Collider2D other, float share)
         {
             Vector2 ca = own.WorldCenter, cb = other.WorldCenter, ha = own.WorldHalf, hb = other.WorldHalf;
             float px = ha.x + hb.x - Math.Abs(ca.x - cb.x);
@@ -84,12 +87,12 @@ namespace UnityEngine
             Vector2 v = body.velocity;
             if (px < py)
             {
-                body.transform.position = new Vector3(p.x + (ca.x < cb.x ? -px : px), p.y, p.z);
+                body.transform.position = new Vector3(p.x + (ca.x < cb.x ? -px : px) * share, p.y, p.z);
                 body.velocity = new Vector2(0f, v.y);
             }
             else
             {
-                body.transform.position = new Vector3(p.x, p.y + (ca.y < cb.y ? -py : py), p.z);
+                body.transform.position = new Vector3(p.x, p.y + (ca.y < cb.y ? -py : py) * share, p.z);
                 body.velocity = new Vector2(v.x, 0f);
             }
         }
