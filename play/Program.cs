@@ -50,6 +50,8 @@ public static class Program
         }
         MainGameScript game = start as MainGameScript ?? UnityEngine.Object.FindObjectOfType<MainGameScript>();
         int? result = game == null ? null : game.dieResult;
+        // A game may end in a later level's own MainGameScript (the jellyfish's Level2Script).
+        result ??= Roots().SelectMany(Tree).SelectMany(g => g.GetComponents<MainGameScript>()).Select(g => g.dieResult).FirstOrDefault(r => r != null);
         Console.WriteLine("result: " + (result == null ? "none" : result == 0 ? "loss" : "win"));
         Console.WriteLine("exceptions: " + Host.Exceptions);
         return 0;
