@@ -1,21 +1,27 @@
 using System;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class CircleMainScriptTests
 {
     // Watches the circles and presses Jump as a circle reaches x 2.4 with a number the jump should
-    // take; the limits are spoken, so they are read from the game.
+    // take; the limits are spoken, so they are read from the line the game logs.
     private static CircleMainScript Play(int seed, Func<int, int, int, bool> jumpThrough)
     {
+        using var log = new GameLog();
         var game = (CircleMainScript)Program.Start("CircleMainScript", seed);
-        int Limit(string name) => (int)typeof(CircleMainScript).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+        int[] Limits()
+        {
+            string said = log.Last("Numere mai m");
+            int[] n = said.Split(' ', ':').Where(w => int.TryParse(w, out _)).Select(int.Parse).ToArray();
+            return said.StartsWith("ari") ? n : n.Reverse().ToArray();
+        }
         Transform circle = Player.Find("CircleNumber").transform;
         for (int frame = 0; frame < 6000 && game.dieResult == null; frame++)
         {
             float x = circle.position.x;
-            if (x > 2.3f && x <= 2.4f && jumpThrough(int.Parse(Player.Shows("Number")), Limit("MinIndex"), Limit("MaxIndex")))
+            if (x > 2.3f && x <= 2.4f && jumpThrough(int.Parse(Player.Shows("Number")), Limits()[0], Limits()[1]))
                 Host.PressButton("Jump");
             Host.Step(Host.FrameTime);
             Host.ReleaseButton("Jump");
