@@ -39,7 +39,7 @@ public static class BoyRunnScene
         game.buttons = new[] { Button("FloorButton", -2), Button("CeilingButton", 2) };
         game.buttons[0].SetActive(false);
 
-        CameraController cameraController = RunnerKit.MainCamera(-6, 1).gameObject.AddComponent<CameraController>();
+        CameraController cameraController = SceneKit.MainCamera(-6, 1, -10).gameObject.AddComponent<CameraController>();
         cameraController.player = boy.transform;
         cameraController.minX = -6;
         cameraController.maxX = 6;

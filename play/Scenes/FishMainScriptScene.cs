@@ -9,10 +9,7 @@ public static class FishMainScriptScene
 {
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Main Camera", null, 0, 0);
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        camera.AddComponent<EDUCam>();
+        SceneKit.MainCamera().gameObject.AddComponent<EDUCam>();
         FishMainScript game = SceneKit.Make("FishGame").AddComponent<FishMainScript>();
         game.lifeHUD = SceneKit.Lives(3);
         game.goodFX = SceneKit.Clip("goodFX");
@@ -62,7 +59,7 @@ public static class FishMainScriptScene
         SceneKit.Sequence("SwimmerBody", swimmer.transform, -8, 1, "b0", "b1", "b2", "b3", "b4", "b5", "b6");
         SceneKit.Sequence("SwimmerTail", swimmer.transform, -8, 1, "t0", "t1", "t2", "t3", "t4", "t5", "t6");
         swimmer.AddComponent<FishScript>().fish = swimmer;
-        IceKit.Box("pointA", null, -8, 2.5f, 1, 0.2f, true).transform.position = new Vector3(-8, 2.5f, 1);
-        IceKit.Box("pointB", null, -8, -2.5f, 1, 0.2f, true).transform.position = new Vector3(-8, -2.5f, 1);
+        SceneKit.Box("pointA", null, -8, 2.5f, 1, 0.2f, true).transform.position = new Vector3(-8, 2.5f, 1);
+        SceneKit.Box("pointB", null, -8, -2.5f, 1, 0.2f, true).transform.position = new Vector3(-8, -2.5f, 1);
     }
 }

@@ -43,7 +43,7 @@ public static class HedgehogPlatformerScene
         game.angelHedgehog = SceneKit.Sprite("Angel");
         game.angelHedgehog.SetActive(false);
 
-        CameraFollow follow = RunnerKit.MainCamera(-8, 0).gameObject.AddComponent<CameraFollow>();
+        CameraFollow follow = SceneKit.MainCamera(-8, 0, -10).gameObject.AddComponent<CameraFollow>();
         follow.cam = follow.GetComponent<Camera>();
         follow.player = hedgehog;
         follow.smoothTimeX = follow.smoothTimeY = 0.2f;

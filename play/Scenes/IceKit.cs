@@ -5,20 +5,10 @@ using UnityEngine.Events;
 
 /// <summary>
 /// What the ice and sea scenes (PinguControll, PinguinController, PinguFishing, SkiGame, FishMainScript) share:
-/// sized colliders, bodies, a progress bar and the tween that carries a level.
+/// bodies, a progress bar and the tween that carries a level.
 /// </summary>
 public static class IceKit
 {
-    // A visible object with a box collider of the given size.
-    public static GameObject Box(string name, Transform parent, float x, float y, float width, float height, bool trigger = false)
-    {
-        GameObject go = SceneKit.Sprite(name, parent, x, y);
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(width, height);
-        box.isTrigger = trigger;
-        return go;
-    }
-
     public static Rigidbody2D Body(GameObject go, RigidbodyType2D type)
     {
         Rigidbody2D body = go.AddComponent<Rigidbody2D>();

@@ -10,9 +10,7 @@ public static class LineDragerLevelManagerScene
 {
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Main Camera");
-        camera.AddComponent<Camera>();
-        camera.tag = "MainCamera";
+        SceneKit.MainCamera();
         LineDragerLevelManager game = SceneKit.Make("LineDrager").AddComponent<LineDragerLevelManager>();
         game.lifeHUD = SceneKit.Lives(3);
         game.goodFX = SceneKit.Clip("goodFX");

@@ -10,9 +10,7 @@ public static class MartianTowerDefenseScene
     public static MonoBehaviour Build()
     {
         const int width = 10, height = 14;
-        GameObject camera = SceneKit.Make("Main Camera", null, 0, 0);
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        SceneKit.MainCamera();
 
         MartianTowerDefense game = SceneKit.Make("SCRIPT").AddComponent<MartianTowerDefense>();
         game.goodFX = SceneKit.Clip("goodFX");

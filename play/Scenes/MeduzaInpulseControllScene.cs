@@ -13,9 +13,7 @@ public static class MeduzaInpulseControllScene
 
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Main Camera");
-        camera.AddComponent<Camera>();
-        camera.tag = "MainCamera";
+        GameObject camera = SceneKit.MainCamera().gameObject;
         MeduzaInpulseControll game = SceneKit.Make("MeduzaInpulseControll").AddComponent<MeduzaInpulseControll>();
         game.lifeHUD = SceneKit.Lives(3);
         game.goodFX = SceneKit.Clip("goodFX");

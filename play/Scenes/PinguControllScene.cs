@@ -8,7 +8,7 @@ public static class PinguControllScene
 {
     public static MonoBehaviour Build()
     {
-        GameObject pingu = IceKit.Box("Pingu", null, -4, -1.45f, 1, 1);
+        GameObject pingu = SceneKit.Box("Pingu", null, -4, -1.45f, 1, 1);
         pingu.GetComponent<SpriteRenderer>().enabled = false;
         IceKit.Body(pingu, RigidbodyType2D.Dynamic);
         pingu.AddComponent<PinguJump>();
@@ -34,10 +34,10 @@ public static class PinguControllScene
         for (int i = 0; i < 9; i++)
         {
             float x = -4 + 6.2f * i;
-            GameObject floe = IceKit.Box(i == 8 ? "finishIce" : "ice" + i, null, x, -2.5f, 6, 1);
+            GameObject floe = SceneKit.Box(i == 8 ? "finishIce" : "ice" + i, null, x, -2.5f, 6, 1);
             floe.AddComponent<MoveIceLeft>().speed = 3;
             if (i % 2 == 1)
-                game.fishes[i / 2] = IceKit.Box("pesti" + i / 2, floe.transform, x + 1, -1.6f, 0.8f, 0.8f);
+                game.fishes[i / 2] = SceneKit.Box("pesti" + i / 2, floe.transform, x + 1, -1.6f, 0.8f, 0.8f);
             else if (i > 0 && i < 8)
                 Walrus("morsa" + (i / 2 - 1), floe.transform, x);
         }
@@ -52,11 +52,11 @@ public static class PinguControllScene
     // A walrus walking between two turning points on its floe.
     private static void Walrus(string name, Transform floe, float x)
     {
-        GameObject walrus = IceKit.Box(name, floe, x, -1.5f, 1.5f, 1);
+        GameObject walrus = SceneKit.Box(name, floe, x, -1.5f, 1.5f, 1);
         IceKit.Body(walrus, RigidbodyType2D.Kinematic);
         MorsaMovement movement = walrus.AddComponent<MorsaMovement>();
         movement.speed = 0.5f;
-        movement.points = new[] { IceKit.Box("pointA", floe, x - 2.5f, -1.5f, 0.2f, 1, true), IceKit.Box("pointB", floe, x + 2.5f, -1.5f, 0.2f, 1, true) };
+        movement.points = new[] { SceneKit.Box("pointA", floe, x - 2.5f, -1.5f, 0.2f, 1, true), SceneKit.Box("pointB", floe, x + 2.5f, -1.5f, 0.2f, 1, true) };
     }
 
     // A strip of water that drifts left and goes away off screen.

@@ -8,9 +8,7 @@ public static class PinguFishingScene
 {
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        SceneKit.MainCamera();
         PinguFishing game = SceneKit.Make("PinguFishing").AddComponent<PinguFishing>();
         game.lifeHUD = SceneKit.Lives(3);
         game.goodFX = SceneKit.Clip("goodFX");
@@ -21,7 +19,7 @@ public static class PinguFishingScene
         game.fishingLine = SceneKit.Sprite("FishingLine", null, 0, 14).transform;
         game.fishingLineController = game.fishingLine.gameObject.AddComponent<FishingLineController>();
         game.fishingLineController.length = 10;
-        game.hook = IceKit.Box("Hook", game.fishingLine, 0, 4, 0.6f, 0.6f, true);
+        game.hook = SceneKit.Box("Hook", game.fishingLine, 0, 4, 0.6f, 0.6f, true);
         IceKit.Body(game.hook, RigidbodyType2D.Kinematic);
         game.fishingLineBottomY = 5.64f;
         game.fishingLineMoveTime = 3;
@@ -35,8 +33,8 @@ public static class PinguFishingScene
         GameObject fish = SceneKit.Make("Fish");
         fish.tag = "fish";
         FishController controller = fish.AddComponent<FishController>();
-        controller.goodFish = IceKit.Box("fish_good", fish.transform, 0, 0, 1, 0.6f, true);
-        controller.badFish = IceKit.Box("fish_bad", fish.transform, 0, 0, 1, 0.6f, true);
+        controller.goodFish = SceneKit.Box("fish_good", fish.transform, 0, 0, 1, 0.6f, true);
+        controller.badFish = SceneKit.Box("fish_bad", fish.transform, 0, 0, 1, 0.6f, true);
         game.fishPrefab = Host.Prefab(fish);
         return game;
     }

@@ -8,7 +8,7 @@ public static class PinguinControllerScene
 {
     public static MonoBehaviour Build()
     {
-        GameObject pingu = IceKit.Box("Pingu", null, -4, 1, 1, 1);
+        GameObject pingu = SceneKit.Box("Pingu", null, -4, 1, 1, 1);
         pingu.GetComponent<SpriteRenderer>().enabled = false;
         IceKit.Body(pingu, RigidbodyType2D.Dynamic);
         pingu.AddComponent<SmartPinguinScript>();
@@ -28,14 +28,14 @@ public static class PinguinControllerScene
         SceneKit.Sprite("Jaw1", game.whaleColl.transform, -3.5f, -8).transform.rotation = Quaternion.Euler(0, 0, 30);
         game.whiteBG = SceneKit.Sprite("WhiteBG", null, 0, 0);
         game.whiteBG.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
-        IceKit.Box("whaterCollider", null, 0, -5, 40, 1);
+        SceneKit.Box("whaterCollider", null, 0, -5, 40, 1);
         // The level slides 3 units a second; the floes are 6 to 14 long with gaps of 2, a good circle over each gap.
         game.platform = IceKit.Mover("Level", "MAIN_MOVE", new Vector3(-44, 0, 0), 44 / 3f, game.End_Game).transform;
         float[] floes = { -8, 2, 4, 10, 12, 18, 20, 26, 28, 34, 36, 50 };
         for (int i = 0; i < floes.Length / 2; i++)
         {
             float left = floes[2 * i], right = floes[2 * i + 1];
-            IceKit.Box("icePart" + i, game.platform, (left + right) / 2, -2.5f, right - left, 1);
+            SceneKit.Box("icePart" + i, game.platform, (left + right) / 2, -2.5f, right - left, 1);
             if (i > 0)
                 Circle("Circle" + (2 * i - 1), game.platform, left - 1, "good_" + (char)('A' + i));
             if (i > 0 && i < 5)

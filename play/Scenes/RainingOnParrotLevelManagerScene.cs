@@ -12,9 +12,7 @@ public static class RainingOnParrotLevelManagerScene
 
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Main Camera");
-        camera.AddComponent<Camera>();
-        camera.tag = "MainCamera";
+        SceneKit.MainCamera();
         RainingOnParrotLevelManager game = SceneKit.Make("RainingOnParrotLevelManager").AddComponent<RainingOnParrotLevelManager>();
         game.lifeHUD = SceneKit.Lives(3);
         game.clickFX = SceneKit.Clip("clickFX");

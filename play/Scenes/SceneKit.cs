@@ -31,6 +31,25 @@ public static class SceneKit
         return go;
     }
 
+    // The camera tagged "MainCamera", which Camera.main finds.
+    public static Camera MainCamera(float x = 0, float y = 0, float z = 0)
+    {
+        GameObject go = Make("Main Camera", null, x, y);
+        go.transform.position = new Vector3(x, y, z);
+        go.tag = "MainCamera";
+        return go.AddComponent<Camera>();
+    }
+
+    // A visible object with a box collider of the given size.
+    public static GameObject Box(string name, Transform parent, float x, float y, float width, float height, bool trigger = false)
+    {
+        GameObject go = SceneKit.Sprite(name, parent, x, y);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return go;
+    }
+
     public static AudioClip Clip(string name)
     {
         return new AudioClip { name = name };

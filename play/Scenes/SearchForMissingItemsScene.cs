@@ -15,9 +15,7 @@ public static class SearchForMissingItemsScene
 
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Main Camera", null, 0, 0);
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        SceneKit.MainCamera();
         SearchForMissingItems game = SceneKit.Make("SearchForMissingItems").AddComponent<SearchForMissingItems>();
         game.goodFX = SceneKit.Clip("goodFX");
         game.goodEffect = SceneKit.Effect("GoodEffect");

@@ -10,9 +10,7 @@ public static class SheepShootTheWolfScene
 {
     public static MonoBehaviour Build()
     {
-        GameObject camera = SceneKit.Make("Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        SceneKit.MainCamera();
         SheepShootTheWolf game = SceneKit.Make("SheepShootTheWolf").AddComponent<SheepShootTheWolf>();
         game.speed = 20;
         game.timeToScaleBarr = 30;

@@ -12,8 +12,7 @@ public static class ShellMainScriptScene
     {
         const int count = 8;
         string[] letters = Enumerable.Range('A', 23).Select(c => ((char)c).ToString()).ToArray();
-        GameObject camera = SceneKit.Make("Main Camera");
-        camera.tag = "MainCamera";
+        Camera camera = SceneKit.MainCamera();
         ShellMainScript game = SceneKit.Make("ShellMainScript").AddComponent<ShellMainScript>();
         game.lifeHUD = SceneKit.Lives(3);
         game.goodFX = SceneKit.Clip("goodFX");
@@ -48,7 +47,7 @@ public static class ShellMainScriptScene
         dolphin.AddComponent<BoxCollider2D>();
         dolphin.AddComponent<Rigidbody2D>().isKinematic = true;
         DolphinFollow follow = dolphin.AddComponent<DolphinFollow>();
-        follow.Camera = camera.AddComponent<Camera>();
+        follow.Camera = camera;
         follow.FollowMouse = true;
         follow.DolphinSpeed = 8;
         return game;

@@ -22,7 +22,7 @@ public static class SkiGameScene
         game.goodEffectPrefab = SceneKit.Effect("GoodEffect");
         game.badEffectPrefab = SceneKit.Effect("BadEffect");
         game.bar = IceKit.Bar();
-        GameObject skier = IceKit.Box("Skier", null, 0, 2, 0.8f, 0.8f);
+        GameObject skier = SceneKit.Box("Skier", null, 0, 2, 0.8f, 0.8f);
         IceKit.Body(skier, RigidbodyType2D.Kinematic);
         game.character = skier.AddComponent<SkiMover>();
         game.character.xLimit = 8;
@@ -45,7 +45,7 @@ public static class SkiGameScene
 
     private static GameObject Arrow(string name, Transform flag, float x, float y, float offset)
     {
-        GameObject arrow = IceKit.Box(name, flag, x, y, 10, 0.5f, true);
+        GameObject arrow = SceneKit.Box(name, flag, x, y, 10, 0.5f, true);
         arrow.GetComponent<BoxCollider2D>().offset = new Vector2(offset, 0);
         return arrow;
     }

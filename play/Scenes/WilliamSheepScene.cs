@@ -21,7 +21,7 @@ public static class WilliamSheepScene
             game.speechFX[i] = SceneKit.Clip("question" + i);
         game.goodEffectPrefab = SceneKit.Effect("GoodEffect");
         game.relistenBtn = SceneKit.Clickable("Relisten", null, -8, 3);
-        SceneKit.Make("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
+        SceneKit.MainCamera();
 
         // The animal: one of three, each with its poses idle, glad, sad.
         GameObject animals = SceneKit.Make("Animal", null, -3, 3);
