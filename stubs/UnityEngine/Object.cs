@@ -127,7 +127,7 @@ namespace UnityEngine
                     return copy;
             }
             Type type = value.GetType();
-            if (!type.IsClass || type == typeof(string) || !type.IsDefined(typeof(SerializableAttribute), false))
+            if (!type.IsClass || !type.IsDefined(typeof(SerializableAttribute), false))
                 return value;
             object clone = New(type);
             foreach (FieldInfo f in SerializedFields(type, false))
