@@ -22,9 +22,9 @@ public class CircleMainScriptTests
         {
             float x = circle.position.x;
             if (x > 2.3f && x <= 2.4f && jumpThrough(int.Parse(Player.Shows("Number")), Limits()[0], Limits()[1]))
-                Host.PressButton("Jump");
-            Host.Step(Host.FrameTime);
-            Host.ReleaseButton("Jump");
+                RunnerPlayer.Tap(null);
+            else
+                Host.Step(Host.FrameTime);
         }
         return game;
     }

@@ -10,11 +10,8 @@ public class PinguControllTests
         for (int i = 0; i < 3; i++)
         {
             Transform walrus = Player.Find("morsa" + i).transform;
-            while (walrus.position.x - game.transform.position.x > 2)
-                Host.Step(Host.FrameTime);
-            Host.PressButton("Jump");
-            Host.Step(0.8f);
-            Host.ReleaseButton("Jump");
+            RunnerPlayer.Until(() => walrus.position.x - game.transform.position.x <= 2);
+            RunnerPlayer.Tap(null, 0.8f);
         }
         Host.Step(8);
         Assert.Equal(1, game.dieResult);

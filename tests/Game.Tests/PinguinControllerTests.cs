@@ -12,11 +12,8 @@ public class PinguinControllerTests
             if (!Player.Shows("Letter" + i).StartsWith("good"))
                 continue;
             Transform circle = Player.Find("Circle" + i).transform;
-            while (circle.position.x - game.transform.position.x > 2)
-                Host.Step(Host.FrameTime);
-            Host.PressButton("Jump");
-            Host.Step(0.5f);
-            Host.ReleaseButton("Jump");
+            RunnerPlayer.Until(() => circle.position.x - game.transform.position.x <= 2);
+            RunnerPlayer.Tap(null, 0.5f);
             Assert.False(circle.gameObject.activeSelf);
         }
         Host.Step(4);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// What a player of the runner and platformer games does: taps keys and waits for the moment to act.
+/// What a player of the games steered by keys does: taps keys and waits for the moment to act.
 /// </summary>
 public static class RunnerPlayer
 {

@@ -6,9 +6,7 @@ public class SevenSeasTests
     // Holds an arrow key for the given time, as the arrow keys steer the boat.
     private static void Steer(KeyCode key, float seconds)
     {
-        Host.Press(key);
-        Host.Step(seconds);
-        Host.Release(key);
+        RunnerPlayer.Tap(key, seconds);
         Host.Step(Host.FrameTime);
     }
 

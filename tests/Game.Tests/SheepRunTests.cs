@@ -21,10 +21,9 @@ public class SheepRunTests
                     key = item.name.StartsWith("stone") ? KeyCode.W : KeyCode.S;
             }
             if (key != null)
-                Host.Press(key.Value);
-            Host.Step(Host.FrameTime);
-            if (key != null)
-                Host.Release(key.Value);
+                RunnerPlayer.Tap(key);
+            else
+                Host.Step(Host.FrameTime);
         }
         Assert.Equal(1, game.dieResult);
         Assert.Equal(-11.36f, game.wolf.position.x, 2);

@@ -14,11 +14,9 @@ public class SkiGameTests
             float goal = flag.position.x + (Player.Shows("Flag" + i) == "Left" ? -2 : 2);
             KeyCode key = goal < skier.position.x ? KeyCode.LeftArrow : KeyCode.RightArrow;
             Host.Press(key);
-            while (key == KeyCode.LeftArrow ? skier.position.x > goal : skier.position.x < goal)
-                Host.Step(Host.FrameTime);
+            RunnerPlayer.Until(() => key == KeyCode.LeftArrow ? skier.position.x <= goal : skier.position.x >= goal);
             Host.Release(key);
-            while (flag.position.y < skier.position.y)
-                Host.Step(Host.FrameTime);
+            RunnerPlayer.Until(() => flag.position.y >= skier.position.y);
         }
         Host.Step(3);
         Assert.Equal(1, game.dieResult);
