@@ -51,9 +51,7 @@ public static class BoyRunnScene
     // A trigger the boy passes through, found by its name.
     private static GameObject Mark(string name, float x, float y, float w, float h)
     {
-        GameObject go = RunnerKit.Box(name, "Untagged", x, y, w, h);
-        go.GetComponent<BoxCollider2D>().isTrigger = true;
-        return go;
+        return SceneKit.Box(name, null, x, y, w, h, true);
     }
 
     private static GameObject Button(string name, float x)

@@ -16,6 +16,14 @@ public static class IceKit
         return body;
     }
 
+    // A strip of water that drifts left at the given speed and goes away off screen.
+    public static GameObject Wave(string name, float speed)
+    {
+        GameObject wave = SceneKit.Sprite(name);
+        wave.AddComponent<MoveIceLeft>().speed = speed;
+        return Host.Prefab(wave);
+    }
+
     // A bar at the top of the screen that grows with the level's progress.
     public static ScalingBar Bar()
     {

@@ -40,10 +40,10 @@ public static class LineDragerLevelManagerScene
         level.character.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         level.coins = new GameObject[coins.Length / 2];
         for (int i = 0; i < level.coins.Length; i++)
-            level.coins[i] = Trigger("Coin" + i, root.transform, coins[2 * i], coins[2 * i + 1]);
+            level.coins[i] = SceneKit.Box("Coin" + i, root.transform, coins[2 * i], coins[2 * i + 1], 1, 1, true);
         level.obstacles = new GameObject[rocks.Length / 2];
         for (int i = 0; i < level.obstacles.Length; i++)
-            level.obstacles[i] = Trigger("Rock", root.transform, rocks[2 * i], rocks[2 * i + 1]);
+            level.obstacles[i] = SceneKit.Box("Rock", root.transform, rocks[2 * i], rocks[2 * i + 1], 1, 1, true);
         GameObject path = SceneKit.Make("Path", root.transform);
         PathCreator creator = path.AddComponent<PathCreator>();
         creator.pathRenderer = path.AddComponent<LineRenderer>();
@@ -52,12 +52,5 @@ public static class LineDragerLevelManagerScene
         creator.endObject = SceneKit.Sprite("PathEnd", root.transform, 7, 0).transform;
         level.creator = creator;
         return level;
-    }
-
-    private static GameObject Trigger(string name, Transform parent, float x, float y)
-    {
-        GameObject go = SceneKit.Clickable(name, parent, x, y);
-        go.GetComponent<BoxCollider2D>().isTrigger = true;
-        return go;
     }
 }

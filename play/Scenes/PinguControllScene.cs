@@ -42,8 +42,8 @@ public static class PinguControllScene
                 Walrus("morsa" + (i / 2 - 1), floe.transform, x);
         }
         ScrollingWater water = SceneKit.Make("Water").AddComponent<ScrollingWater>();
-        water.waterTop = Wave("WaterTop");
-        water.waterBottom = Wave("WaterBottom");
+        water.waterTop = IceKit.Wave("WaterTop", 1);
+        water.waterBottom = IceKit.Wave("WaterBottom", 1);
         water.instancePosition = SceneKit.Make("WaterTopStart", null, 20, -3.2f);
         water.bottomInstancePosition = SceneKit.Make("WaterBottomStart", null, 20, -4.5f);
         return game;
@@ -57,13 +57,5 @@ public static class PinguControllScene
         MorsaMovement movement = walrus.AddComponent<MorsaMovement>();
         movement.speed = 0.5f;
         movement.points = new[] { SceneKit.Box("pointA", floe, x - 2.5f, -1.5f, 0.2f, 1, true), SceneKit.Box("pointB", floe, x + 2.5f, -1.5f, 0.2f, 1, true) };
-    }
-
-    // A strip of water that drifts left and goes away off screen.
-    private static GameObject Wave(string name)
-    {
-        GameObject wave = SceneKit.Sprite(name);
-        wave.AddComponent<MoveIceLeft>().speed = 1;
-        return Host.Prefab(wave);
     }
 }

@@ -42,8 +42,8 @@ public static class PinguinControllerScene
                 Circle("Circle" + 2 * i, game.platform, (left + right) / 2, "bad_" + (char)('P' + i));
         }
         WaterMoveScript water = SceneKit.Make("Water").AddComponent<WaterMoveScript>();
-        water.waterTop = Wave("WaterTop");
-        water.waterBottom = Wave("WaterBottom");
+        water.waterTop = IceKit.Wave("WaterTop", 2);
+        water.waterBottom = IceKit.Wave("WaterBottom", 2);
         water.instancePosition = SceneKit.Make("WaterTopStart", null, 20, -4.5f);
         water.bottomInstancePosition = SceneKit.Make("WaterBottomStart", null, 20, -5.5f);
         SceneKit.Sprite("Zzz", null, 7, 3).AddComponent<SleepyPingu>().time = 1;
@@ -56,13 +56,5 @@ public static class PinguinControllerScene
         GameObject circle = SceneKit.Make(name, level, x, 1);
         circle.AddComponent<CircleCollider2D>().isTrigger = true;
         SceneKit.Sequence("Letter" + name.Substring(6), circle.transform, x, 1, letter);
-    }
-
-    // A strip of water that drifts left and goes away off screen.
-    private static GameObject Wave(string name)
-    {
-        GameObject wave = SceneKit.Sprite(name);
-        wave.AddComponent<MoveIceLeft>().speed = 2;
-        return Host.Prefab(wave);
     }
 }

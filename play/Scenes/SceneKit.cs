@@ -34,7 +34,7 @@ public static class SceneKit
     // The camera tagged "MainCamera", which Camera.main finds.
     public static Camera MainCamera(float x = 0, float y = 0, float z = 0)
     {
-        GameObject go = Make("Main Camera", null, x, y);
+        GameObject go = Make("Main Camera");
         go.transform.position = new Vector3(x, y, z);
         go.tag = "MainCamera";
         return go.AddComponent<Camera>();
@@ -43,7 +43,7 @@ public static class SceneKit
     // A visible object with a box collider of the given size.
     public static GameObject Box(string name, Transform parent, float x, float y, float width, float height, bool trigger = false)
     {
-        GameObject go = SceneKit.Sprite(name, parent, x, y);
+        GameObject go = Sprite(name, parent, x, y);
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(width, height);
         box.isTrigger = trigger;

@@ -38,10 +38,7 @@ public static class SheepRunScene
         for (int i = 0; i < Items.Length; i++)
         {
             string kind = Items[i] == 's' ? "stone" : Items[i] == 'b' ? "branch" : "coin";
-            GameObject item = SceneKit.Sprite(kind + i, track.transform, 4 + 5 * i, Items[i] == 'b' ? 0.7f : -0.7f);
-            BoxCollider2D box = item.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(1, 0.6f);
-            box.isTrigger = true;
+            SceneKit.Box(kind + i, track.transform, 4 + 5 * i, Items[i] == 'b' ? 0.7f : -0.7f, 1, 0.6f, true);
         }
         DOTweenAnimation run = track.AddComponent<DOTweenAnimation>();
         run.id = "MAIN_MOVE";
