@@ -9,13 +9,7 @@ namespace EduUtils.Common
         /// </summary>
         public static void randomize<T>(ref T[] a)
         {
-            for (int i = a.Length - 1; i > 0; i--)
-            {
-                int j = UnityEngine.Random.Range(0, i + 1);
-                T tmp = a[i];
-                a[i] = a[j];
-                a[j] = tmp;
-            }
+            shuffle(a);
         }
 
         /// <summary>
@@ -23,12 +17,17 @@ namespace EduUtils.Common
         /// </summary>
         public static void randomizeList<T>(ref List<T> l)
         {
-            for (int i = l.Count - 1; i > 0; i--)
+            shuffle(l);
+        }
+
+        static void shuffle<T>(IList<T> items)
+        {
+            for (int i = items.Count - 1; i > 0; i--)
             {
                 int j = UnityEngine.Random.Range(0, i + 1);
-                T tmp = l[i];
-                l[i] = l[j];
-                l[j] = tmp;
+                T tmp = items[i];
+                items[i] = items[j];
+                items[j] = tmp;
             }
         }
 
