@@ -50,7 +50,7 @@ public static class HedgehogSetupScene
         setup.BlackBG = blackBG;
         setup.delay = 1;
         setup.Map = SceneKit.Make("Map").AddComponent<IndexMap>();
-        setup.bar = SceneKit.Sprite("ProgressBar", null, 0, 4.5f).AddComponent<ScalingBar>();
+        setup.bar = SceneKit.Bar();
         setup.SeasonsBg = SceneKit.Sequence("SeasonsBg", null, 0, 0, Seasons);
         setup.SeasonsBg.setCurrentChildIndex(0);
 

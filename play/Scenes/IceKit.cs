@@ -1,11 +1,10 @@
 using DG.Tweening;
-using EduUtils.Visual;
 using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
 /// What the ice and sea scenes (PinguControll, PinguinController, PinguFishing, SkiGame, FishMainScript) share:
-/// bodies, a progress bar and the tween that carries a level.
+/// bodies, drifting water and the tween that carries a level.
 /// </summary>
 public static class IceKit
 {
@@ -22,12 +21,6 @@ public static class IceKit
         GameObject wave = SceneKit.Sprite(name);
         wave.AddComponent<MoveIceLeft>().speed = speed;
         return Host.Prefab(wave);
-    }
-
-    // A bar at the top of the screen that grows with the level's progress.
-    public static ScalingBar Bar()
-    {
-        return SceneKit.Sprite("ProgressBar", null, 0, 4.5f).AddComponent<ScalingBar>();
     }
 
     // The scene's DOTweenAnimation that carries the level by `by` in `duration` seconds and then calls done.

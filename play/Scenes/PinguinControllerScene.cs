@@ -21,7 +21,7 @@ public static class PinguinControllerScene
         game.goodFX = SceneKit.Clip("goodFX");
         game.badFX = SceneKit.Clip("badFX");
         game.RangeVelocity = 6;
-        game.bar = IceKit.Bar();
+        game.bar = SceneKit.Bar();
         game.SplashEffect = SceneKit.Effect("Splash");
         game.whaleColl = SceneKit.Make("Whale", null, -4, -8);
         SceneKit.Sprite("Jaw0", game.whaleColl.transform, -4.5f, -8).transform.rotation = Quaternion.Euler(0, 0, -30);

@@ -50,6 +50,12 @@ public static class SceneKit
         return go;
     }
 
+    // A bar at the top of the screen that grows with the level's progress.
+    public static ScalingBar Bar()
+    {
+        return Sprite("ProgressBar", null, 0, 4.5f).AddComponent<ScalingBar>();
+    }
+
     public static AudioClip Clip(string name)
     {
         return new AudioClip { name = name };

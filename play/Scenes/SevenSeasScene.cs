@@ -1,6 +1,5 @@
 using DG.Tweening;
 using EduUtils.Characters;
-using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>
@@ -32,7 +31,7 @@ public static class SevenSeasScene
         game.goodFX = SceneKit.Clip("goodFX");
         game.badFX = SceneKit.Clip("badFX");
         game.badEffectPrefab = SceneKit.Effect("Splash");
-        game.progressBar = SceneKit.Sprite("ProgressBar", null, 0, 4.5f).AddComponent<ScalingBar>();
+        game.progressBar = SceneKit.Bar();
         GameObject boat = SceneKit.Sprite("Boat", null, -6, 0);
         boat.AddComponent<BoxCollider2D>();
         boat.AddComponent<Rigidbody2D>().isKinematic = true;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using EduUtils.Events;
-using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>
@@ -20,7 +19,7 @@ public static class SheepRunScene
         game.badFX = SceneKit.Clip("badFX");
         game.goodEffectPrefab = SceneKit.Effect("CoinEffect");
         game.badEffectPrefab = SceneKit.Effect("HitEffect");
-        game.bar = SceneKit.Sprite("ProgressBar", null, 0, 4.5f).AddComponent<ScalingBar>();
+        game.bar = SceneKit.Bar();
 
         // Upper collider first, lower second; a jump drops the lower, a slide the upper.
         GameObject sheep = SceneKit.Sprite("Sheep", null, -6, 0);

@@ -21,7 +21,7 @@ public static class SkiGameScene
         game.badFX = SceneKit.Clip("badFX");
         game.goodEffectPrefab = SceneKit.Effect("GoodEffect");
         game.badEffectPrefab = SceneKit.Effect("BadEffect");
-        game.bar = IceKit.Bar();
+        game.bar = SceneKit.Bar();
         GameObject skier = SceneKit.Box("Skier", null, 0, 2, 0.8f, 0.8f);
         IceKit.Body(skier, RigidbodyType2D.Kinematic);
         game.character = skier.AddComponent<SkiMover>();
