@@ -24,9 +24,7 @@ public static class DolphinControllsScene
             {
                 game.speechFX[i * 3 + j] = SceneKit.Clip("row" + i + "column" + j);
                 // Triggers, so the dolphin's body swims over them.
-                GameObject cell = SceneKit.Clickable("Cell" + i + j, null, -3 + j * 3, 3 - i * 3);
-                cell.GetComponent<Collider2D>().isTrigger = true;
-                game.cells[i].elements[j] = cell;
+                game.cells[i].elements[j] = SceneKit.Box("Cell" + i + j, null, -3 + j * 3, 3 - i * 3, 1, 1, true);
             }
         }
         GameObject fish = SceneKit.Clickable("Fish");

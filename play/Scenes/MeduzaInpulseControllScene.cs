@@ -29,9 +29,9 @@ public static class MeduzaInpulseControllScene
         Transform level = game.Levels[0].transform;
         game.player = Player("Meduza", level);
         game.cam = Follower(level, game.player, camera);
-        game.reSpawnPositions = new[] { Trigger<BoxCollider2D>("Checkpoint0", level, -6, 0), Trigger<BoxCollider2D>("Checkpoint1", level, 0, 3) };
-        Trigger<BoxCollider2D>("Tentacle0", level, -6, 3);
-        Trigger<BoxCollider2D>("Tentacle1", level, 3, -3);
+        game.reSpawnPositions = new[] { Trigger("Checkpoint0", level, -6, 0), Trigger("Checkpoint1", level, 0, 3) };
+        Trigger("Tentacle0", level, -6, 3);
+        Trigger("Tentacle1", level, 3, -3);
         game.keys = new[] { -3f, 0, 3 }.Select((x, i) => Key<PolygonCollider2D>("Key" + i, level, x, 0)).ToArray();
         game.endLevelPanel = Panel(level, "", out game.colloredKeys, out game.sortKeys);
         game.cadruKeys = Frames(level, "");
@@ -47,9 +47,9 @@ public static class MeduzaInpulseControllScene
         second.cam = Follower(level2.transform, second.player, camera);
         second.AllSceneObjects = SceneKit.Make("World", level2.transform);
         Transform world = second.AllSceneObjects.transform;
-        second.reSpawnPositions = new[] { Trigger<BoxCollider2D>("Checkpoint2", world, -6, 0), Trigger<BoxCollider2D>("Checkpoint3", world, 2, 0) };
-        Trigger<BoxCollider2D>("Tentacle2", world, 6, 0);
-        Trigger<BoxCollider2D>("Tentacle3", world, -2, 3);
+        second.reSpawnPositions = new[] { Trigger("Checkpoint2", world, -6, 0), Trigger("Checkpoint3", world, 2, 0) };
+        Trigger("Tentacle2", world, 6, 0);
+        Trigger("Tentacle3", world, -2, 3);
         second.keys = new[] { Key<BoxCollider2D>("Key3", level2.transform, -2, 0), Key<BoxCollider2D>("Key4", level2.transform, 2, 0), Key<BoxCollider2D>("Key5", level2.transform, 2, 3) };
         second.endLevelPanel = Panel(level2.transform, "2", out second.colloredKeys, out second.sortKeys);
         second.cadruKeys = Frames(level2.transform, "2");
@@ -81,11 +81,9 @@ public static class MeduzaInpulseControllScene
         return follower;
     }
 
-    private static GameObject Trigger<T>(string name, Transform parent, float x, float y) where T : Collider2D
+    private static GameObject Trigger(string name, Transform parent, float x, float y)
     {
-        GameObject go = SceneKit.Sprite(name, parent, x, y);
-        go.AddComponent<T>().isTrigger = true;
-        return go;
+        return SceneKit.Box(name, parent, x, y, 1, 1, true);
     }
 
     // A key: tens and ones digits, then its picture.

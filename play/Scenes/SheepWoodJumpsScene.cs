@@ -46,8 +46,7 @@ public static class SheepWoodJumpsScene
         CloudSheepJump jumps = SceneKit.Make("Meadow").AddComponent<CloudSheepJump>();
         jumps.Sheeps = new[] { JumpingSheep("WhiteSheep"), JumpingSheep("BlackSheep") };
         jumps.InstancePosition = SceneKit.Make("SheepGate", null, -9, -1.5f).transform;
-        jumps.jumpBarrier = SceneKit.Sprite("Fence", null, -5, -1.5f);
-        jumps.jumpBarrier.AddComponent<BoxCollider2D>().isTrigger = true;
+        jumps.jumpBarrier = SceneKit.Box("Fence", null, -5, -1.5f, 1, 1, true);
         jumps.endJumpPosition = SceneKit.Make("Landing", null, 0, -1.5f).transform;
         jumps.nextPosition = SceneKit.Make("Pasture", null, 4, -1.5f).transform;
         jumps.sheep = game;
