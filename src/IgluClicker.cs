@@ -121,8 +121,9 @@ public class IgluClicker : EduUtils.Interface.MainGameScript
                 {
                     Debug.Log("Good click!");
                     sManager.Play(goodFXClip);
-                    // Hiding the target stops it being filled twice.
+                    // Hiding the target, and ending the brick's clicks, stops either being used twice.
                     target.SetActive(false);
+                    Destroy(currentBrick.GetComponent<MouseEventSystem>());
                     StartCoroutine(doBrickAnim(currentBrick, target, i));
                     // Cleared at once so a second target click during the animation cannot reuse
                     // the same brick.

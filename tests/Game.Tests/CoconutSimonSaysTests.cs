@@ -36,7 +36,7 @@ public class CoconutSimonSaysTests
     public void RepeatingEverySequenceWins()
     {
         var game = (CoconutSimonSays)Program.Start("CoconutSimonSays", 1);
-        int[] lengths = { 2, 2, 3, 3 };
+        int[] lengths = { 2, 2, 3, 3, 3 };
         foreach (int length in lengths)
         {
             List<int> sequence = Watch();
