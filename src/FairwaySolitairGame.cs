@@ -145,6 +145,8 @@ public class FairwaySolitairGame : MainGameScript
     {
         // The card leaves its deck before updateDeck runs, so the deck re-lays out without it.
         targetDeck.allCards.Remove(target);
+        // A played card can't be taken again, on its way to the pile or lying on it.
+        target.collider.enabled = false;
         target.transform.parent = null;
         targetDeck.updateDeck();
         target.transform.DOMove(hand.target.transform.position, 0.5f).SetEase(Ease.Linear);

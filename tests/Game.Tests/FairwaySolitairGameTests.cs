@@ -15,7 +15,7 @@ public class FairwaySolitairGameTests
     private static Card[] OpenCards()
     {
         return Enumerable.Range(0, 3).SelectMany(d => Enumerable.Range(0, 4).Select(c => GameObject.Find("D" + d + "C" + c)))
-            .Where(go => go != null && go.transform.parent.GetComponent<CardDeck>() != null)
+            .Where(go => go != null && go.transform.parent?.GetComponent<CardDeck>() != null)
             .Select(go => go.GetComponent<Card>()).Where(c => !c.cardBack.activeSelf).ToArray();
     }
 
@@ -57,6 +57,23 @@ public class FairwaySolitairGameTests
         }
         Assert.Equal(1, game.dieResult);
         Assert.Equal(2, game.levelIndex);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void ACardOnItsWayToThePileIsNotTakenAgain()
+    {
+        var game = (FairwaySolitairGame)Program.Start("FairwaySolitairGame", 3);
+        Host.Step(0.1f);
+        int current = Draw();
+        Card first = OpenCards().First(c => Math.Abs(Face(c) - current) == 1);
+        Host.Click(first.gameObject);
+        Card second = OpenCards().First(c => Math.Abs(Face(c) - Face(first)) == 1);
+        Host.Click(second.gameObject);
+        // The first card, still flying to the pile, neighbours the second.
+        Host.Click(first.gameObject);
+        Host.Step(0.6f);
+        Assert.Equal(3, game.lifeHUD._currentLifes);
         Assert.Equal(0, Host.Exceptions);
     }
 
