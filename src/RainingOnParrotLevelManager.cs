@@ -119,6 +119,8 @@ public class RainingOnParrotLevelManager : MainGameScript
                 Debug.Log("END GAME BAD");
                 if(currentLevel != null)
                 {
+                    // The lost level's done event must not bring in the level again.
+                    currentLevel.RainingOnParrotLevelDone -= levelDone;
                     Destroy(currentLevel.gameObject);
                     currentLevel = null;
                 }

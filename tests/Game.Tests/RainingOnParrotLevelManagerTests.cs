@@ -44,6 +44,8 @@ public class RainingOnParrotLevelManagerTests
         }
         Assert.Equal(0, game.dieResult);
         Assert.Equal(0, game.currentLevelIndex);
+        // The lost level is gone and no new one comes after it.
+        Assert.Null(GameObject.Find("Parrot"));
         Assert.Equal(0, Host.Exceptions);
     }
 }
