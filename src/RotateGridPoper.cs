@@ -77,9 +77,9 @@ public class RotateGridPoper : MonoBehaviour
             // The list is rebuilt on every tap so the flood fill starts from just the tapped face.
             smileyFacesToRemove = new List<GameObject>();
             CheckNeighbours(target.gameObject);
-            // A group smaller than three is left in place and only gets the parrot's other mouth
-            // frame.
-            if (smileyFacesToRemove.Count >= 3)
+            // A group smaller than three, or of walls (index 0), is left in place and only gets the
+            // parrot's other mouth frame.
+            if (smileyFacesToRemove.Count >= 3 && target.CurrentChildIndex != 0)
             {
                 canClick = false;
                 DoSound?.Invoke(1);

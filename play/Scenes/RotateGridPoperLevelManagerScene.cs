@@ -16,11 +16,12 @@ public static class RotateGridPoperLevelManagerScene
         game.popFX = SceneKit.Clip("popFX");
         game.clickFX = SceneKit.Clip("clickFX");
         game.replayButton = SceneKit.Clickable("Replay", null, 7, -4);
-        // Faces as (row, column, frame): a group of three to pop; then one that needs a turn first.
+        // Faces as (row, column, frame): a group of three to pop; then one that needs a turn first,
+        // under a top row of walls.
         game.levels = new[]
         {
             Level("Level0", new[,] { { 2, 0, 1 }, { 2, 1, 1 }, { 2, 2, 1 }, { 1, 0, 2 }, { 1, 2, 2 } }),
-            Level("Level1", new[,] { { 2, 0, 1 }, { 2, 1, 1 }, { 2, 2, 3 }, { 1, 2, 1 }, { 0, 0, 0 } }),
+            Level("Level1", new[,] { { 2, 0, 1 }, { 2, 1, 1 }, { 2, 2, 3 }, { 1, 2, 1 }, { 0, 0, 0 }, { 0, 1, 0 }, { 0, 2, 0 } }),
         };
         return game;
     }

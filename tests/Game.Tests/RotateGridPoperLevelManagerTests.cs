@@ -13,7 +13,12 @@ public class RotateGridPoperLevelManagerTests
         Host.Click(Player.Find("Face0"));
         Assert.Null(GameObject.Find("Face1"));
         Host.Step(3f);
-        // Level 1: two reds at the bottom and one red up on the right; a pair does not pop.
+        // Level 1: the top row of walls (Face4..Face6) does not pop.
+        Host.Click(Player.Find("Face4"));
+        Assert.Equal("Miss", Player.Shows("ParrotMouth"));
+        Assert.Equal("Wall", Player.Shows("Face6"));
+        Host.Step(0.6f);
+        // Two reds at the bottom and one red up on the right; a pair does not pop.
         Host.Click(Player.Find("Face0"));
         Assert.Equal("Miss", Player.Shows("ParrotMouth"));
         Host.Step(0.6f);
