@@ -67,6 +67,7 @@ public class LineDragerLevelManager : MainGameScript {
         // The old instance is destroyed so only one level is alive and only one LevelDone
         // subscription stays active.
         if (currentLevel != null) {
+            currentLevel.LevelDone -= CurrentLevel_LevelDone;
             Destroy(currentLevel.gameObject);
         }
         currentLevel = Instantiate(levels[currentLevelIndex]);
