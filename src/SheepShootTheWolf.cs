@@ -198,9 +198,9 @@ public class SheepShootTheWolf : MainGameScript
 			}
 			if ((Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)) && hasPosition)
 			{
-				// c1 flips only at the ends of the bar; between 0.1 and 0.9 it keeps its last
-				// value.
-				if (barr[0].transform.localScale.x <= 0.1f)
+				// c1 is true only while the bar is at least 0.9 full, so a draining or refilling bar
+				// blocks the shot.
+				if (barr[0].transform.localScale.x < 0.9f)
 				{
 					c1 = false;
 				}
@@ -241,7 +241,7 @@ public class SheepShootTheWolf : MainGameScript
 			}
 			if ((Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)) && hasPosition)
 			{
-				if (barr[1].transform.localScale.x <= 0.1f)
+				if (barr[1].transform.localScale.x < 0.9f)
 				{
 					c2 = false;
 				}

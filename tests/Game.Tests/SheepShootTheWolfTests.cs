@@ -33,6 +33,29 @@ public class SheepShootTheWolfTests
     }
 
     [Fact]
+    public void AShooterThrowsAgainOnlyWhenItsBarHasReloaded()
+    {
+        Program.Start("SheepShootTheWolf", 1);
+        Host.Step(1);
+        for (int sheep = 0; sheep < 2; sheep++)
+        {
+            // Three presses 0.3 s apart, aimed straight ahead, away from the wolf.
+            Host.Click(Player.Find("Shooter" + sheep));
+            Host.MouseTo(new Vector3(-3, sheep == 0 ? -3 : 3, 0));
+            for (int press = 0; press < 3; press++)
+            {
+                Host.MouseDown();
+                Host.Step(Host.FrameTime);
+                Host.MouseUp();
+                Host.Step(0.3f);
+            }
+            Assert.Single(GameObject.FindGameObjectsWithTag("ac"));
+            Host.Step(1.5f);
+        }
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
     public void AWolfNeverShotStealsTheWholeFlock()
     {
         var game = (SheepShootTheWolf)Program.Start("SheepShootTheWolf", 1);
