@@ -72,6 +72,8 @@ public class WolfRunner : MonoBehaviour
 			base.transform.DOKill(false);
 			Object.Instantiate(wolfEffect, base.transform.position, base.transform.rotation);
 			mainScript.sManager.Play(mainScript.goodFXClip);
+			// A hit during the fade-out drops the earlier fade, so only one restart follows.
+			base.transform.gameObject.GetComponent<SpriteRenderer>().DOKill(false);
 			base.transform.gameObject.GetComponent<SpriteRenderer>().DOFade(0f, 0.5f).SetEase(Ease.Linear)
 				.OnComplete(delegate
 				{
