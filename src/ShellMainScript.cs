@@ -145,12 +145,12 @@ public class ShellMainScript : MainGameScript
 
 
         i = 0;
-        // The int overload of Random.Range excludes its maximum, so the last shell can never be
-        // the bomb.
-        bombIndex = Random.Range(0, shells.Length - 1);
+        // The int overload of Random.Range excludes its maximum, so shells.Length lets every shell,
+        // the last one too, be the bomb.
+        bombIndex = Random.Range(0, shells.Length);
         while (usedPositions.Contains(bombIndex))
         {
-            bombIndex = Random.Range(0, shells.Length - 1);
+            bombIndex = Random.Range(0, shells.Length);
         }
         shells[bombIndex].GetComponent<SpriteRenderer>().sprite = bomb;
         shells[bombIndex].transform.GetChild(0).gameObject.SetActive(false);
@@ -354,6 +354,7 @@ public class ShellMainScript : MainGameScript
         {
             shells[i].transform.position = shellsInitialPositions[i];
             shells[i].GetComponent<CircleCollider2D>().enabled = true;
+            shells[i].GetComponent<SpriteRenderer>().DOFade(1f, 0);
         }
         Invoke("DoStart", 1.5f);
     }

@@ -29,6 +29,8 @@ public class ShellMainScriptTests
         Host.Step(1f);
         for (int word = 0; word < 3; word++)
         {
+            // Shells collected in the word before show again.
+            Assert.All(Enumerable.Range(0, 8), i => Assert.Equal(1f, Player.Find("Shell" + i).GetComponent<SpriteRenderer>().color.a));
             string[] letters = Letters();
             foreach (char letter in Player.Shows("Objects"))
                 Touch(-7 + 2 * System.Array.IndexOf(letters, letter.ToString()));
@@ -36,6 +38,15 @@ public class ShellMainScriptTests
         }
         Assert.Equal(1, game.dieResult);
         Assert.Equal(3, game.lifeHUD._currentLifes);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void TheLastShellCanBeTheBomb()
+    {
+        Program.Start("ShellMainScript", 9);
+        Host.Step(1f);
+        Assert.Null(Letters()[7]);
         Assert.Equal(0, Host.Exceptions);
     }
 
