@@ -61,4 +61,21 @@ public class HedgehogPlatformerTests
         Assert.Equal(0, game.dieResult);
         Assert.Equal(0, Host.Exceptions);
     }
+
+    [Fact]
+    public void WalkingOffALedgeGivesNoJumpInTheAir()
+    {
+        HedgehogPlatformer game = Begin(1);
+        GameObject hedgehog = Player.Find("Hedgehog");
+        RunnerPlayer.Tap(KeyCode.RightArrow, 0.1f);
+        RunnerPlayer.Until(() => hedgehog.transform.position.x >= Edge("Spike1", -1) - 2);
+        RunnerPlayer.Tap(null);
+        // No jump at the end of the first platform: he drops off it, and Jump while falling does nothing.
+        RunnerPlayer.Until(() => hedgehog.transform.position.y < -1.6f);
+        RunnerPlayer.Tap(null);
+        RunnerPlayer.Until(() => !hedgehog.activeSelf);
+        Assert.True(hedgehog.transform.position.x < Edge("Platform2", -1), "jumped out of the gap");
+        Assert.Equal(2, game.lifeHUD._currentLifes);
+        Assert.Equal(0, Host.Exceptions);
+    }
 }

@@ -6,8 +6,8 @@ using EduUtils.Visual;
 namespace UnityStandardAssets._2D
 {
     /// <summary>
-    /// Hedgehog movement. m_Grounded is cleared only by a jump and is set again only when a
-    /// collider tagged "ground" is entered.
+    /// Hedgehog movement. m_Grounded is cleared by a jump or on leaving a collider tagged "ground"
+    /// and is set again only when such a collider is entered.
     /// </summary>
     public class PlatformerCharacter2D : MonoBehaviour
     {
@@ -70,6 +70,13 @@ namespace UnityStandardAssets._2D
                     }                   
                 }
             }
+        }
+
+        // Walking off a ledge leaves the ground too, so no jump starts in mid-air.
+        private void OnCollisionExit2D(Collision2D other)
+        {
+            if (other.collider.tag == "ground")
+                m_Grounded = false;
         }
 
 
