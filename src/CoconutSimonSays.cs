@@ -168,12 +168,13 @@ public class CoconutSimonSays : MainGameScript
         {
             badCoconuts = new List<Coconut>();
             // The first call raises this to 1. Example with stepDificultyAfter 3: rounds 1 and 2
-            // play at the start count, then it resets to 1 and the count goes up.
+            // play at the start count, then it resets to 0 and the count goes up, so each later
+            // count plays 3 rounds.
             currentQuestionIndex++;
 
             if (currentQuestionIndex >= stepDificultyAfter)
             {
-                currentQuestionIndex = 1;
+                currentQuestionIndex = 0;
                 currentCount++;
                 if (currentCount > maxDificulty)
                 {
@@ -195,8 +196,7 @@ public class CoconutSimonSays : MainGameScript
     private void playAnimation()
     {
         StartCoroutine(knockOnCoconuts(questions));
-        // canClick is not cleared here, so on a replay the old input stays accepted while the
-        // birds play.
+        canClick = false;
         canAskNext = false;
         replayButton.SetActive(false);
         clickIndex = 0;
