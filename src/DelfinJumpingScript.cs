@@ -69,6 +69,9 @@ public class DelfinJumpingScript : MonoBehaviour {
 			transform.GetChild(1).gameObject.SetActive(true);
 			transform.DOJump(JumpPosition.position, JumpPower, 0, Duration).SetEase(Ease.Linear).OnComplete(() =>
 			{
+				// The nose-down turn started in the circle may still be running; it is stopped so the
+				// dolphin swims back upright.
+				transform.DOKill();
 				transform.rotation = Quaternion.identity;
 				transform.position = DelfinInstancePosition;
 				transform.GetChild(0).gameObject.SetActive(true);

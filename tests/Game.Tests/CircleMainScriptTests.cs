@@ -39,6 +39,21 @@ public class CircleMainScriptTests
     }
 
     [Fact]
+    public void TheDolphinSwimsBackUprightAfterAJump()
+    {
+        Program.Start("CircleMainScript", 2);
+        Transform circle = Player.Find("CircleNumber").transform;
+        Transform dolphin = Player.Find("Delfin").transform;
+        RunnerPlayer.Until(() => circle.position.x <= 2.4f);
+        RunnerPlayer.Tap(null);
+        Host.Step(3f);
+        Assert.Equal(new Vector3(-2, -2.5f, 0), dolphin.position);
+        Assert.Equal("Swim", Player.Shows("Delfin"));
+        Assert.Equal(0f, dolphin.eulerAngles.z);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
     public void JumpingThroughTheLimitsLoses()
     {
         CircleMainScript game = Play(2, (n, min, max) => n == min || n == max);
