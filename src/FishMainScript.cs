@@ -234,9 +234,8 @@ public class FishMainScript : MainGameScript {
                 {
                     do
                     {
-                        // childCount - 1 as an exclusive bound leaves the last pattern child never
-                        // chosen.
-                        bIndex = Random.Range(0, badShape.transform.childCount - 1);
+                        // The int range excludes childCount, so any pattern child can be chosen.
+                        bIndex = Random.Range(0, badShape.transform.childCount);
                     } while (bIndex == gIndex);
                     
                 }
@@ -262,7 +261,7 @@ public class FishMainScript : MainGameScript {
                     {
                         // Rolled once per round and kept distinct from bIndex so the good pattern
                         // differs from the odd one.
-                        gIndex = Random.Range(0, goodShape.transform.childCount - 1);
+                        gIndex = Random.Range(0, goodShape.transform.childCount);
                     } while (gIndex == bIndex);
                     
                 }
