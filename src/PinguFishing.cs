@@ -238,10 +238,10 @@ public class PinguFishing : MainGameScript
 
     private void PutFishInBag()
     {
-        fishCollected += collectedFish.Count;
-
         foreach (var fish in collectedFish)
         {
+            // Counted one by one, so each fish of a trip gets its own height in the basket.
+            fishCollected++;
             fish.transform.parent = basket;
 
             fish.transform.localPosition = new Vector3(0f, fish.transform.localPosition.y, 0f);
