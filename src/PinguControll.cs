@@ -77,11 +77,12 @@ public class PinguControll : MainGameScript
 			// The bar target is raised at once, not when the tween completes, so fish collected
 			// quickly stack their shares correctly.
 			barScaleIndex += scaleValue;
+			float barTarget = barScaleIndex;
 			progressBar.transform.DOScaleY(barScaleIndex, .5f).SetEase(Ease.Linear).OnComplete(() => 
 			{
-				// This is checked only when the tween completes, so the game ends half a second
-				// after the last fish.
-				if(barScaleIndex >= 1)
+				// This is checked only when the tween completes, against this fish's own target, so
+				// the game ends half a second after the last fish.
+				if(barTarget >= 1)
 				{
 					Debug.Log("END GAME GOOD");
 					canClick = false;
