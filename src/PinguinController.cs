@@ -261,8 +261,13 @@ public class PinguinController : MainGameScript
         head.transform.position = pos;
         body.setCurrentChildIndex(0);
 
-        canClick = true;
-        downClick = true;
+        // A fall into the water during the duck makes the body static until the whale reset is
+        // done; input then comes back on landing, not here.
+        if (GetComponent<Rigidbody2D>().bodyType != RigidbodyType2D.Static)
+        {
+            canClick = true;
+            downClick = true;
+        }
     }
 
     void RessetGame()
