@@ -159,12 +159,12 @@ public class SheepRun : MainGameScript
 	}
 
 	/// <summary>
-	/// Jumping disables the lower collider; canPress stays true here, unlike the slide.
+	/// Jumping disables the lower collider; as with the slide, input stays locked until the move ends.
 	/// </summary>
 	private void UpClick()
 	{
 		lowerCollider.enabled = false;
-		canPress = true;
+		canPress = false;
 		sheep.Play("jumping_sheep", 0);
 	}
 
