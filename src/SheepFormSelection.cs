@@ -604,9 +604,8 @@ public class SheepFormSelection : MainGameScript
         int circleBad = 0;
         do
         {
-            // Random.Range with int arguments excludes the max, so this picks 0..2 and never
-            // circle 3.
-            circleBad = Random.Range(0, circles.Length - 1);
+            // Random.Range with int arguments excludes the max, so this picks any circle 0..3.
+            circleBad = Random.Range(0, circles.Length);
         } while (circleBad == goodCircleIndex);
 
         //Aici facem sa aducem obiectele la pozitii
@@ -730,7 +729,7 @@ public class SheepFormSelection : MainGameScript
         int circleRndBad;
         do
         {
-            circleRndBad = Random.Range(0, circles.Length - 1);
+            circleRndBad = Random.Range(0, circles.Length);
         } while (circleRndBad == goodCircleIndex);
 
         //aici o sa facem initializarea pentru a obtine formele gresite
