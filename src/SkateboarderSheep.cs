@@ -276,8 +276,8 @@ public class SkateboarderSheep : MainGameScript
     }
 
     /// <summary>
-    /// Increases the swing; only from flat (angle 0) does it start the skating loop, otherwise the
-    /// running loop picks up the new angle on its next swing.
+    /// Increases the swing; only from flat (angle 0) with no swing running does it start the
+    /// skating loop, otherwise the running loop picks up the new angle on its next swing.
     /// </summary>
     void PushSheep()
     {
@@ -286,7 +286,11 @@ public class SkateboarderSheep : MainGameScript
         {
             //oaia e in plan, o impingem de jos
             sheepAngle += angleIncreaseAmount;
-            StartSkatebording();
+            // A stop still pending means the last swing is running: it goes on instead of stopping.
+            if (stopSheepMovement)
+                stopSheepMovement = false;
+            else
+                StartSkatebording();
         }
         else if (sheepAngle < 0)
         {
@@ -357,10 +361,10 @@ public class SkateboarderSheep : MainGameScript
                 sheepAngle = 89f;//bam, nu merg mai in sus ca s-ar sparge
                 return;
             }
-            // Exact equality with 0 only holds when every step to this point used the same
-            // angleIncreaseAmount and no clamp to 89 happened in between.
-            if (sheepAngle == 0)
+            // A step past 0 (after a clamp to 89 the steps no longer land on 0) also stops.
+            if (sheepAngle >= 0)
             {
+                sheepAngle = 0;
                 //pun obersvatie pentru urmatoarea actiune
                 stopSheepMovement = true;
                 return;
@@ -377,8 +381,9 @@ public class SkateboarderSheep : MainGameScript
                 return;
             }
 
-            if (sheepAngle == 0)
+            if (sheepAngle <= 0)
             {
+                sheepAngle = 0;
                 //pun obersvatie pentru urmatoarea actiune
                 stopSheepMovement = true;
                 return;
