@@ -178,6 +178,7 @@ public class CloudSheepJump : MonoBehaviour
             otherSheepindex = alterSheepRandom.getRandom(false);
         }
         while (usedSheepindex.Contains(otherSheepindex));
+        lastSheepindex = otherSheepindex;
     }
 
     public IEnumerator SpawnAlterSheep()
@@ -188,8 +189,7 @@ public class CloudSheepJump : MonoBehaviour
             int kind;
             if (i >= switchIndex)
             {
-                // The last sheep uses lastSheepindex, which is never assigned here and so stays 0
-                // unless set elsewhere.
+                // The last sheep uses lastSheepindex, which GetNumbers sets to the second kind.
                 kind = i == MaxSheepIndex - 1 ? lastSheepindex : otherSheepindex;
             }
             else
