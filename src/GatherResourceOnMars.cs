@@ -122,6 +122,12 @@ public class GatherResourceOnMars : MainGameScript
         {
             goodRobotDieing.GetComponent<MouseEventSystem>().MouseEvent -= GoodRobotClicked;
             goodRobots.Remove(goodRobotDieing);
+            // A held robot that dies frees the selection, so another robot can be picked.
+            if (goodRobotDieing == currentGoodRobotClicked)
+            {
+                currentGoodRobotClicked = null;
+                canGoodRobotBeClicked = true;
+            }
         }
     }
 

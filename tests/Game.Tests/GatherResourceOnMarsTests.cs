@@ -46,6 +46,28 @@ public class GatherResourceOnMarsTests
     }
 
     [Fact]
+    public void ARobotLostWhilePickedLeavesTheOthersFreeToPick()
+    {
+        Begin(3);
+        Host.Step(10.2f);
+        // Sent to the far mountain, the first robot crosses the road as the first bad robot comes.
+        GameObject first = Player.Find("GoodRobot");
+        Host.Click(first);
+        Host.Click(Player.Find("Mountain2"));
+        Host.Step(0.4f);
+        // Picked again on its way, it meets the bad robot, and both are destroyed.
+        Host.Click(first);
+        Host.Step(0.8f);
+        Assert.True(first == null);
+        // The robot the factory parked meanwhile can still be picked and sent to mine.
+        Host.Click(Player.Find("GoodRobot(Clone)"));
+        Host.Click(Player.Find("Mountain0"));
+        Host.Step(6f);
+        Assert.Equal(0.75f, Bar("FactoryBar0"));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
     public void FiveBadRobotsReachingTheRobotFactoryLose()
     {
         GatherResourceOnMars game = Begin(2);
