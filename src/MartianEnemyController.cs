@@ -10,6 +10,11 @@ public class MartianEnemyController:MonoBehaviour
     public Transform lifeBarTransform;
     public ParticleSystemCleaner explodeEffectPrefab;
     public float damageReduction = 1f;
+    /// <summary>
+    /// Set once the enemy is killed or has reached the city, so it is counted off only once.
+    /// </summary>
+    [HideInInspector]
+    public bool isDead;
 
     private MartianTowerDefense mainScript;
     
@@ -20,7 +25,7 @@ public class MartianEnemyController:MonoBehaviour
 
     public void TakeDamage(float damage)
     {
-        if (mainScript.isGameOver) return;
+        if (mainScript.isGameOver || isDead) return;
 
         float currentScaleX = lifeBarTransform.localScale.x;
         // damageReduction scales every hit, so at 0.4 a 0.1 shot adds only 0.04 to the bar.
@@ -29,6 +34,7 @@ public class MartianEnemyController:MonoBehaviour
         if (currentScaleX >= 1f)
         {
             //Destroy me!
+            isDead = true;
             transform.DOKill();
             // WaitForEnemiesToDie ends the round when this count reaches zero.
             mainScript.countEnemies--;

@@ -176,14 +176,15 @@ public class MartianTowerDefense : MainGameScript
                 CanPutTower(9,13);
             }
 
-            StartCoroutine(SpawnEnemies());
-            // The round ends only once every spawned enemy has died or reached the city.
-            StartCoroutine(WaitForEnemiesToDie());            
+            Coroutine spawning = StartCoroutine(SpawnEnemies());
+            // The round ends only once every enemy has been spawned and has died or reached the city.
+            StartCoroutine(WaitForEnemiesToDie(spawning));
         }
     }
 
-    IEnumerator WaitForEnemiesToDie()
+    IEnumerator WaitForEnemiesToDie(Coroutine spawning)
     {
+        yield return spawning;
         while (countEnemies > 0)
         {
             yield return new WaitForEndOfFrame();
@@ -248,6 +249,8 @@ public class MartianTowerDefense : MainGameScript
         //If the game is here then it is not over. There are still a chance to win by killing all the enemies
 
         newEnemy.transform.parent = null;
+        // A bullet landing later in this frame must not count this enemy again.
+        newEnemy.GetComponent<MartianEnemyController>().isDead = true;
         Instantiate(cityExplodeEffectPrefab, newEnemy.transform.position, Quaternion.identity);
         Destroy(newEnemy);
         countEnemies--;
@@ -320,11 +323,14 @@ public class MartianTowerDefense : MainGameScript
     /// Temporarily marks (x,y) occupied, then greedily walks from the enemy start towards the city,
     /// preferring vertical moves towards the city row, then sideways towards cityEndX, then
     /// backward. Cells already on the path are never revisited, so the walk ends at the city or at
-    /// a dead end. The new path is kept in enemyPath and enemyPathObjects either way.
+    /// a dead end. The new path is kept in enemyPath and enemyPathObjects only if it reaches the
+    /// city; otherwise the path of the towers already standing stays.
     /// </summary>
     bool CanPutTower(int x, int y)
     {
         grid[x][y].GetComponent<CellController>().isOccupied = true;
+        List<Point> lastPath = enemyPath;
+        List<GameObject> lastPathObjects = enemyPathObjects;
         enemyPath = new List<Point>();
         enemyPathObjects = new List<GameObject>();
         Point start;
@@ -481,15 +487,16 @@ public class MartianTowerDefense : MainGameScript
                     }
                 }
             }
-            //Right priority
+            //Sideways priority: right when left of the city, left when right of it
             else if (start.y == cityEndY)
             {
+                int side = start.x < cityEndX ? 1 : -1;
                 bool foundRightInfrontOfMe = false;
-                if (start.x + 1 < grid.Length && !grid[start.x + 1][start.y].GetComponent<CellController>().isOccupied
-                                              && !enemyPathObjects.Contains(grid[start.x + 1][start.y]))
+                if (start.x + side >= 0 && start.x + side < grid.Length && !grid[start.x + side][start.y].GetComponent<CellController>().isOccupied
+                                              && !enemyPathObjects.Contains(grid[start.x + side][start.y]))
                 {
                     foundRightInfrontOfMe = true;
-                    next.x = start.x + 1;
+                    next.x = start.x + side;
                 }
 
                 if (!foundRightInfrontOfMe)
@@ -514,10 +521,10 @@ public class MartianTowerDefense : MainGameScript
                             next.y = start.y - 1;
                         }
 
-                        if (!foundNegY && start.x-1 >= 0 && !grid[start.x-1][start.y].GetComponent<CellController>().isOccupied
-                                                         && !enemyPathObjects.Contains(grid[start.x-1][start.y]))
+                        if (!foundNegY && start.x-side >= 0 && start.x-side < grid.Length && !grid[start.x-side][start.y].GetComponent<CellController>().isOccupied
+                                                         && !enemyPathObjects.Contains(grid[start.x-side][start.y]))
                         {
-                            next.x = start.x-1;
+                            next.x = start.x-side;
                         }
                     }
                 }
@@ -538,7 +545,13 @@ public class MartianTowerDefense : MainGameScript
         // Clear the trial mark; the caller sets it for real only after accepting the placement.
         grid[x][y].GetComponent<CellController>().isOccupied = false;
         // Success means the last cell reached is the city.
-        return (enemyPath[enemyPath.Count - 1].x == cityEndX && enemyPath[enemyPath.Count - 1].y == cityEndY);
+        bool reachesCity = (enemyPath[enemyPath.Count - 1].x == cityEndX && enemyPath[enemyPath.Count - 1].y == cityEndY);
+        if (!reachesCity)
+        {
+            enemyPath = lastPath;
+            enemyPathObjects = lastPathObjects;
+        }
+        return reachesCity;
     }
 
     /// <summary>

@@ -53,15 +53,16 @@ public class TowerController:MonoBehaviour
         if (enemyToShoot != null)
         {
             bullet = Instantiate(bulletPrefab, thisTransform.position, Quaternion.identity);
+            GameObject target = enemyToShoot;
             // The bullet flies to where the enemy was when fired; damage applies on arrival
             // regardless of where the enemy has moved.
             bullet.transform.DOMove(enemyToShoot.transform.position, bulletMoveSpeed)
                 .SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {
-                    // The lambda reads the field, so a later shot from this tower can change the
-                    // target hit here.
-                    DamageTheEnemy(enemyToShoot, bullet);
+                    // The lambda keeps the enemy this bullet was fired at, whatever a later shot
+                    // from this tower aims at.
+                    DamageTheEnemy(target, bullet);
                 });
         }
     }
