@@ -10,13 +10,19 @@ public class MartianTowerDefenseTests
         return game;
     }
 
-    private static void Round(params string[] buys)
+    // Each pair is a tower to buy and the cell to put it on.
+    private static void Buy(params string[] buys)
     {
         for (int i = 0; i < buys.Length; i += 2)
         {
             Host.Click(Player.Find(buys[i]));
             Host.Click(Player.Find(buys[i + 1]));
         }
+    }
+
+    private static void Round(params string[] buys)
+    {
+        Buy(buys);
         Host.Click(Player.Find("StartButton"));
         Host.Step(12f);
     }
@@ -49,11 +55,7 @@ public class MartianTowerDefenseTests
     // bar is emptied): by then no enemy of the wave may be left on the field, nor come after.
     private static void RoundEndsWithTheFieldClear(params string[] buys)
     {
-        for (int i = 0; i < buys.Length; i += 2)
-        {
-            Host.Click(Player.Find(buys[i]));
-            Host.Click(Player.Find(buys[i + 1]));
-        }
+        Buy(buys);
         Host.Click(Player.Find("StartButton"));
         Transform budget = Player.Find("ResourceBar").transform;
         for (int i = 0; i < 1000 && budget.localScale.y > 0; i++)
@@ -82,8 +84,7 @@ public class MartianTowerDefenseTests
     {
         MartianTowerDefense game = Begin(4);
         // Two towers bought half a second apart fire in step, so two bullets hit an enemy at once.
-        Host.Click(Player.Find("soldier1"));
-        Host.Click(Player.Find("Cell_3_7"));
+        Buy("soldier1", "Cell_3_7");
         Host.Step(0.42f);
         RoundEndsWithTheFieldClear("soldier1", "Cell_3_5", "soldier1", "Cell_0_13");
         RoundEndsWithTheFieldClear("soldier1", "Cell_1_13");
@@ -95,13 +96,8 @@ public class MartianTowerDefenseTests
     public void ARefusedTowerLeavesTheEnemiesTheirWayToTheCity()
     {
         MartianTowerDefense game = Begin(5);
-        Host.Click(Player.Find("soldier1"));
-        Host.Click(Player.Find("Cell_0_7"));
-        Host.Click(Player.Find("soldier1"));
-        Host.Click(Player.Find("Cell_0_5"));
         // A third tower in front of the start would wall it in: refused, it stays on the pointer.
-        Host.Click(Player.Find("soldier1"));
-        Host.Click(Player.Find("Cell_1_6"));
+        Buy("soldier1", "Cell_0_7", "soldier1", "Cell_0_5", "soldier1", "Cell_1_6");
         Assert.Equal(0, Player.Find("Cell_1_6").transform.childCount);
         Host.Click(Player.Find("StartButton"));
         // Ten cells at half a second each: in three seconds no enemy can have reached the city.
