@@ -7,13 +7,13 @@ namespace EduUtils.Visual
     /// </summary>
     public class ScalingBar : MonoBehaviour
     {
-        float value;
+        float percent;
         float initialScaleX;
         bool hasInitialScale;
 
         public float precentage
         {
-            get { return value; }
+            get { return percent; }
             set
             {
                 if (!hasInitialScale)
@@ -21,9 +21,9 @@ namespace EduUtils.Visual
                     initialScaleX = transform.localScale.x;
                     hasInitialScale = true;
                 }
-                this.value = Mathf.Clamp(value, 0, 100);
+                percent = Mathf.Clamp(value, 0, 100);
                 Vector3 scale = transform.localScale;
-                scale.x = initialScaleX * this.value / 100;
+                scale.x = initialScaleX * percent / 100;
                 transform.localScale = scale;
             }
         }
