@@ -49,8 +49,8 @@ namespace UnityStandardAssets._2D
                 // shows it as taken. The checkpoint object needs a SpriteRenderer.
                 other.enabled = false;
 
-                var mSpriteRendDis = other.gameObject.GetComponent<SpriteRenderer>();
-                mSpriteRendDis.color = new Color(mSpriteRendDis.color.r, mSpriteRendDis.color.g, mSpriteRendDis.color.b, 0.5f);
+                var checkpointRenderer = other.gameObject.GetComponent<SpriteRenderer>();
+                checkpointRenderer.color = new Color(checkpointRenderer.color.r, checkpointRenderer.color.g, checkpointRenderer.color.b, 0.5f);
                 mainScript.ActivateNewCheckpoint();
             }
             else
