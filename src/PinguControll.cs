@@ -25,8 +25,8 @@ public class PinguControll : MainGameScript
 	private Animator getPiciorAnim, getArmAnim;
 	[Range(1f, 30f)]
 	public float RangeVelocity;
-	private float barScaleIndex;
-	private float scaleValue;
+	private float barScale;
+	private float scalePerFish;
     private bool canClick = true;
 	private bool leftClick = true;
 	private bool rightClick = true;
@@ -41,7 +41,7 @@ public class PinguControll : MainGameScript
 		badFXClip = sManager.addSound(badFX, "SFX");
 		// Each fish adds an equal share of the bar, so with 4 fishes the bar grows by 0.25 per
 		// fish and reaches 1 after all four. An empty fishes array would divide by zero.
-		scaleValue = 1f / fishes.Length;
+		scalePerFish = 1f / fishes.Length;
 		// pinguBody indices are fixed by order: 0 and 4 swap between jump and standing poses, 1 is
 		// the arm, 2 and 3 are rotated during a jump. The array needs at least five entries.
 		getArmAnim = pinguBody[1].GetComponent<Animator>();
@@ -76,9 +76,9 @@ public class PinguControll : MainGameScript
 		{ 
 			// The bar target is raised at once, not when the tween completes, so fish collected
 			// quickly stack their shares correctly.
-			barScaleIndex += scaleValue;
-			float barTarget = barScaleIndex;
-			progressBar.transform.DOScaleY(barScaleIndex, .5f).SetEase(Ease.Linear).OnComplete(() => 
+			barScale += scalePerFish;
+			float barTarget = barScale;
+			progressBar.transform.DOScaleY(barScale, .5f).SetEase(Ease.Linear).OnComplete(() => 
 			{
 				// This is checked only when the tween completes, against this fish's own target, so
 				// the game ends half a second after the last fish.
@@ -126,12 +126,12 @@ public class PinguControll : MainGameScript
 		{
 			pinguBody[0].SetActive(true);
 			pinguBody[4].SetActive(false);
-			this.canClick = false;
+			canClick = false;
 			getArmAnim.enabled = false;
 			getPiciorAnim.enabled = false;
 			// The collider stays off for one second so the jump clears the floe it started from
 			// instead of landing on it again.
-			this.GetComponent<BoxCollider2D>().enabled = false;
+			GetComponent<BoxCollider2D>().enabled = false;
 			StartCoroutine(TurnOnCollider());
 			// The limb tilt is mirrored to match the facing direction set by the flipX of the left
 			// and right moves.
@@ -193,6 +193,6 @@ public class PinguControll : MainGameScript
 	IEnumerator TurnOnCollider()
 	{
 		yield return new WaitForSeconds(1f);
-		this.GetComponent<BoxCollider2D>().enabled = true;
+		GetComponent<BoxCollider2D>().enabled = true;
 	}
 }
