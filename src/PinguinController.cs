@@ -54,7 +54,7 @@ public class PinguinController : MainGameScript
         goodFXClip = sManager.addSound(goodFX, "SFX");
         badFXClip = sManager.addSound(badFX, "SFX");
 
-        pinguPosition = this.transform.position;
+        pinguPosition = transform.position;
 
         // Solid collisions (ice, water) and triggers (letter circles) go to separate handlers.
         gameObject.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += OnAce;
@@ -133,7 +133,7 @@ public class PinguinController : MainGameScript
 
             // A static body keeps the penguin in place while the whale sequence plays; RessetGame
             // sets it back to Dynamic.
-            this.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
 
             sManager.Play(badFXClip);
 
@@ -188,7 +188,7 @@ public class PinguinController : MainGameScript
 
         // Jumping is held down, so the velocity is set again every frame until the penguin reaches
         // y >= 0.
-        if (this.transform.position.y >= 0f)
+        if (transform.position.y >= 0f)
         {
             canClick = false;
         }
@@ -219,12 +219,12 @@ public class PinguinController : MainGameScript
 
         whaleColl.transform.DOMoveY(whalePos, 0.3f).SetEase(Ease.Linear).OnComplete(delegate
         {
-            Instantiate(SplashEffect, this.transform.position, Quaternion.identity);
+            Instantiate(SplashEffect, transform.position, Quaternion.identity);
 
             // The penguin's first two children are hidden while it is "eaten" and shown again in
             // RessetGame.
-            this.transform.GetChild(0).gameObject.SetActive(false);
-            this.transform.GetChild(1).gameObject.SetActive(false);
+            transform.GetChild(0).gameObject.SetActive(false);
+            transform.GetChild(1).gameObject.SetActive(false);
                 
             whaleColl.transform.GetChild(0).transform.DOLocalRotate(Vector3.zero, 0.2f).SetEase(Ease.Linear);
             whaleColl.transform.GetChild(1).transform.DOLocalRotate(Vector3.zero, 0.2f).SetEase(Ease.Linear);
@@ -279,20 +279,20 @@ public class PinguinController : MainGameScript
 
             whiteBG.GetComponent<SpriteRenderer>().DOFade(0, 0.4f).OnComplete(delegate 
             {
-                this.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+                GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             });
 
             platform.GetComponent<DOTweenAnimation>().DOPlay();
 
-            this.transform.position = pinguPosition;
+            transform.position = pinguPosition;
 
             // The whale children get back the ±30° pose that was tweened to zero during the
             // sequence.
             whaleColl.transform.GetChild(0).transform.rotation = Quaternion.Euler(0, 0, -30);
             whaleColl.transform.GetChild(1).transform.rotation = Quaternion.Euler(0, 0, 30);
 
-            this.transform.GetChild(0).gameObject.SetActive(true);
-            this.transform.GetChild(1).gameObject.SetActive(true);
+            transform.GetChild(0).gameObject.SetActive(true);
+            transform.GetChild(1).gameObject.SetActive(true);
 
             body.setCurrentChildIndex(0);
         });
