@@ -171,8 +171,8 @@ public class PinguFishing : MainGameScript
     {
         spawnedFish = new List<GameObject>();
 
-        int leftIndex;
-        int rightIndex;
+        int startIndex;
+        int endIndex;
 
         // Spawn points are used in pairs, so the array needs an even length; an odd length would
         // index past its end at i + 1.
@@ -182,17 +182,17 @@ public class PinguFishing : MainGameScript
             // way.
             if (Random.value <= 0.5f)
             {
-                leftIndex = i;
-                rightIndex = i + 1;
+                startIndex = i;
+                endIndex = i + 1;
             }
             else
             {
-                leftIndex = i + 1;
-                rightIndex = i;
+                startIndex = i + 1;
+                endIndex = i;
             }
 
-            var fish = Instantiate(fishPrefab, spawnPoints[leftIndex].position, Quaternion.identity);
-            fish.GetComponent<FishController>().FishInit(spawnPoints[leftIndex].position.x, spawnPoints[rightIndex].position.x, 2f, 5f);
+            var fish = Instantiate(fishPrefab, spawnPoints[startIndex].position, Quaternion.identity);
+            fish.GetComponent<FishController>().FishInit(spawnPoints[startIndex].position.x, spawnPoints[endIndex].position.x, 2f, 5f);
             spawnedFish.Add(fish);
         }
     }
