@@ -68,12 +68,12 @@ public class IgluClicker : EduUtils.Interface.MainGameScript
         {
             IgluBrick brick = igluBricks[i];
             brick.image.activateImage(randomPairs[i]);
-            brick.gameObject.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(doBrickClick);
+            brick.gameObject.AddComponent<MouseEventSystem>().MouseEvent += doBrickClick;
         }
 
         foreach (GameObject go in clickTargets)
         {
-            go.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(doTargetClick);
+            go.AddComponent<MouseEventSystem>().MouseEvent += doTargetClick;
         }
     }
 
@@ -156,7 +156,7 @@ public class IgluClicker : EduUtils.Interface.MainGameScript
         brick.transform.DOMove(target.transform.position, 0.5f).SetEase(Ease.Linear);
         brick.transform.DOScale(new Vector3(0.5f, 0.5f, 0.5f), 0.5f);
         yield return new WaitForSeconds(0.4f);
-        Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity).ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(goodEffectDone);
+        Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity).ParticleSystemDone += goodEffectDone;
         yield return new WaitForSeconds(0.2f);
         igluBiultBricks[clickedIndex].SetActive(true);
         igluBiultBricks[clickedIndex].GetComponentInChildren<IgluImage>().activateImage(brick.image.CurrentPair);

@@ -17,7 +17,7 @@ public class MorsaMovement : MonoBehaviour
     void Start()
     {
         // Trigger events from pointA and pointB objects drive the turning.
-        gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += new ColliderEventSystem.ColliderDelegate(ReturnMorse);
+        gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += ReturnMorse;
     }
 
     void ReturnMorse(ColliderEventSystem eventTarget, Collider2D other)
