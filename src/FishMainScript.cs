@@ -33,7 +33,7 @@ public class FishMainScript : MainGameScript {
     private Randomizer badShapeRandom;
     private Randomizer collorRandom;
     private Randomizer shapeChildRandom;
-    private Randomizer getAnModRandom;
+    private Randomizer modRandom;
 
     public GameObject lightOB;
     Vector3 mousePosition;
@@ -82,13 +82,13 @@ public class FishMainScript : MainGameScript {
         shapeRandom = new Randomizer(0, 2, true);
         badShapeRandom = new Randomizer(0, 2, true);
         collorRandom = new Randomizer(0, 3, true);
-        getAnModRandom = new Randomizer(0, 2, true);
+        modRandom = new Randomizer(0, 2, true);
         
         Transform LightOBChild=lightOB.transform.GetChild(0);
-        Light lightO= LightOBChild.GetComponent<Light>();
+        Light spotLight= LightOBChild.GetComponent<Light>();
         
         // The spotlight opens from 0 to 30 degrees over one second at scene start.
-        StartCoroutine(increaseSpotAngle(lightO, 0, 30, 1));
+        StartCoroutine(increaseSpotAngle(spotLight, 0, 30, 1));
         DoStart();
     }
 
@@ -108,7 +108,7 @@ public class FishMainScript : MainGameScript {
     {
 
         // Picks which difference this round tests: 0 shape, 1 pattern, 2 colour.
-        modIndex = getAnModRandom.getRandom();
+        modIndex = modRandom.getRandom();
         // Reset each round so StartSpawnFish_1 rolls fresh pattern indices once and then reuses
         // them for all four fish.
         setGoodFish = true;
@@ -376,7 +376,7 @@ public class FishMainScript : MainGameScript {
                 canClick = false;
                 follow = false;
                 Transform spotOB = lightOB.transform.GetChild(0);
-                Light spotA = spotOB.GetComponent<Light>();
+                Light spotLight = spotOB.GetComponent<Light>();
                 // The bag is first lined up under the fish horizontally, keeping its own height,
                 // then raised 1.5 units above it.
                 Vector3 posBAG = new Vector3(target.transform.position.x, Bag.transform.position.y);
@@ -425,14 +425,14 @@ public class FishMainScript : MainGameScript {
 
                                                // The beam that widened to 100 degrees is reopened
                                                // from 0 to 30 for the next round.
-                                               StartCoroutine(increaseSpotAngle(spotA, 0, 30, 0.5f));
+                                               StartCoroutine(increaseSpotAngle(spotLight, 0, 30, 0.5f));
                                                follow = true;
                                            });
 
                 });
 
                 // Widens the spotlight from 30 to 100 degrees while the bag moves.
-                StartCoroutine(increaseSpotAngle(spotA, 30, 100, 1));
+                StartCoroutine(increaseSpotAngle(spotLight, 30, 100, 1));
 
             }
 
