@@ -14,10 +14,10 @@ public class FishMove : MonoBehaviour
 
     void Start()
     {
-        transform.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += ReturnMorse;
+        transform.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += ReturnFish;
         
     }
-    void ReturnMorse(ColliderEventSystem eventTarget, Collider2D other)
+    void ReturnFish(ColliderEventSystem eventTarget, Collider2D other)
     {
         if (other.name.Contains("pointB"))
         {
