@@ -12,7 +12,7 @@ using EduUtils.GameUtil;
 public class FishScript : MonoBehaviour
 {
     public GameObject fish;
-    private Randomizer setARandmoFish;
+    private Randomizer lookRandom;
     private int fishIndex;
     private ObjectSequence[] fishChildSequence;
 
@@ -20,7 +20,7 @@ public class FishScript : MonoBehaviour
     {
         fishChildSequence = fish.GetComponentsInChildren<ObjectSequence>();
         // Indices 0–6, so every fish sequence needs at least seven children.
-        setARandmoFish = new Randomizer(0, 6, true);
+        lookRandom = new Randomizer(0, 6, true);
         DoStart();
     }
 
@@ -28,7 +28,7 @@ public class FishScript : MonoBehaviour
     {
         for( int i = 0; i < fishChildSequence.Length; i ++)
         {
-            fishIndex = setARandmoFish.getRandom();
+            fishIndex = lookRandom.getRandom();
             fishChildSequence[i].setCurrentChildIndex(fishIndex);
         }
     }
