@@ -6,12 +6,12 @@ public class MoveIceLeft : MonoBehaviour
 
     private void Update()
     {
-        this.transform.Translate(Vector3.left * speed * Time.deltaTime);
+        transform.Translate(Vector3.left * speed * Time.deltaTime);
 
         // Ice pieces that drift past x = -20 are removed.
         if(transform.position.x <= -20f)
         {
-            Destroy(this.gameObject);
+            Destroy(gameObject);
         }
     }
 }

@@ -25,7 +25,7 @@ public class SkiMover : MonoBehaviour
         }
         else
         {
-            this.transform.eulerAngles = new Vector3(0f, 0f, 0f);
+            transform.eulerAngles = new Vector3(0f, 0f, 0f);
         }
     }
 
@@ -44,16 +44,16 @@ public class SkiMover : MonoBehaviour
 
         // Rotation is cleared before Translate, which moves in local space, so a tilt does not
         // bend the movement; the lean is set afterwards.
-        this.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-        this.transform.Translate(translate);
-        this.transform.eulerAngles = new Vector3(0f, 0f, -35f);
+        transform.eulerAngles = new Vector3(0f, 0f, 0f);
+        transform.Translate(translate);
+        transform.eulerAngles = new Vector3(0f, 0f, -35f);
 
         // At the edge the position is clamped to ±xLimit and the lean is cleared.
-        if (this.transform.position.x < (xLimit * (-1))) 
+        if (transform.position.x < (xLimit * (-1))) 
         {
-            this.transform.position = new Vector3((xLimit * (-1)), this.transform.position.y, this.transform.position.z);
+            transform.position = new Vector3((xLimit * (-1)), transform.position.y, transform.position.z);
 
-            this.transform.eulerAngles = new Vector3(0f, 0f, 0f);
+            transform.eulerAngles = new Vector3(0f, 0f, 0f);
         }
     }
 
@@ -70,15 +70,15 @@ public class SkiMover : MonoBehaviour
 
         translate.x = move_speed;
 
-        this.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-        this.transform.Translate(translate);
-        this.transform.eulerAngles = new Vector3(0f, 0f, 35f);
+        transform.eulerAngles = new Vector3(0f, 0f, 0f);
+        transform.Translate(translate);
+        transform.eulerAngles = new Vector3(0f, 0f, 35f);
 
-        if (this.transform.position.x > xLimit)
+        if (transform.position.x > xLimit)
         {
-            this.transform.position = new Vector3(xLimit, this.transform.position.y, this.transform.position.z);
+            transform.position = new Vector3(xLimit, transform.position.y, transform.position.z);
 
-            this.transform.eulerAngles = new Vector3(0f, 0f, 0f);
+            transform.eulerAngles = new Vector3(0f, 0f, 0f);
         }
     }
 }

@@ -10,6 +10,6 @@ public class YellowFishExplodingScript : MonoBehaviour
     }
     void RefreshSequence()
     {
-        this.gameObject.SetActive(!this.gameObject.activeSelf);
+        gameObject.SetActive(!gameObject.activeSelf);
     }
 }
