@@ -454,14 +454,14 @@ public class FishMainScript : MainGameScript {
     /// Lerps the spot angle from a to b over duration seconds; counter / duration can pass 1, which
     /// Lerp clamps, so the last frame lands on b.
     /// </summary>
-    IEnumerator increaseSpotAngle(Light lightToFade, float a, float b, float duration)
+    IEnumerator increaseSpotAngle(Light spotLight, float a, float b, float duration)
     {
         
         float counter = 0f;  
         while (counter < duration)
         {
             counter += Time.deltaTime;
-            lightToFade.spotAngle = Mathf.Lerp(a, b, counter / duration);
+            spotLight.spotAngle = Mathf.Lerp(a, b, counter / duration);
 
             yield return null;
         }
