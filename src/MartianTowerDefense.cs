@@ -227,7 +227,7 @@ public class MartianTowerDefense : MainGameScript
     /// </summary>
     IEnumerator MoveEnemy(GameObject newEnemy)
     {
-        foreach (GameObject eg in enemyPathObjects)
+        foreach (GameObject pathCell in enemyPathObjects)
         {
             if (newEnemy == null)
             {
@@ -236,7 +236,7 @@ public class MartianTowerDefense : MainGameScript
 
             // Parenting to the cell and tweening to local zero centres the enemy on each cell in
             // turn.
-            newEnemy.transform.parent = eg.transform;
+            newEnemy.transform.parent = pathCell.transform;
             newEnemy.transform.DOLocalMove(Vector3.zero, enemyCellSpeed).SetEase(Ease.Linear);
             yield return new WaitForSeconds(enemyCellSpeed);
         }
@@ -387,15 +387,15 @@ public class MartianTowerDefense : MainGameScript
                     if (!foundRightInfrontOfMe)
                     {
                         //DOWN priority
-                        bool foundPosY = false;
+                        bool foundNegY = false;
                         if (start.y - 1 >= 0 && !grid[start.x][start.y-1].GetComponent<CellController>().isOccupied
                                                           && !enemyPathObjects.Contains(grid[start.x][start.y-1]))
                         {
-                            foundPosY = true;
+                            foundNegY = true;
                             next.y = start.y - 1;
                         }
 
-                        if (!foundPosY)
+                        if (!foundNegY)
                         {
                             //Left priority
                             if (start.x < cityEndX)
@@ -432,13 +432,13 @@ public class MartianTowerDefense : MainGameScript
                 if (!foundNegY)
                 {
                     //Left priority
-                    bool foundLeft = false;
+                    bool foundRightInfrontOfMe = false;
                     if (start.x < cityEndX)
                     {
                         if (start.x + 1 < grid.Length && !grid[start.x + 1][start.y].GetComponent<CellController>().isOccupied
                                                       && !enemyPathObjects.Contains(grid[start.x + 1][start.y]))
                         {
-                            foundLeft = true;
+                            foundRightInfrontOfMe = true;
                             next.x = start.x + 1;
                         }
                     }
@@ -447,12 +447,12 @@ public class MartianTowerDefense : MainGameScript
                         if (start.x - 1 >= 0 && !grid[start.x - 1][start.y].GetComponent<CellController>().isOccupied
                                                       && !enemyPathObjects.Contains(grid[start.x - 1][start.y]))
                         {
-                            foundLeft = true;
+                            foundRightInfrontOfMe = true;
                             next.x = start.x - 1;
                         }
                     }
 
-                    if (!foundLeft)
+                    if (!foundRightInfrontOfMe)
                     {
                         //UP priority
                         bool foundUp = false;
@@ -568,10 +568,10 @@ public class MartianTowerDefense : MainGameScript
         }
         foreach (GameObject t in towers)
         {
-            SpriteRenderer spr2 = t.GetComponent<SpriteRenderer>();
-            if (spr2.color.a != 1f)
+            SpriteRenderer spr = t.GetComponent<SpriteRenderer>();
+            if (spr.color.a != 1f)
             {
-                spr2.color = new Color(spr2.color.r, spr2.color.g, spr2.color.b, 1f);
+                spr.color = new Color(spr.color.r, spr.color.g, spr.color.b, 1f);
             }
         }
         // Reset here because the count is only meant to track the enemies of the round about to
