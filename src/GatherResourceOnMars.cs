@@ -214,18 +214,18 @@ public class GatherResourceOnMars : MainGameScript
     /// </summary>
     public void CheckForWin()
     {
-        bool needCheck = true;
+        bool allBarsEmpty = true;
 
         foreach (Transform b in factoryBarTransforms)
         {
             if (b.localScale.x > 0)
             {
-                needCheck = false;
+                allBarsEmpty = false;
                 break;
             }
         }
 
-        if (needCheck)
+        if (allBarsEmpty)
         {
             isEnd = true;
             canClick = false;
