@@ -197,8 +197,7 @@ public class HedgehogSetup : MainGameScript
     void UpClick()
     {
         canClick = false;
-        Vector3 vector3 = new Vector3(0, 0, rotationAngle);
-        transform.DORotate(vector3, 0.2f, RotateMode.Fast).SetEase(Ease.Linear);
+        transform.DORotate(new Vector3(0, 0, rotationAngle), 0.2f, RotateMode.Fast).SetEase(Ease.Linear);
         canJump = false;
         GetComponent<Rigidbody2D>().velocity = Vector2.up * RangeVelocity;
         transform.GetChild(0).GetComponent<Animator>().enabled = false;
