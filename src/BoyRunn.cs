@@ -29,7 +29,7 @@ public class BoyRunn : MainGameScript
     private bool canClick = true;
     public float gravityUpIndex;
     public float gravityDownIndex;
-    private Quaternion reviveIdlePosition;
+    private Quaternion reviveRotation;
 
     public AudioClip clickFX;
     public GameObject[] checkPoints;
@@ -63,7 +63,7 @@ public class BoyRunn : MainGameScript
             canClick = true;
             pointIndex += 1;
             RessetCharacter();
-            reviveIdlePosition = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+            reviveRotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
         }
         if (other.name.Contains("maze"))
         {
@@ -130,7 +130,7 @@ public class BoyRunn : MainGameScript
         speed = 4;
         Physics2D.gravity = new Vector2(0, gravityUpIndex);
         transform.position = checkPoints[pointIndex].transform.position;
-        transform.rotation = reviveIdlePosition;
+        transform.rotation = reviveRotation;
         GetComponent<Animator>().enabled = true;
     }
 
