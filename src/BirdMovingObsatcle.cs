@@ -12,23 +12,23 @@ public class BirdMovingObsatcle : MonoBehaviour
     private Vector3 endPosition;
     void Start()
     {
-        startPosition = this.transform.position;
+        startPosition = transform.position;
         // The first child marks the far end of the patrol. Its position is read only once, here.
-        endPosition = this.transform.GetChild(0).position;
+        endPosition = transform.GetChild(0).position;
         move(true);
     }
 
     void move(bool toEnd)
     {
         Vector3 target = toEnd ? endPosition : startPosition;
-        float time = tweenSpeed.calcTime(this.transform.position, target);
+        float time = tweenSpeed.calcTime(transform.position, target);
         // At each end the bird reverses direction and flips its x scale so it faces the way it is
         // going.
-        this.transform.DOMove(target, time).SetEase(Ease.Linear).OnComplete(()=> {
+        transform.DOMove(target, time).SetEase(Ease.Linear).OnComplete(()=> {
             move(!toEnd);
-            Vector3 current = this.transform.localScale;
+            Vector3 current = transform.localScale;
             current.x *= -1;
-            this.transform.localScale = current;
+            transform.localScale = current;
         });
     }
 }
