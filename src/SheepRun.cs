@@ -76,10 +76,10 @@ public class SheepRun : MainGameScript
 	{
 		wolfPosition = ((!(wolfPosition > maxWolfPosition)) ? wolfPosition : maxWolfPosition);
 		wolfPosition = ((!(wolfPosition < 0f)) ? wolfPosition : 0f);
-		float num = -11.36f;
-		float num2 = -7.95f;
-		float num3 = Mathf.Abs(num - num2) / maxWolfPosition;
-		wolf.transform.position = new Vector3(num + num3 * wolfPosition, wolf.transform.position.y, 0f);
+		float startX = -11.36f;
+		float endX = -7.95f;
+		float stepWidth = Mathf.Abs(startX - endX) / maxWolfPosition;
+		wolf.transform.position = new Vector3(startX + stepWidth * wolfPosition, wolf.transform.position.y, 0f);
 		// Reaching the maximum step means the wolf caught the sheep and the game is lost.
 		if (wolfPosition >= maxWolfPosition)
 		{
