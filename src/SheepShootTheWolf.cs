@@ -59,7 +59,7 @@ public class SheepShootTheWolf : MainGameScript
 
 	private bool shootPumpkin = true;
 
-	private bool update = true;
+	private bool winPending = true;
 
 	private void Start()
 	{
@@ -67,16 +67,14 @@ public class SheepShootTheWolf : MainGameScript
 		sManager = SoundManager.getInstance();
 		goodFXClip = sManager.addSound(goodFX, "SFX");
 		badFXClip = sManager.addSound(badFX, "SFX");
-		GameObject[] shootingSheeps = ShootingSheeps;
-		foreach (GameObject obj in shootingSheeps)
+		foreach (GameObject shootingSheep in ShootingSheeps)
 		{
-			obj.GetOrAddComponent<MouseEventSystem>().MouseEvent += ShootWolf;
+			shootingSheep.GetOrAddComponent<MouseEventSystem>().MouseEvent += ShootWolf;
 		}
-		GameObject[] array = barr;
-		foreach (GameObject val in array)
+		foreach (GameObject bar in barr)
 		{
 			// Each reload bar starts filling to full over 0.2 s.
-			val.transform.DOScaleX(1f, 0.2f).SetEase(Ease.Linear);
+			bar.transform.DOScaleX(1f, 0.2f).SetEase(Ease.Linear);
 		}
 		pumpkin = Object.Instantiate(vegetables[2], launchPoints[2].position, Quaternion.identity);
 		pumpkin.transform.parent = UpHads.transform;
@@ -89,7 +87,7 @@ public class SheepShootTheWolf : MainGameScript
 	{
 		if (other.name.Contains("bullet2"))
 		{
-			Object.Instantiate(pumpkinEffect, other.transform.position, base.transform.rotation);
+			Object.Instantiate(pumpkinEffect, other.transform.position, transform.rotation);
 			Object.Destroy(other.gameObject);
 		}
 	}
@@ -102,8 +100,8 @@ public class SheepShootTheWolf : MainGameScript
 		}
 		// Index 0 or 1 selects that sheep for aiming and resets the other; any other target fires
 		// the pumpkin.
-		int num = System.Array.IndexOf(ShootingSheeps, target);
-		if (num == 0)
+		int sheepIndex = System.Array.IndexOf(ShootingSheeps, target);
+		if (sheepIndex == 0)
 		{
 			firstSheepSelected = true;
 			c2 = false;
@@ -111,7 +109,7 @@ public class SheepShootTheWolf : MainGameScript
 			ShootingSheeps[1].transform.rotation = Quaternion.identity;
 			return;
 		}
-		if (num == 1)
+		if (sheepIndex == 1)
 		{
 			secondSheepSelected = true;
 			c1 = false;
@@ -131,14 +129,13 @@ public class SheepShootTheWolf : MainGameScript
 			return;
 		}
 		shootPumpkin = false;
-		Vector3 val = new Vector3(0f, 0f, 25f);
 		// Winds back 0.5 s, releases the pumpkin under gravity, then swings forward.
-		UpHads.transform.DORotate(val, 0.5f).SetEase(Ease.Linear).OnComplete(delegate
+		UpHads.transform.DORotate(new Vector3(0f, 0f, 25f), 0.5f).SetEase(Ease.Linear).OnComplete(delegate
 		{
-			Vector3 val2 = new Vector3(0f, 0f, -45f);
+			Vector3 swingAngle = new Vector3(0f, 0f, -45f);
 			pumpkin.transform.parent = null;
 			pumpkin.GetComponent<Rigidbody2D>().gravityScale = 1f;
-			UpHads.transform.DORotate(val2, 1f).SetEase(Ease.Linear);
+			UpHads.transform.DORotate(swingAngle, 1f).SetEase(Ease.Linear);
 			// The bar drains in 1.5 s, then refills in 2.5 s after a 3 s wait; a new pumpkin is
 			// attached only when the refill ends.
 			barr[2].transform.DOScaleX(0f, 1.5f).SetEase(Ease.Linear).OnComplete(delegate
@@ -159,10 +156,10 @@ public class SheepShootTheWolf : MainGameScript
 
 	private void Update()
 	{
-		// update makes this win branch run once.
-		if (loadBarr.transform.localScale.x >= 0.99f && update)
+		// winPending makes this win branch run once.
+		if (loadBarr.transform.localScale.x >= 0.99f && winPending)
 		{
-			update = false;
+			winPending = false;
 			DOTween.KillAll(false);
 			Debug.Log("END GAME GOOD!!!");
 			firstSheepSelected = false;
@@ -178,9 +175,9 @@ public class SheepShootTheWolf : MainGameScript
 		}
 		if (firstSheepSelected)
 		{
-			Vector3 val = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			val.z = 0f;
-			Vector3 lookRotaion2D = ShootingSheeps[0].transform.GetLookRotaion2D(val);
+			Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			pointer.z = 0f;
+			Vector3 lookRotaion2D = ShootingSheeps[0].transform.GetLookRotaion2D(pointer);
 			// Maps the angle into [-180, 180] and clamps it to ±30 degrees so the sheep only tilts
 			// slightly.
 			lookRotaion2D.z = ((!(lookRotaion2D.z > 180f)) ? lookRotaion2D.z : (lookRotaion2D.z - 360f));
@@ -188,7 +185,7 @@ public class SheepShootTheWolf : MainGameScript
 			lookRotaion2D.z = ((!(lookRotaion2D.z > 30f)) ? lookRotaion2D.z : 30f);
 			ShootingSheeps[0].transform.set2DRotation(lookRotaion2D.z);
 			// Shots count only below y 1.5 and right of x -4 for the first sheep.
-			if (val.y > 1.5f || val.x < -4f)
+			if (pointer.y > 1.5f || pointer.x < -4f)
 			{
 				hasPosition = false;
 			}
@@ -215,23 +212,22 @@ public class SheepShootTheWolf : MainGameScript
 					{
 						barr[0].transform.DOScaleX(1f, 2.5f).SetEase(Ease.Linear).SetDelay(3f);
 					});
-					GameObject obj = Object.Instantiate(vegetables[0], launchPoints[0].position, Quaternion.identity);
-					Vector3 val2 = launchPoints[0].position;
-					Geom.launchObj(obj, val2, val, speed);
+					GameObject shot = Object.Instantiate(vegetables[0], launchPoints[0].position, Quaternion.identity);
+					Geom.launchObj(shot, launchPoints[0].position, pointer, speed);
 				}
 			}
 		}
 		if (secondSheepSelected)
 		{
-			Vector3 val3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			val3.z = 0f;
-			Vector3 lookRotaion2D2 = ShootingSheeps[1].transform.GetLookRotaion2D(val3);
-			lookRotaion2D2.z = ((!(lookRotaion2D2.z > 180f)) ? lookRotaion2D2.z : (lookRotaion2D2.z - 360f));
-			lookRotaion2D2.z = ((!(lookRotaion2D2.z < -30f)) ? lookRotaion2D2.z : (-30f));
-			lookRotaion2D2.z = ((!(lookRotaion2D2.z > 30f)) ? lookRotaion2D2.z : 30f);
-			ShootingSheeps[1].transform.set2DRotation(lookRotaion2D2.z);
+			Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			pointer.z = 0f;
+			Vector3 lookRotaion2D = ShootingSheeps[1].transform.GetLookRotaion2D(pointer);
+			lookRotaion2D.z = ((!(lookRotaion2D.z > 180f)) ? lookRotaion2D.z : (lookRotaion2D.z - 360f));
+			lookRotaion2D.z = ((!(lookRotaion2D.z < -30f)) ? lookRotaion2D.z : (-30f));
+			lookRotaion2D.z = ((!(lookRotaion2D.z > 30f)) ? lookRotaion2D.z : 30f);
+			ShootingSheeps[1].transform.set2DRotation(lookRotaion2D.z);
 			// The second sheep allows aim up to y 3.
-			if (val3.y > 3f || val3.x < -4f)
+			if (pointer.y > 3f || pointer.x < -4f)
 			{
 				hasPosition = false;
 			}
@@ -255,9 +251,8 @@ public class SheepShootTheWolf : MainGameScript
 					{
 						barr[1].transform.DOScaleX(1f, 2.5f).SetEase(Ease.Linear).SetDelay(3f);
 					});
-					GameObject obj2 = Object.Instantiate(vegetables[1], launchPoints[1].position, Quaternion.identity);
-					Vector3 val4 = launchPoints[1].position;
-					Geom.launchObj(obj2, val4, val3, speed);
+					GameObject shot = Object.Instantiate(vegetables[1], launchPoints[1].position, Quaternion.identity);
+					Geom.launchObj(shot, launchPoints[1].position, pointer, speed);
 				}
 			}
 		}
