@@ -15,9 +15,9 @@ public class VegetablesPos : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (base.transform.position.y > MaxY || base.transform.position.y < MinY || base.transform.position.x > MaxX || base.transform.position.x < MinX)
+		if (transform.position.y > MaxY || transform.position.y < MinY || transform.position.x > MaxX || transform.position.x < MinX)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 	}
 }

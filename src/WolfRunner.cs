@@ -38,9 +38,9 @@ public class WolfRunner : MonoBehaviour
 	private void Start()
 	{
 		// The run target is 24 units left of the start point at the same y, with z 0.
-		WolfGoPosition = new Vector3(base.transform.position.x - 24f, base.transform.position.y);
-		WolfInitialPosition = base.transform.position;
-		base.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += WolfStoleSheep;
+		WolfGoPosition = new Vector3(transform.position.x - 24f, transform.position.y);
+		WolfInitialPosition = transform.position;
+		gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += WolfStoleSheep;
 		Run();
 	}
 
@@ -50,7 +50,7 @@ public class WolfRunner : MonoBehaviour
 		if (other.name.Contains("sheep") && stopTrigger)
 		{
 			stopTrigger = false;
-			Object.Instantiate(WolfEnterEffect, other.transform.position, base.transform.rotation);
+			Object.Instantiate(WolfEnterEffect, other.transform.position, transform.rotation);
 			mainScript.sManager.Play(mainScript.badFXClip);
 			Object.Destroy(other.gameObject);
 			// A count of 1 or less is read before the destroyed sheep leaves the hierarchy, so
@@ -69,16 +69,16 @@ public class WolfRunner : MonoBehaviour
 		{
 			stopTrigger = false;
 			Object.Destroy(other.gameObject);
-			base.transform.DOKill(false);
-			Object.Instantiate(wolfEffect, base.transform.position, base.transform.rotation);
+			transform.DOKill(false);
+			Object.Instantiate(wolfEffect, transform.position, transform.rotation);
 			mainScript.sManager.Play(mainScript.goodFXClip);
 			// A hit during the fade-out drops the earlier fade, so only one restart follows.
-			base.transform.gameObject.GetComponent<SpriteRenderer>().DOKill(false);
-			base.transform.gameObject.GetComponent<SpriteRenderer>().DOFade(0f, 0.5f).SetEase(Ease.Linear)
+			transform.gameObject.GetComponent<SpriteRenderer>().DOKill(false);
+			transform.gameObject.GetComponent<SpriteRenderer>().DOFade(0f, 0.5f).SetEase(Ease.Linear)
 				.OnComplete(delegate
 				{
-					base.transform.position = WolfInitialPosition;
-					base.transform.gameObject.GetComponent<SpriteRenderer>().DOFade(1f, 0.5f).SetEase(Ease.Linear);
+					transform.position = WolfInitialPosition;
+					transform.gameObject.GetComponent<SpriteRenderer>().DOFade(1f, 0.5f).SetEase(Ease.Linear);
 					stopTrigger = true;
 					StartCoroutine(WolfNewInstance(Delay));
 				});
@@ -86,7 +86,7 @@ public class WolfRunner : MonoBehaviour
 		if (other.name.Contains("bullet2"))
 		{
 			mainScript.sManager.Play(mainScript.goodFXClip);
-			Object.Instantiate(pumpkinEffect, base.transform.position, base.transform.rotation);
+			Object.Instantiate(pumpkinEffect, transform.position, transform.rotation);
 		}
 	}
 
@@ -94,9 +94,9 @@ public class WolfRunner : MonoBehaviour
 	{
 		// At the end the wolf jumps back to its start and runs again after Delay unless canInvoke
 		// was cleared.
-		base.transform.DOMove(WolfGoPosition, RunDuration).SetEase(Ease.Linear).OnComplete(delegate
+		transform.DOMove(WolfGoPosition, RunDuration).SetEase(Ease.Linear).OnComplete(delegate
 		{
-			base.transform.position = WolfInitialPosition;
+			transform.position = WolfInitialPosition;
 			if (canInvoke)
 			{
 				StartCoroutine(WolfNewInstance(Delay));
