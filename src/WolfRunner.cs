@@ -33,7 +33,7 @@ public class WolfRunner : MonoBehaviour
 
 	public int ToAsk = 6;
 
-	private bool stopTrigger = true;
+	private bool canSteal = true;
 
 	private void Start()
 	{
@@ -46,10 +46,10 @@ public class WolfRunner : MonoBehaviour
 
 	private void WolfStoleSheep(ColliderEventSystem eventTarget, Collider2D other)
 	{
-		// stopTrigger limits a run to one stolen sheep; it is set again when the wolf resets.
-		if (other.name.Contains("sheep") && stopTrigger)
+		// canSteal limits a run to one stolen sheep; it is set again when the wolf resets.
+		if (other.name.Contains("sheep") && canSteal)
 		{
-			stopTrigger = false;
+			canSteal = false;
 			Object.Instantiate(WolfEnterEffect, other.transform.position, transform.rotation);
 			mainScript.sManager.Play(mainScript.badFXClip);
 			Object.Destroy(other.gameObject);
@@ -67,7 +67,7 @@ public class WolfRunner : MonoBehaviour
 		// and runs again after Delay.
 		if (other.tag == "ac")
 		{
-			stopTrigger = false;
+			canSteal = false;
 			Object.Destroy(other.gameObject);
 			transform.DOKill(false);
 			Object.Instantiate(wolfEffect, transform.position, transform.rotation);
@@ -79,7 +79,7 @@ public class WolfRunner : MonoBehaviour
 				{
 					transform.position = WolfInitialPosition;
 					transform.gameObject.GetComponent<SpriteRenderer>().DOFade(1f, 0.5f).SetEase(Ease.Linear);
-					stopTrigger = true;
+					canSteal = true;
 					StartCoroutine(WolfNewInstance(Delay));
 				});
 		}
@@ -101,7 +101,7 @@ public class WolfRunner : MonoBehaviour
 			{
 				StartCoroutine(WolfNewInstance(Delay));
 			}
-			stopTrigger = true;
+			canSteal = true;
 		});
 	}
 
