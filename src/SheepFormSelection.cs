@@ -683,13 +683,13 @@ public class SheepFormSelection : MainGameScript
         maxShapes = 3;
         // Slot 2 holds the correct shape and slots 0 and 1 hold decoys. goodCircleIndex is chosen
         // while filling slot 2.
-        int shapeBad = 0, badShape = 2; //aici o sa setam pe badShape 2 pentru ca la index-ul de 2 o sa si initializam forma buna
+        int shapeBad = 0, goodSlot = 2; //aici o sa setam pe goodSlot 2 pentru ca la index-ul de 2 o sa si initializam forma buna
 
         int child = 0;
         StartCoroutine(showCircles());
         for (int i = 0; i < maxShapes; i++)
         {
-            if (i != badShape)
+            if (i != goodSlot)
             {
                 //luam o forma random
                 ShapeIndex = shapeRandom.getRandom(false);
@@ -796,13 +796,13 @@ public class SheepFormSelection : MainGameScript
         maxShapes = 4;
         // Slots 0..2 are decoys and slot 3 is the correct shape. Kinds are drawn without repeats,
         // so four distinct kinds are needed out of six.
-        int badShape = 3;
+        int goodSlot = 3;
 
         int child = 0;
         StartCoroutine(showCircles());
         for (int i = 0; i < maxShapes; i++)
         {
-            if (i != badShape)
+            if (i != goodSlot)
             {
                 //luam o forma random
                 do
