@@ -721,9 +721,9 @@ public class SheepFormSelection : MainGameScript
                 lastUsedPosition = goodCircleIndex;
 
 
-                ObjectSequence k1 = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
-                k1.setCurrentChildIndex(PoseShapeIndex);
-                k1.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
+                ObjectSequence circleSequence = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
+                circleSequence.setCurrentChildIndex(PoseShapeIndex);
+                circleSequence.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
             }
         }
         int circleRndBad;
@@ -759,9 +759,9 @@ public class SheepFormSelection : MainGameScript
             {
                 if (i == circleRndBad)
                 {
-                    ObjectSequence k1 = circles[circleRndBad].GetComponentInChildren<ObjectSequence>();
-                    k1.setCurrentChildIndex(shapes[0].CurrentChildIndex);
-                    ObjectSequence poseSPS = k1.CurrentChild.GetComponent<ObjectSequence>();
+                    ObjectSequence circleSequence = circles[circleRndBad].GetComponentInChildren<ObjectSequence>();
+                    circleSequence.setCurrentChildIndex(shapes[0].CurrentChildIndex);
+                    ObjectSequence poseSPS = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                     badCircleRnd = new Randomizer(0, poseSPS.transform.childCount - 1, false);
                     // circleRndBad shows slot 0's decoy exactly, which makes it a look-alike of a
                     // shown reference.
@@ -769,11 +769,11 @@ public class SheepFormSelection : MainGameScript
                 }
                 else
                 {
-                    ObjectSequence k1 = circles[i].GetComponentInChildren<ObjectSequence>();
+                    ObjectSequence circleSequence = circles[i].GetComponentInChildren<ObjectSequence>();
                     // After the loop, ShapeIndex holds the kind of the last decoy slot (slot 1),
                     // not the correct kind.
-                    k1.setCurrentChildIndex(ShapeIndex);
-                    ObjectSequence CurrentChild = k1.CurrentChild.GetComponent<ObjectSequence>();
+                    circleSequence.setCurrentChildIndex(ShapeIndex);
+                    ObjectSequence CurrentChild = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                     badCircleRnd = new Randomizer(0, CurrentChild.transform.childCount - 1, false);
                     int curShapeSeqRand = 0;
                     do
@@ -842,9 +842,9 @@ public class SheepFormSelection : MainGameScript
                 lastUsedPosition = goodCircleIndex;
 
 
-                ObjectSequence k1 = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
-                k1.setCurrentChildIndex(PoseShapeIndex);
-                k1.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
+                ObjectSequence circleSequence = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
+                circleSequence.setCurrentChildIndex(PoseShapeIndex);
+                circleSequence.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
             }
         }
         //aici o sa facem initializarea pentru a obtine formele gresite
@@ -872,9 +872,9 @@ public class SheepFormSelection : MainGameScript
             //Facem index-ul la formele gresite pe cercuri
             if (i != goodCircleIndex)
             {
-                ObjectSequence k1 = circles[i].GetComponentInChildren<ObjectSequence>();
-                k1.setCurrentChildIndex(shapeCurrentIndex[l]);
-                ObjectSequence poseSPS = k1.CurrentChild.GetComponent<ObjectSequence>();
+                ObjectSequence circleSequence = circles[i].GetComponentInChildren<ObjectSequence>();
+                circleSequence.setCurrentChildIndex(shapeCurrentIndex[l]);
+                ObjectSequence poseSPS = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                 badCircleRnd = new Randomizer(0, poseSPS.transform.childCount - 1, false);
                 poseSPS.setCurrentChildIndex(usedIndex[l1]);
                 l1++;
