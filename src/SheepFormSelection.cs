@@ -86,7 +86,7 @@ public class SheepFormSelection : MainGameScript
     /// </summary>
     int SequenceIndex;
 
-    int s = 0, s1 = 0;
+    int repeatKindIndex = 0, repeatVariantIndex = 0;
 
     List<int> shapeCurrentIndex = new List<int>();
 
@@ -467,14 +467,14 @@ public class SheepFormSelection : MainGameScript
     //-> 5 Balkonul
     IEnumerator Restore()
     {
-        // Index lists and the s/s1 cursors are cleared at once, before the wait. The next layout
-        // method reads them with s/s1 starting from 0.
+        // Index lists and the repeatKindIndex/repeatVariantIndex cursors are cleared at once, before
+        // the wait. The next layout method reads them with both cursors starting from 0.
         usedIndex.Clear();
         usedShapes.Clear();
         usedFormCollors.Clear();
         shapeCurrentIndex.Clear();
-        s = 0;
-        s1 = 0;
+        repeatKindIndex = 0;
+        repeatVariantIndex = 0;
         yield return new WaitForSeconds(1.5f);
         for (int i = 0; i < circles.Length; i++)
         {
@@ -736,11 +736,11 @@ public class SheepFormSelection : MainGameScript
         for (int i = maxShapes; i < maxShapes + 2; i++)
         {
             shapes[i].gameObject.SetActive(true);
-            shapes[i].setCurrentChildIndex(shapeCurrentIndex[s]);
+            shapes[i].setCurrentChildIndex(shapeCurrentIndex[repeatKindIndex]);
             ObjectSequence poseSPS = shapes[i].CurrentChild.GetComponent<ObjectSequence>();
-            poseSPS.setCurrentChildIndex(usedIndex[s1]);
-            s1++;
-            s++;
+            poseSPS.setCurrentChildIndex(usedIndex[repeatVariantIndex]);
+            repeatVariantIndex++;
+            repeatKindIndex++;
         }
 
         //aici facem sa aducem obiectele la pozitii
@@ -851,15 +851,15 @@ public class SheepFormSelection : MainGameScript
         for (int i = maxShapes; i < maxShapes + 3; i++)
         {
             shapes[i].gameObject.SetActive(true);
-            shapes[i].setCurrentChildIndex(shapeCurrentIndex[s]);
+            shapes[i].setCurrentChildIndex(shapeCurrentIndex[repeatKindIndex]);
             ObjectSequence poseSPS = shapes[i].CurrentChild.GetComponent<ObjectSequence>();
-            poseSPS.setCurrentChildIndex(usedIndex[s1]);
-            s1++;
-            s++;
+            poseSPS.setCurrentChildIndex(usedIndex[repeatVariantIndex]);
+            repeatVariantIndex++;
+            repeatKindIndex++;
         }
 
         //aici facem sa aducem obiectele la pozitii
-        int l = 0, l1 = 0;
+        int decoyKindIndex = 0, decoyVariantIndex = 0;
         for (int i = 0; i < circles.Length; i++)
         {
             //aici iau random culoarea pentru a arata
@@ -873,12 +873,12 @@ public class SheepFormSelection : MainGameScript
             if (i != goodCircleIndex)
             {
                 ObjectSequence circleSequence = circles[i].GetComponentInChildren<ObjectSequence>();
-                circleSequence.setCurrentChildIndex(shapeCurrentIndex[l]);
+                circleSequence.setCurrentChildIndex(shapeCurrentIndex[decoyKindIndex]);
                 ObjectSequence poseSPS = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                 badCircleRnd = new Randomizer(0, poseSPS.transform.childCount - 1, false);
-                poseSPS.setCurrentChildIndex(usedIndex[l1]);
-                l1++;
-                l++;
+                poseSPS.setCurrentChildIndex(usedIndex[decoyVariantIndex]);
+                decoyVariantIndex++;
+                decoyKindIndex++;
             }
         }
         StartCoroutine(showShapes());
