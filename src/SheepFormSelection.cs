@@ -86,7 +86,7 @@ public class SheepFormSelection : MainGameScript
     /// </summary>
     int SequenceIndex;
 
-    int s = 0, s1 = 0;
+    int repeatKindIndex = 0, repeatVariantIndex = 0;
 
     List<int> shapeCurrentIndex = new List<int>();
 
@@ -467,14 +467,14 @@ public class SheepFormSelection : MainGameScript
     //-> 5 Balkonul
     IEnumerator Restore()
     {
-        // Index lists and the s/s1 cursors are cleared at once, before the wait. The next layout
-        // method reads them with s/s1 starting from 0.
+        // Index lists and the repeatKindIndex/repeatVariantIndex cursors are cleared at once, before
+        // the wait. The next layout method reads them with both cursors starting from 0.
         usedIndex.Clear();
         usedShapes.Clear();
         usedFormCollors.Clear();
         shapeCurrentIndex.Clear();
-        s = 0;
-        s1 = 0;
+        repeatKindIndex = 0;
+        repeatVariantIndex = 0;
         yield return new WaitForSeconds(1.5f);
         for (int i = 0; i < circles.Length; i++)
         {
@@ -683,13 +683,13 @@ public class SheepFormSelection : MainGameScript
         maxShapes = 3;
         // Slot 2 holds the correct shape and slots 0 and 1 hold decoys. goodCircleIndex is chosen
         // while filling slot 2.
-        int shapeBad = 0, badShape = 2; //aici o sa setam pe badShape 2 pentru ca la index-ul de 2 o sa si initializam forma buna
+        int shapeBad = 0, goodSlot = 2; //aici o sa setam pe goodSlot 2 pentru ca la index-ul de 2 o sa si initializam forma buna
 
         int child = 0;
         StartCoroutine(showCircles());
         for (int i = 0; i < maxShapes; i++)
         {
-            if (i != badShape)
+            if (i != goodSlot)
             {
                 //luam o forma random
                 ShapeIndex = shapeRandom.getRandom(false);
@@ -721,9 +721,9 @@ public class SheepFormSelection : MainGameScript
                 lastUsedPosition = goodCircleIndex;
 
 
-                ObjectSequence k1 = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
-                k1.setCurrentChildIndex(PoseShapeIndex);
-                k1.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
+                ObjectSequence circleSequence = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
+                circleSequence.setCurrentChildIndex(PoseShapeIndex);
+                circleSequence.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
             }
         }
         int circleRndBad;
@@ -736,11 +736,11 @@ public class SheepFormSelection : MainGameScript
         for (int i = maxShapes; i < maxShapes + 2; i++)
         {
             shapes[i].gameObject.SetActive(true);
-            shapes[i].setCurrentChildIndex(shapeCurrentIndex[s]);
+            shapes[i].setCurrentChildIndex(shapeCurrentIndex[repeatKindIndex]);
             ObjectSequence poseSPS = shapes[i].CurrentChild.GetComponent<ObjectSequence>();
-            poseSPS.setCurrentChildIndex(usedIndex[s1]);
-            s1++;
-            s++;
+            poseSPS.setCurrentChildIndex(usedIndex[repeatVariantIndex]);
+            repeatVariantIndex++;
+            repeatKindIndex++;
         }
 
         //aici facem sa aducem obiectele la pozitii
@@ -759,9 +759,9 @@ public class SheepFormSelection : MainGameScript
             {
                 if (i == circleRndBad)
                 {
-                    ObjectSequence k1 = circles[circleRndBad].GetComponentInChildren<ObjectSequence>();
-                    k1.setCurrentChildIndex(shapes[0].CurrentChildIndex);
-                    ObjectSequence poseSPS = k1.CurrentChild.GetComponent<ObjectSequence>();
+                    ObjectSequence circleSequence = circles[circleRndBad].GetComponentInChildren<ObjectSequence>();
+                    circleSequence.setCurrentChildIndex(shapes[0].CurrentChildIndex);
+                    ObjectSequence poseSPS = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                     badCircleRnd = new Randomizer(0, poseSPS.transform.childCount - 1, false);
                     // circleRndBad shows slot 0's decoy exactly, which makes it a look-alike of a
                     // shown reference.
@@ -769,11 +769,11 @@ public class SheepFormSelection : MainGameScript
                 }
                 else
                 {
-                    ObjectSequence k1 = circles[i].GetComponentInChildren<ObjectSequence>();
+                    ObjectSequence circleSequence = circles[i].GetComponentInChildren<ObjectSequence>();
                     // After the loop, ShapeIndex holds the kind of the last decoy slot (slot 1),
                     // not the correct kind.
-                    k1.setCurrentChildIndex(ShapeIndex);
-                    ObjectSequence CurrentChild = k1.CurrentChild.GetComponent<ObjectSequence>();
+                    circleSequence.setCurrentChildIndex(ShapeIndex);
+                    ObjectSequence CurrentChild = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                     badCircleRnd = new Randomizer(0, CurrentChild.transform.childCount - 1, false);
                     int curShapeSeqRand = 0;
                     do
@@ -796,13 +796,13 @@ public class SheepFormSelection : MainGameScript
         maxShapes = 4;
         // Slots 0..2 are decoys and slot 3 is the correct shape. Kinds are drawn without repeats,
         // so four distinct kinds are needed out of six.
-        int badShape = 3;
+        int goodSlot = 3;
 
         int child = 0;
         StartCoroutine(showCircles());
         for (int i = 0; i < maxShapes; i++)
         {
-            if (i != badShape)
+            if (i != goodSlot)
             {
                 //luam o forma random
                 do
@@ -842,24 +842,24 @@ public class SheepFormSelection : MainGameScript
                 lastUsedPosition = goodCircleIndex;
 
 
-                ObjectSequence k1 = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
-                k1.setCurrentChildIndex(PoseShapeIndex);
-                k1.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
+                ObjectSequence circleSequence = circles[goodCircleIndex].GetComponentInChildren<ObjectSequence>();
+                circleSequence.setCurrentChildIndex(PoseShapeIndex);
+                circleSequence.CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(child);
             }
         }
         //aici o sa facem initializarea pentru a obtine formele gresite
         for (int i = maxShapes; i < maxShapes + 3; i++)
         {
             shapes[i].gameObject.SetActive(true);
-            shapes[i].setCurrentChildIndex(shapeCurrentIndex[s]);
+            shapes[i].setCurrentChildIndex(shapeCurrentIndex[repeatKindIndex]);
             ObjectSequence poseSPS = shapes[i].CurrentChild.GetComponent<ObjectSequence>();
-            poseSPS.setCurrentChildIndex(usedIndex[s1]);
-            s1++;
-            s++;
+            poseSPS.setCurrentChildIndex(usedIndex[repeatVariantIndex]);
+            repeatVariantIndex++;
+            repeatKindIndex++;
         }
 
         //aici facem sa aducem obiectele la pozitii
-        int l = 0, l1 = 0;
+        int decoyKindIndex = 0, decoyVariantIndex = 0;
         for (int i = 0; i < circles.Length; i++)
         {
             //aici iau random culoarea pentru a arata
@@ -872,13 +872,13 @@ public class SheepFormSelection : MainGameScript
             //Facem index-ul la formele gresite pe cercuri
             if (i != goodCircleIndex)
             {
-                ObjectSequence k1 = circles[i].GetComponentInChildren<ObjectSequence>();
-                k1.setCurrentChildIndex(shapeCurrentIndex[l]);
-                ObjectSequence poseSPS = k1.CurrentChild.GetComponent<ObjectSequence>();
+                ObjectSequence circleSequence = circles[i].GetComponentInChildren<ObjectSequence>();
+                circleSequence.setCurrentChildIndex(shapeCurrentIndex[decoyKindIndex]);
+                ObjectSequence poseSPS = circleSequence.CurrentChild.GetComponent<ObjectSequence>();
                 badCircleRnd = new Randomizer(0, poseSPS.transform.childCount - 1, false);
-                poseSPS.setCurrentChildIndex(usedIndex[l1]);
-                l1++;
-                l++;
+                poseSPS.setCurrentChildIndex(usedIndex[decoyVariantIndex]);
+                decoyVariantIndex++;
+                decoyKindIndex++;
             }
         }
         StartCoroutine(showShapes());
