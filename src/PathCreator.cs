@@ -44,46 +44,44 @@ public class PathCreator : MonoBehaviour
 
 	public void setGrayscale()
 	{
-		Transform[] intermediateObject = IntermediateObject;
-		foreach (Transform val in intermediateObject)
+		foreach (Transform handle in IntermediateObject)
 		{
-			val.gameObject.AddComponent<_2dxFX_GrayScale>();
+			handle.gameObject.AddComponent<_2dxFX_GrayScale>();
 		}
 	}
 
 	private Vector3[] getEditorPath()
 	{
 		// A paused zero-length tween is built only to sample the CatmullRom curve; it never plays.
-		Tweener val = base.transform.DOPath(getRealPath(), 0f, PathType.CatmullRom, PathMode.TopDown2D, 20).Pause<Tweener>();
-		val.ForceInit();
-		List<Vector3> list = new List<Vector3>();
-		float num = 300f;
+		Tweener samplingTween = transform.DOPath(getRealPath(), 0f, PathType.CatmullRom, PathMode.TopDown2D, 20).Pause();
+		samplingTween.ForceInit();
+		List<Vector3> points = new List<Vector3>();
+		float steps = 300f;
 		// 301 samples, t from 0 to 1 inclusive, e.g. i = 150 gives t = 0.5.
-		for (int i = 0; (float)i <= num; i++)
+		for (int i = 0; i <= steps; i++)
 		{
-			float num2 = (float)(i * 100) / num / 100f;
-			Vector3 val2 = val.PathGetPoint(num2);
+			float t = i * 100 / steps / 100f;
+			Vector3 point = samplingTween.PathGetPoint(t);
 			// Fixed z of -1 for every sampled point of the drawn line.
-			val2.z = -1f;
-			list.Add(val2);
+			point.z = -1f;
+			points.Add(point);
 		}
 		// The sampling tween is killed so each Update does not leave one behind.
-		val.Kill(false);
-		return list.ToArray();
+		samplingTween.Kill(false);
+		return points.ToArray();
 	}
 
 	public Vector3[] getRealPath()
 	{
-		List<Vector3> list = new List<Vector3>();
+		List<Vector3> path = new List<Vector3>();
 		// Moves this object onto the start point, since DOPath starts from its own position and
 		// the list holds only later waypoints.
-		base.gameObject.transform.position = startObject.transform.position;
-		Transform[] intermediateObject = IntermediateObject;
-		foreach (Transform val in intermediateObject)
+		transform.position = startObject.transform.position;
+		foreach (Transform handle in IntermediateObject)
 		{
-			list.Add(val.position);
+			path.Add(handle.position);
 		}
-		list.Add(endObject.position);
-		return list.ToArray();
+		path.Add(endObject.position);
+		return path.ToArray();
 	}
 }
