@@ -52,7 +52,7 @@ public class ColorMover : MainGameScript
         for (int i = 0; i < startTileCount; i++)
         {
             GridPoint point = grid.getRandomPoint();
-            int tmp = colorRandom.getRandom(false);
+            int color = colorRandom.getRandom(false);
 
             // Colour index 0 means an empty cell; a filled cell is never overwritten during
             // seeding.
@@ -60,15 +60,15 @@ public class ColorMover : MainGameScript
             {
                 // A missing neighbour counts as a non-match, so edge cells only check the sides
                 // that exist.
-                bool left = grid.hasToLeft(point) ? grid.getToLeft(point).ColorIndex != tmp : true;
-                bool right = grid.hasToRight(point) ? grid.getToRight(point).ColorIndex != tmp : true;
-                bool up = grid.hasAbove(point) ? grid.getAbove(point).ColorIndex != tmp : true;
-                bool down = grid.hasBelow(point) ? grid.getBelow(point).ColorIndex != tmp : true;
+                bool left = grid.hasToLeft(point) ? grid.getToLeft(point).ColorIndex != color : true;
+                bool right = grid.hasToRight(point) ? grid.getToRight(point).ColorIndex != color : true;
+                bool up = grid.hasAbove(point) ? grid.getAbove(point).ColorIndex != color : true;
+                bool down = grid.hasBelow(point) ? grid.getBelow(point).ColorIndex != color : true;
                 // A tile is placed only if no direct neighbour has the same colour, so the
                 // starting board has no ready-made pairs.
                 if (left && right && up && down)
                 {
-                    grid[point.x][point.y].ColorIndex = tmp;
+                    grid[point.x][point.y].ColorIndex = color;
                 }
                 else
                 {
@@ -126,10 +126,9 @@ public class ColorMover : MainGameScript
                     // tiles spawn.
                     if (target.ColorIndex != sourceCell.ColorIndex)
                     {
-                        int tmp = sourceCell.ColorIndex;
-                        int target_int = target.ColorIndex;
-                        sourceCell.ColorIndex = target_int;
-                        target.ColorIndex = tmp;
+                        int sourceColor = sourceCell.ColorIndex;
+                        sourceCell.ColorIndex = target.ColorIndex;
+                        target.ColorIndex = sourceColor;
                         // New tiles go in before the check, so they can complete a line in the
                         // same pass.
                         GenerateNew();
@@ -148,15 +147,15 @@ public class ColorMover : MainGameScript
 
     int getEmptyCount()
     {
-        int emptyTemp = 0;
-        foreach (ColorMoverCell b in grid)
+        int emptyCount = 0;
+        foreach (ColorMoverCell cell in grid)
         {
-            if (b.ColorIndex == 0)
+            if (cell.ColorIndex == 0)
             {
-                emptyTemp++;
+                emptyCount++;
             }
         }
-        return emptyTemp;
+        return emptyCount;
     }
 
     void GenerateNew()
@@ -203,18 +202,18 @@ public class ColorMover : MainGameScript
                 // matching cells follow in one straight direction.
                 for (int i = 0; i < 4; i++)
                 {
-                    List<ColorMoverCell> tmp = new List<ColorMoverCell>();
-                    ColorMoverCell tmpS = cell;
+                    List<ColorMoverCell> run = new List<ColorMoverCell>();
+                    ColorMoverCell current = cell;
                     bool next = true;
                     while (next)
                     {
-                        if (checkers[i](tmpS))
+                        if (checkers[i](current))
                         {
-                            ColorMoverCell tmpTarget = getters[i](tmpS);
-                            if (tmpTarget.ColorIndex == tmpS.ColorIndex && tmpTarget.clickable)
+                            ColorMoverCell neighbour = getters[i](current);
+                            if (neighbour.ColorIndex == current.ColorIndex && neighbour.clickable)
                             {
-                                tmpS = tmpTarget;
-                                tmp.Add(tmpS);
+                                current = neighbour;
+                                run.Add(current);
                             }
                             else
                             {
@@ -227,9 +226,9 @@ public class ColorMover : MainGameScript
                         }
                     }
 
-                    if (tmp.Count >= 2)
+                    if (run.Count >= 2)
                     {
-                        localClear.AddRange(tmp);
+                        localClear.AddRange(run);
                     }
 
                 }
@@ -272,18 +271,18 @@ public class ColorMover : MainGameScript
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    List<ColorMoverCell> tmp = new List<ColorMoverCell>();
-                    ColorMoverCell tmpS = cell;
+                    List<ColorMoverCell> run = new List<ColorMoverCell>();
+                    ColorMoverCell current = cell;
                     bool next = true;
                     while (next)
                     {
-                        if (checkers[i](tmpS))
+                        if (checkers[i](current))
                         {
-                            ColorMoverCell tmpTarget = getters[i](tmpS);
-                            if (tmpTarget.clickable)
+                            ColorMoverCell neighbour = getters[i](current);
+                            if (neighbour.clickable)
                             {
-                                tmpS = tmpTarget;
-                                tmp.Add(tmpS);
+                                current = neighbour;
+                                run.Add(current);
                             }
                             else
                             {
@@ -296,7 +295,7 @@ public class ColorMover : MainGameScript
                         }
                     }
 
-                    if (tmp.Count >= 2)
+                    if (run.Count >= 2)
                     {
                         return true;
                     }
@@ -310,15 +309,15 @@ public class ColorMover : MainGameScript
 
     int getActiveCount()
     {
-        int tmp = 0;
+        int activeCount = 0;
         foreach (ColorMoverCell c in grid)
         {
             if (c.clickable)
             {
-                tmp++;
+                activeCount++;
             }
         }
-        return tmp;
+        return activeCount;
     }
 
     bool isTrnasitioning(List<ColorMoverCell> toCheck)
