@@ -162,7 +162,7 @@ public class FairwaySolitairGame : MainGameScript
 
         yield return new WaitForSeconds(0.25f);
 
-        bool allEmpty = true;
+        bool levelDone = true;
 
         int deckTotal = 0;
         foreach(CardDeck d in currentLevel.decks)
@@ -174,10 +174,10 @@ public class FairwaySolitairGame : MainGameScript
         // deck is empty.
         if(deckTotal > 4)
         {
-            allEmpty = false;
+            levelDone = false;
         }
 
-        if (allEmpty)
+        if (levelDone)
         {
             Debug.Log("Level done!");
 
