@@ -106,10 +106,10 @@ public class CoconutSimonSays : MainGameScript
 
         putQ();
 
-        replayButton.AddComponent<MouseEventSystem>().MouseEvent += CoconutSimonSays_MouseEvent;
+        replayButton.AddComponent<MouseEventSystem>().MouseEvent += replayClick;
     }
 
-    private void CoconutSimonSays_MouseEvent(GameObject target, MouseEventType type)
+    private void replayClick(GameObject target, MouseEventType type)
     {
         // Replay only works when a sequence has finished playing and is waiting for input.
         if (type == MouseEventType.MouseDown && canAskNext && canClick)
@@ -202,10 +202,10 @@ public class CoconutSimonSays : MainGameScript
         clickIndex = 0;
     }
 
-    System.Collections.IEnumerator knockOnCoconuts(int[] coconutIndex)
+    System.Collections.IEnumerator knockOnCoconuts(int[] coconutIndexes)
     {
         GameObject lastBird=null;
-        for (int i = 0; i < coconutIndex.Length; i++)
+        for (int i = 0; i < coconutIndexes.Length; i++)
         {
             GameObject bird;
             GameObject rotator;
@@ -216,7 +216,7 @@ public class CoconutSimonSays : MainGameScript
 
             // Indexes up to 4 use the left bird and the rest use the right, so the order in
             // allCoconuts sets which bird knocks.
-            if (coconutIndex[i] <= 4)
+            if (coconutIndexes[i] <= 4)
             {
                 bird = leftBigBird;
                 birdRotatorOriginalPosition = leftBigBirdRotatorLocalPosition;
@@ -242,7 +242,7 @@ public class CoconutSimonSays : MainGameScript
                 yield return new WaitForSeconds(moveTime);
             }
             lastBird = bird;
-            Vector3 targetPos = allCoconuts[coconutIndex[i]].transform.position;
+            Vector3 targetPos = allCoconuts[coconutIndexes[i]].transform.position;
             float birdMoveTime = tCalc.calcTime(bird.transform.position, targetPos);
 
             bird.transform.DOMove(targetPos, birdMoveTime).SetEase(Ease.Linear);
@@ -253,7 +253,7 @@ public class CoconutSimonSays : MainGameScript
             bird.transform.parent = rotator.transform;
             // Two yoyo loops tilt out and back in 2 x 0.2 = 0.4 s, which matches the wait below.
             rotator.transform.DORotate(new Vector3(0, 0, rotationValue), ROTATE_SPEED).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo);
-            allCoconuts[coconutIndex[i]].doHighLight(0.4f);
+            allCoconuts[coconutIndexes[i]].doHighLight(0.4f);
             yield return new WaitForSeconds(0.4f);
             bird.transform.parent = null;
             rotator.transform.parent = bird.transform;
