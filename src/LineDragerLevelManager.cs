@@ -67,7 +67,7 @@ public class LineDragerLevelManager : MainGameScript {
         // The old instance is destroyed so only one level is alive and only one LevelDone
         // subscription stays active.
         if (currentLevel != null) {
-            currentLevel.LevelDone -= CurrentLevel_LevelDone;
+            currentLevel.LevelDone -= levelDone;
             Destroy(currentLevel.gameObject);
         }
         currentLevel = Instantiate(levels[currentLevelIndex]);
@@ -75,15 +75,15 @@ public class LineDragerLevelManager : MainGameScript {
 
         pause.SetActive(false);
         start.SetActive(true);
-        currentLevel.LevelDone += CurrentLevel_LevelDone;
+        currentLevel.LevelDone += levelDone;
     }
 
     /// <summary>
     /// A failed level is rebuilt at the same index after 1 second. A win moves to the next index,
     /// and after the last level the game ends.
     /// </summary>
-    private void CurrentLevel_LevelDone(bool status) {
-        if (!status) {
+    private void levelDone(bool won) {
+        if (!won) {
             Debug.Log("level end bad!");
             Invoke("renderLevel", 1);
         } else {

@@ -61,8 +61,8 @@ public class LineDragger : MonoBehaviour {
             if (mainScript.lifeHUD.decreaseLifes() <= 0) {
                 mainScript.EndGame();
             } else {
-                ParticleSystemCleaner instance = Instantiate(this.badEffectprefab.gameObject, character.transform.position, new Quaternion()).GetComponent<ParticleSystemCleaner>();
-                instance.ParticleSystemDone += badEffectDone;
+                ParticleSystemCleaner badEffect = Instantiate(badEffectprefab.gameObject, character.transform.position, new Quaternion()).GetComponent<ParticleSystemCleaner>();
+                badEffect.ParticleSystemDone += badEffectDone;
             }
         }
     }
