@@ -245,7 +245,7 @@ public class RotateGridPoper : MonoBehaviour
             gridPosition = 3;
         }
 
-        float timeToAnimateSecond = 0;
+        float longestTimeToAnimate = 0;
         float timeToAnimate = 0;
 
         //se efectueaza miscarile smiley faceurilor in functie de unde se afla, sus, jos, stanga, dreapta
@@ -284,8 +284,8 @@ public class RotateGridPoper : MonoBehaviour
                                 // the wrong cells.
                                 obj.gameObject.GetComponent<ObjectController>().x = toSwapElement;
                                 timeToAnimate = timeCalc.calcTime(obj.localPosition, Vector3.zero);
-                                if (timeToAnimate > timeToAnimateSecond)
-                                    timeToAnimateSecond = timeToAnimate;
+                                if (timeToAnimate > longestTimeToAnimate)
+                                    longestTimeToAnimate = timeToAnimate;
 
                                 obj.DOLocalMove(Vector3.zero, timeToAnimate).SetEase(Ease.InQuad);
 
@@ -321,8 +321,8 @@ public class RotateGridPoper : MonoBehaviour
                                 obj.gameObject.GetComponent<ObjectController>().y = toSwapElement;
 
                                 timeToAnimate = timeCalc.calcTime(obj.localPosition, Vector3.zero);
-                                if (timeToAnimate > timeToAnimateSecond)
-                                    timeToAnimateSecond = timeToAnimate;
+                                if (timeToAnimate > longestTimeToAnimate)
+                                    longestTimeToAnimate = timeToAnimate;
 
                                 obj.DOLocalMove(Vector3.zero, timeToAnimate).SetEase(Ease.InQuad);
 
@@ -356,8 +356,8 @@ public class RotateGridPoper : MonoBehaviour
                                 obj.parent = grid[toSwapElement][j].transform;
                                 obj.gameObject.GetComponent<ObjectController>().x = toSwapElement;
                                 timeToAnimate = timeCalc.calcTime(obj.localPosition, Vector3.zero);
-                                if (timeToAnimate > timeToAnimateSecond)
-                                    timeToAnimateSecond = timeToAnimate;
+                                if (timeToAnimate > longestTimeToAnimate)
+                                    longestTimeToAnimate = timeToAnimate;
 
                                 obj.DOLocalMove(Vector3.zero, timeToAnimate).SetEase(Ease.InQuad);
 
@@ -393,8 +393,8 @@ public class RotateGridPoper : MonoBehaviour
                                 obj.gameObject.GetComponent<ObjectController>().y = toSwapElement;
 
                                 timeToAnimate = timeCalc.calcTime(obj.localPosition, Vector3.zero);
-                                if (timeToAnimate > timeToAnimateSecond)
-                                    timeToAnimateSecond = timeToAnimate;
+                                if (timeToAnimate > longestTimeToAnimate)
+                                    longestTimeToAnimate = timeToAnimate;
 
                                 obj.DOLocalMove(Vector3.zero, timeToAnimate).SetEase(Ease.InQuad);
                             }
@@ -404,7 +404,7 @@ public class RotateGridPoper : MonoBehaviour
                 break;
         }
         // The move check waits for the slowest tween; if nothing moved, the delay is 0.
-        Invoke("putQ", timeToAnimateSecond);
+        Invoke("putQ", longestTimeToAnimate);
     }
     //se verifica mutarile posibile, si daca nu se mai pot face, se schmba nivelul
     private void putQ()
