@@ -46,7 +46,7 @@ public class WilliamSheep : MainGameScript
     GameObject correctBox;
     bool alreadyChecked;
     int asked = 0;
-    int goodAnswerIndex;
+    int questionIndex;
 
     private SoundManager sManager;
     private SoundClip goodFXClip, badFXClip;
@@ -111,7 +111,7 @@ public class WilliamSheep : MainGameScript
             }
             else
             {
-                reListenSound = sManager.Play(speechFXClip[goodAnswerIndex]);
+                reListenSound = sManager.Play(speechFXClip[questionIndex]);
 
             }
         }
@@ -140,8 +140,8 @@ public class WilliamSheep : MainGameScript
         boxHolder = Instantiate(boxHolderPrefab);
 
 
-        goodAnswerIndex = qRandom.getRandom();
-        Question question = allQuestions[goodAnswerIndex];
+        questionIndex = qRandom.getRandom();
+        Question question = allQuestions[questionIndex];
         Debug.Log(question.question);
 
         List<string> answers = new List<string>();
@@ -157,26 +157,26 @@ public class WilliamSheep : MainGameScript
         }
         Debug.Log(answers[0]);
 
-        Randomizer r = new Randomizer(allFruits);
+        Randomizer rndFruit = new Randomizer(allFruits);
         // Fills the other three slots with fruits that are not correct for this question, so
         // exactly one box is right; this needs at least three such fruits.
         while (answers.Count < 4)
         {
-            string val = allFruits[r.getRandom()];
-            if (!answers.Contains(val) && Array.IndexOf(question.correctAnswers, val) == -1)
-                answers.Add(val);
+            string fruit = allFruits[rndFruit.getRandom()];
+            if (!answers.Contains(fruit) && Array.IndexOf(question.correctAnswers, fruit) == -1)
+                answers.Add(fruit);
         }
 
         ArrayUtils.randomizeList(ref answers);
 
         for (int i = 0; i < answers.Count; i++)
         {
-            ObjectSequence o = boxHolder.fruits[i];
-            GameObject b = boxHolder.boxes[i];
-            o.setCurrentChildIndex(Array.IndexOf(allFruits, answers[i]));
+            ObjectSequence fruit = boxHolder.fruits[i];
+            GameObject box = boxHolder.boxes[i];
+            fruit.setCurrentChildIndex(Array.IndexOf(allFruits, answers[i]));
             if (Array.IndexOf(question.correctAnswers, answers[i]) != -1)
             {
-                correctBox = b;
+                correctBox = box;
             }
         }
 
@@ -188,7 +188,7 @@ public class WilliamSheep : MainGameScript
         {
             reListenSound.Stop();
         }
-        reListenSound = sManager.Play(speechFXClip[goodAnswerIndex]);
+        reListenSound = sManager.Play(speechFXClip[questionIndex]);
     }
 
     private void WilliamSheep_ColliderEntered(ColliderEventSystem eventTarget, Collider2D other)
