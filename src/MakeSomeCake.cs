@@ -191,7 +191,7 @@ public class MakeSomeCake : MainGameScript {
     }
 
     private void MoveDoneCakeDown() {
-        (cakeDone.CurrentChild.GetComponent<SpriteRenderer>()).sortingLayerName = "foreground3";
+        cakeDone.CurrentChild.GetComponent<SpriteRenderer>().sortingLayerName = "foreground3";
         cakeDone.transform.DOMoveY(cakeDoneYInitialCoord, 1f).SetEase(Ease.InOutQuad);
 
         Invoke("StartNewCake", 3);
@@ -211,19 +211,19 @@ public class MakeSomeCake : MainGameScript {
         if (type == MouseEventType.Click && canClick) {
             if (!alreadyClicked.Contains(target)) {
                 //Play some animation/sfx reaction
-                int type1 = Array.IndexOf(clickableItems, target);
+                int itemIndex = Array.IndexOf(clickableItems, target);
 
-                int currIdx = (int)whiteNumbers[type1].CurrentChildIndex;
+                int currIdx = (int)whiteNumbers[itemIndex].CurrentChildIndex;
                 currIdx++;
                 // Each item stops registering clicks once its number sequence is on its last
                 // child.
-                if (currIdx >= whiteNumbers[type1].children.Length) {
+                if (currIdx >= whiteNumbers[itemIndex].children.Length) {
                     return;
                 }
                 sManager.Play(clickFXClip);
-                whiteNumbers[type1].setCurrentChildIndex(currIdx);
-                if (!whiteNumbers[type1].gameObject.activeSelf) {
-                    whiteNumbers[type1].gameObject.SetActive(true);
+                whiteNumbers[itemIndex].setCurrentChildIndex(currIdx);
+                if (!whiteNumbers[itemIndex].gameObject.activeSelf) {
+                    whiteNumbers[itemIndex].gameObject.SetActive(true);
                 }
                 bool canIncreaseAluat = true;
                 int idxInReceip = ItemIsInReceip(target);
@@ -239,7 +239,7 @@ public class MakeSomeCake : MainGameScript {
                 }
                 Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
 
-                GameObject newItem = Instantiate(itemPrefabs[type1], target.transform.position, Quaternion.identity);
+                GameObject newItem = Instantiate(itemPrefabs[itemIndex], target.transform.position, Quaternion.identity);
                 newItems.Add(newItem);
                 newItem.transform.DOScale(Vector3.zero, itemMoveSpeed).SetEase(Ease.InQuad);
                 newItem.transform.DOMove(owenTransform.position, itemMoveSpeed).SetEase(Ease.InOutQuad).OnComplete(
@@ -293,7 +293,7 @@ public class MakeSomeCake : MainGameScript {
         //show new receip
         currentReceipIndex = rndReceip.getRandom(false);
         receipt.setCurrentChildIndex(currentReceipIndex);
-        currentReceipe = (receipt.CurrentChild.GetComponent<CakeReceipe>());
+        currentReceipe = receipt.CurrentChild.GetComponent<CakeReceipe>();
         receipItemCounts = new int[currentReceipe.nrOfItems.Length];
         // A recipe whose counts sum to zero makes this infinity.
         cakeAluatIncreaseAmount = 1f / NumberOfReceipItems();
