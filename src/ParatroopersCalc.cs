@@ -59,8 +59,8 @@ public class ParatroopersCalc : MainGameScript
         // Reset comes before getInstance so the clips below are registered with a fresh manager.
         SoundManager.reset();
         sManager = SoundManager.getInstance();
-        goodFXClip = sManager.addSound(this.goodFX, EduSoundTypes.SFX);
-        badFXClip = sManager.addSound(this.badFX, EduSoundTypes.SFX);
+        goodFXClip = sManager.addSound(goodFX, EduSoundTypes.SFX);
+        badFXClip = sManager.addSound(badFX, EduSoundTypes.SFX);
 
         foreach (GameObject house in houses)
         {
@@ -110,7 +110,7 @@ public class ParatroopersCalc : MainGameScript
                     if (livesLeft <= 0)
                     {
                         Debug.Log("END GAME BAD");
-                        this.die(DIE_FLAGS.END_GAME);
+                        die(DIE_FLAGS.END_GAME);
 
                     }
                     else alreadyClicked.Add(target);
@@ -142,7 +142,7 @@ public class ParatroopersCalc : MainGameScript
             if (asked >= toAsk)
             {
                 Debug.Log("END GAME GOOD");
-                this.die(DIE_FLAGS.COMPLETE_LEVEL);
+                die(DIE_FLAGS.COMPLETE_LEVEL);
             }
             else
             {
@@ -184,15 +184,15 @@ public class ParatroopersCalc : MainGameScript
             spriteR.color = new Color(spriteR.color.r, spriteR.color.g, spriteR.color.b, 1f);
         }
 
-        foreach (ObjectSequence obj in rightNumbers)
+        foreach (ObjectSequence rightNumber in rightNumbers)
         {
-            var spriteR = obj.CurrentChild.GetComponent<SpriteRenderer>();
+            var spriteR = rightNumber.CurrentChild.GetComponent<SpriteRenderer>();
             spriteR.color = new Color(spriteR.color.r, spriteR.color.g, spriteR.color.b, 1f);
         }
 
-        foreach (ObjectSequence obj in operators)
+        foreach (ObjectSequence operatorSign in operators)
         {
-            var spriteR = obj.CurrentChild.GetComponent<SpriteRenderer>();
+            var spriteR = operatorSign.CurrentChild.GetComponent<SpriteRenderer>();
             spriteR.color = new Color(spriteR.color.r, spriteR.color.g, spriteR.color.b, 1f);
         }
 
@@ -223,7 +223,7 @@ public class ParatroopersCalc : MainGameScript
     {
         for (int i = 0; i < houses.Length; i++)
         {
-            int sum = 0, leftNr = 15, rightNr = 0, lastDigit = 0, operat = 0, mm;
+            int sum = 0, leftNr = 15, rightNr = 0, lastDigit = 0, operat = 0, maxRightNr;
 
             while (true)
             {
@@ -241,20 +241,20 @@ public class ParatroopersCalc : MainGameScript
                 operat = 0;
                 if (Random.value > 0.5f) operat = 1;
 
-                mm = 5;
+                maxRightNr = 5;
                 if (operat == 0)
                 {
                     if (lastDigit - 5 >= 0)
-                        mm -= (lastDigit - 4);
+                        maxRightNr -= (lastDigit - 4);
                 }
                 else
                 {
                     if (lastDigit - 5 < 0)
-                        mm = lastDigit;
+                        maxRightNr = lastDigit;
                 }
 
-                // Integer Random.Range excludes the upper bound, so this yields 1 to mm.
-                rightNr = Random.Range(1, mm + 1);
+                // Integer Random.Range excludes the upper bound, so this yields 1 to maxRightNr.
+                rightNr = Random.Range(1, maxRightNr + 1);
 
                 sum = leftNr;
                 if (operat == 0) sum += rightNr;
