@@ -376,7 +376,7 @@ public class ChooseTheRightWord : MainGameScript
         
 		// Distractors are rejected when their name has the same length as the right word, so the
 		// right word never matches a distractor's length.
-		int length = words[goodWordIndex].CurrentChild.name.Length;
+		int goodWordLength = words[goodWordIndex].CurrentChild.name.Length;
 
 		for (int i = 0; i < words.Length; i++)
 		{
@@ -392,7 +392,7 @@ public class ChooseTheRightWord : MainGameScript
 					badChildIndex = badRandomChildSequenceWord.getRandom();
 					words[i].setCurrentChildIndex(badChildIndex);
 				} while (usedWords.Contains(badChildIndex) || badChildIndex == words[goodWordIndex].CurrentChildIndex ||
-				         words[i].CurrentChild.name.Length == length);
+				         words[i].CurrentChild.name.Length == goodWordLength);
 
 				usedWords.Add(badChildIndex);
 			}
