@@ -37,15 +37,15 @@ public class SevenSeas : MainGameScript
 		badFXClip = sManager.addSound(badFX, "SFX");
 		// Expects a tween with id "main_mover" to exist at Start; an empty list throws here.
 		mainTween = DOTween.TweensById("main_mover")[0];
-		boat.gameObject.AddComponent<ColliderEventSystem>().TriggerEntered += SevenSeas_ColliderEntered;
+		boat.gameObject.AddComponent<ColliderEventSystem>().TriggerEntered += BoatTriggerEntered;
 	}
 
-	private void SevenSeas_ColliderEntered(ColliderEventSystem eventTarget, Collider2D other)
+	private void BoatTriggerEntered(ColliderEventSystem eventTarget, Collider2D other)
 	{
 		// Obstacles are hit through a child collider, so the parent is the object removed.
 		Debug.Log(other.transform.parent.name);
 		Object.Destroy(other.transform.parent.gameObject);
-		ParticleSystemCleaner particleSystemCleaner = Object.Instantiate(badEffectPrefab, boat.transform.position, Quaternion.identity);
+		ParticleSystemCleaner badEffect = Object.Instantiate(badEffectPrefab, boat.transform.position, Quaternion.identity);
 		sManager.Play(badFXClip);
 		// On the last life the main tween stops and the game ends as a loss; otherwise the effect
 		// follows the boat.
@@ -57,7 +57,7 @@ public class SevenSeas : MainGameScript
 		}
 		else
 		{
-			particleSystemCleaner.transform.parent = boat.transform;
+			badEffect.transform.parent = boat.transform;
 		}
 	}
 
