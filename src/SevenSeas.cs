@@ -44,8 +44,8 @@ public class SevenSeas : MainGameScript
 	{
 		// Obstacles are hit through a child collider, so the parent is the object removed.
 		Debug.Log(other.transform.parent.name);
-		Object.Destroy(other.transform.parent.gameObject);
-		ParticleSystemCleaner badEffect = Object.Instantiate(badEffectPrefab, boat.transform.position, Quaternion.identity);
+		Destroy(other.transform.parent.gameObject);
+		ParticleSystemCleaner badEffect = Instantiate(badEffectPrefab, boat.transform.position, Quaternion.identity);
 		sManager.Play(badFXClip);
 		// On the last life the main tween stops and the game ends as a loss; otherwise the effect
 		// follows the boat.
