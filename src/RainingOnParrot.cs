@@ -120,7 +120,7 @@ public class RainingOnParrot : MonoBehaviour
             lastUsedIconIndex = indexOfTarget;
 
             // Instantiate item
-            currentItem = Instantiate(itemPrefabs[targetChildIndex], target.transform.position, Quaternion.identity) as GameObject;
+            currentItem = Instantiate(itemPrefabs[targetChildIndex], target.transform.position, Quaternion.identity);
             currentItem.transform.parent = this.transform;
         }
     }
@@ -199,7 +199,7 @@ public class RainingOnParrot : MonoBehaviour
         // With dropTime 5 and interval 0.3 this spawns 17 bullets, because the loop keeps going
         // while any time is left.
         while(dropTime > 0.0f) {
-            GameObject bulletObj = Instantiate(bulletPrefab, cloudTransform.position, Quaternion.identity) as GameObject;
+            GameObject bulletObj = Instantiate(bulletPrefab, cloudTransform.position, Quaternion.identity);
             bulletObj.transform.parent = this.transform;
             if(isSnowBullet) {
                 bulletObj.GetComponent<ObjectSequence>().setCurrentChildIndex(1);

@@ -67,7 +67,7 @@ public class RainingOnParrotLevelManager : MainGameScript
             Destroy(currentLevel.gameObject);
         }
 
-        currentLevel = Instantiate(levels[currentLevelIndex]) as RainingOnParrot;
+        currentLevel = Instantiate(levels[currentLevelIndex]);
         currentLevel.gameObject.SetActive(true);
 
         // Each new instance gets its own subscriptions; the destroyed instance takes its
