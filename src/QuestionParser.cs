@@ -162,8 +162,8 @@ public class QuestionParser : MonoBehaviour
                 foreach (SpriteRenderer r in answerRenderers)
                     r.transform.parent.gameObject.SetActive(false);
 
-                foreach (ObjectSequence r in indicators)
-                    r.gameObject.SetActive(false);
+                foreach (ObjectSequence indicator in indicators)
+                    indicator.gameObject.SetActive(false);
 
                 questionRenderer.gameObject.SetActive(false);
                 // 7 of the 9 questions is the pass mark.
@@ -196,23 +196,23 @@ public class QuestionParser : MonoBehaviour
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
 
-        string mb_path = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "/" + ProductConfig.getInstance().SAVEFILE_FOLDER_NAME + "/";
+        string diplomaFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "/" + ProductConfig.getInstance().SAVEFILE_FOLDER_NAME + "/";
         bool saved = false;
         int k = 1;
         // Picks the first free name: with diploma1.png and diploma2.png present it writes
         // diploma3.png. File.WriteAllBytes throws if the folder does not exist.
         while (!saved)
         {
-            if (File.Exists(mb_path + "diploma" + k.ToString() + ".png"))
+            if (File.Exists(diplomaFolder + "diploma" + k.ToString() + ".png"))
             {
                 k++;
                 continue;
             }
 
             saved = true;
-            DumpRenderTexture(resultTexture, mb_path + "diploma" + k.ToString() + ".png");
+            DumpRenderTexture(resultTexture, diplomaFolder + "diploma" + k.ToString() + ".png");
             // Opens the folder in the system shell so the saved image can be seen.
-            Process.Start(new ProcessStartInfo(mb_path) { UseShellExecute = true });
+            Process.Start(new ProcessStartInfo(diplomaFolder) { UseShellExecute = true });
         }
 
 
