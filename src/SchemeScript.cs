@@ -53,7 +53,7 @@ public class SchemeScript : EduUtils.Interface.MainGameScript
         GetGoodSchemeRnd = new Randomizer(0, graphicSchemes.Length - 1, true);
         foreach (GameObject go in graphicSchemes)
         {
-            go.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(ClickedScheme);
+            go.GetOrAddComponent<MouseEventSystem>().MouseEvent += ClickedScheme;
         }
         schemeInitialPositions = new Vector3[graphicSchemes.Length];
         for (int i = 0; i < graphicSchemes.Length; i++)
