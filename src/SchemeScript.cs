@@ -172,7 +172,7 @@ public class SchemeScript : EduUtils.Interface.MainGameScript
         }
         Images.transform.parent.transform.DOScaleX(1f, 0.5f).SetEase(Ease.Linear);
         goodIndex = GetGoodSchemeRnd.getRandom();
-        int index = 0;
+        int wrongSchemeIndex = 0;
 
         // The good slot is filled first, so the wrong ones are checked against this round's diagram.
         for (int k = 0, l = goodIndex; k < Capsule.Length; k++, l = (goodIndex + k) % Capsule.Length)
@@ -194,12 +194,12 @@ public class SchemeScript : EduUtils.Interface.MainGameScript
             {
                 do
                 {
-                    index = GetAnRandomScheme.getRandom();
+                    wrongSchemeIndex = GetAnRandomScheme.getRandom();
                 }
-                while (usedSchemes.Contains(index) || index == GoodRandomSchemeIndex);
+                while (usedSchemes.Contains(wrongSchemeIndex) || wrongSchemeIndex == GoodRandomSchemeIndex);
 
-                usedSchemes.Add(index);
-                Capsule[l].setCurrentChildIndex(index);
+                usedSchemes.Add(wrongSchemeIndex);
+                Capsule[l].setCurrentChildIndex(wrongSchemeIndex);
             }
         }
         // The prompt image shows the same index as the correct capsule.
