@@ -59,7 +59,7 @@ public class TheColoredCircles : MainGameScript
     public float Y_angle = 0.0f;
     public float JumpPower = 0.0f;
     public float goDuration = 0.0f;
-    private int index;
+    private int clickOrderIndex;
     private Vector3 circleGoPosition;
 
     #endregion
@@ -129,7 +129,7 @@ public class TheColoredCircles : MainGameScript
 
             // usedCircles is sorted, so the correct click is always the circle with the
             // next-smallest index.
-            if (circles[targetIndex].CurrentChildIndex == usedCircles[index])
+            if (circles[targetIndex].CurrentChildIndex == usedCircles[clickOrderIndex])
             {
                 sManager.Play(clickFXClip);
                 circles[targetIndex].gameObject.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += CircleEntered;
@@ -150,9 +150,9 @@ public class TheColoredCircles : MainGameScript
                     TrowTheCircle(targetIndex);
                 });
                 Tucan.transform.DOMoveX(10.5f, 0.5f).SetEase(Ease.Linear).SetDelay(.5f);
-                // index only advances on a correct click, so a wrong click leaves the same circle
-                // as the target.
-                index++;
+                // clickOrderIndex only advances on a correct click, so a wrong click leaves the same
+                // circle as the target.
+                clickOrderIndex++;
             }
             else
             {
