@@ -139,13 +139,13 @@ public class TheColoredCircles : MainGameScript
                 X_angles -= 0.05f;
                 circleGoPosition = new Vector3(giraffeHead.transform.GetChild(1).transform.position.x - X_angles, giraffeHead.transform.position.y + (Y_angle));
                 Debug.Log("Good Click");
-                Vector3 newTransform = new Vector3(circles[targetIndex].transform.position.x + 4.0f, circles[targetIndex].transform.position.y, 0);
-                Tucan.transform.position = newTransform;
-                Vector3 dir = new Vector3(0, 0, -10);
-                Vector3 dir2 = new Vector3(0, 0, 10);
+                Vector3 tucanPosition = new Vector3(circles[targetIndex].transform.position.x + 4.0f, circles[targetIndex].transform.position.y, 0);
+                Tucan.transform.position = tucanPosition;
+                Vector3 clockwiseTilt = new Vector3(0, 0, -10);
+                Vector3 counterClockwiseTilt = new Vector3(0, 0, 10);
 
-                Tucan.transform.GetChild(1).transform.DORotate(dir2, 0.2f).SetEase(Ease.Linear);
-                Tucan.transform.GetChild(0).transform.DORotate(dir, 0.2f).SetEase(Ease.Linear).SetDelay(.5f).OnComplete(() =>
+                Tucan.transform.GetChild(1).transform.DORotate(counterClockwiseTilt, 0.2f).SetEase(Ease.Linear);
+                Tucan.transform.GetChild(0).transform.DORotate(clockwiseTilt, 0.2f).SetEase(Ease.Linear).SetDelay(.5f).OnComplete(() =>
                 {
                     TrowTheCircle(targetIndex);
                 });
@@ -250,8 +250,8 @@ public class TheColoredCircles : MainGameScript
                     {
                         sManager.Play(goodFXClip);
                         Vector3 dir = new Vector3(0, 0, -5);
-                        int rand = Random.Range(3, 6);
-                        circles[targetIndex].transform.DOPunchRotation(dir, 2, rand, 1.0f);
+                        int vibrato = Random.Range(3, 6);
+                        circles[targetIndex].transform.DOPunchRotation(dir, 2, vibrato, 1.0f);
                         Instantiate(GoodEffect, circles[targetIndex].transform.position, transform.rotation);
                         // After landing the circle becomes a solid body with gravity, and clicks
                         // on it stop.
