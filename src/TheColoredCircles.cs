@@ -190,7 +190,7 @@ public class TheColoredCircles : MainGameScript
     void DoCircleSetup()
     {
         int index = 0;
-        int GetCollorIndex = 0;
+        int colorIndex = 0;
         foreach (ObjectSequence circle in circles)
         {
             do
@@ -198,11 +198,11 @@ public class TheColoredCircles : MainGameScript
 
                 // Range with int arguments leaves out the max, so only the first four colour pairs
                 // (0..3) are picked here.
-                GetCollorIndex = UnityEngine.Random.Range(0, (CircleCollor.Length - 1));
+                colorIndex = UnityEngine.Random.Range(0, (CircleCollor.Length - 1));
 
-            } while (usedCollorIndex.Contains(GetCollorIndex));
+            } while (usedCollorIndex.Contains(colorIndex));
 
-            usedCollorIndex.Add(GetCollorIndex);
+            usedCollorIndex.Add(colorIndex);
             // Clearing after four colours lets colours repeat once all four have been used, so
             // more than four circles still get colours.
             if (usedCollorIndex.Count >= 4)
@@ -224,8 +224,8 @@ public class TheColoredCircles : MainGameScript
             {
                 circles[index].CurrentChild.transform.GetChild(i).gameObject.SetActive(false);
             }
-            circles[index].CurrentChild.transform.GetChild(CircleCollor[GetCollorIndex]).gameObject.SetActive(true);
-            circles[index].CurrentChild.transform.GetChild(CircleCollor[GetCollorIndex] + (1)).gameObject.SetActive(true);
+            circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex]).gameObject.SetActive(true);
+            circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex] + (1)).gameObject.SetActive(true);
 
             index++;
         }
