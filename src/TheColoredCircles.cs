@@ -89,7 +89,7 @@ public class TheColoredCircles : MainGameScript
 
         giraffeBody.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += CircleEntered;
 
-        frame.transform.DOMoveX(8.0f, (1.5f)).SetEase(Ease.Linear);
+        frame.transform.DOMoveX(8.0f, 1.5f).SetEase(Ease.Linear);
 
         DoCircleSetup();
 
@@ -137,7 +137,7 @@ public class TheColoredCircles : MainGameScript
                 // Each throw shifts the landing point 0.05 further right of the head child, so
                 // circles do not land on the same spot.
                 X_angles -= 0.05f;
-                circleGoPosition = new Vector3(giraffeHead.transform.GetChild(1).transform.position.x - X_angles, giraffeHead.transform.position.y + (Y_angle));
+                circleGoPosition = new Vector3(giraffeHead.transform.GetChild(1).transform.position.x - X_angles, giraffeHead.transform.position.y + Y_angle);
                 Debug.Log("Good Click");
                 Vector3 tucanPosition = new Vector3(circles[targetIndex].transform.position.x + 4.0f, circles[targetIndex].transform.position.y, 0);
                 Tucan.transform.position = tucanPosition;
@@ -164,7 +164,7 @@ public class TheColoredCircles : MainGameScript
 
                 Vector3 direction = new Vector3(0, 0, -10);
 
-                giraffeHead.transform.GetChild(1).transform.DOPunchRotation(direction, 2, 4, (2f));
+                giraffeHead.transform.GetChild(1).transform.DOPunchRotation(direction, 2, 4, 2f);
                 StartCoroutine(ResetHead());
 
                 // A wrong click costs a life; canClick comes back through ResetHead after 2
@@ -198,7 +198,7 @@ public class TheColoredCircles : MainGameScript
 
                 // Range with int arguments leaves out the max, so only the first four colour pairs
                 // (0..3) are picked here.
-                colorIndex = UnityEngine.Random.Range(0, (CircleCollor.Length - 1));
+                colorIndex = UnityEngine.Random.Range(0, CircleCollor.Length - 1);
 
             } while (usedCollorIndex.Contains(colorIndex));
 
@@ -225,7 +225,7 @@ public class TheColoredCircles : MainGameScript
                 circles[index].CurrentChild.transform.GetChild(i).gameObject.SetActive(false);
             }
             circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex]).gameObject.SetActive(true);
-            circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex] + (1)).gameObject.SetActive(true);
+            circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex] + 1).gameObject.SetActive(true);
 
             index++;
         }
@@ -237,9 +237,9 @@ public class TheColoredCircles : MainGameScript
         Asked++;
         // Every toucan child turns back; the first to finish starts the throw, so the reparent, move
         // and jump are started once.
-        for (int i = 0; i < (Tucan.transform.childCount); i++)
+        for (int i = 0; i < Tucan.transform.childCount; i++)
         {
-            Tucan.transform.GetChild(i).transform.DORotate(Vector3.zero, 0.1f).SetEase(Ease.Linear).SetDelay((0.2f)).OnComplete(() =>
+            Tucan.transform.GetChild(i).transform.DORotate(Vector3.zero, 0.1f).SetEase(Ease.Linear).SetDelay(0.2f).OnComplete(() =>
             {
                 if (circles[targetIndex].transform.parent == Tucan.transform) return;
                 circles[targetIndex].transform.parent = Tucan.transform;
@@ -256,7 +256,7 @@ public class TheColoredCircles : MainGameScript
                         // After landing the circle becomes a solid body with gravity, and clicks
                         // on it stop.
                         circles[targetIndex].GetComponent<BoxCollider2D>().isTrigger = false;
-                        circles[targetIndex].GetComponent<Rigidbody2D>().gravityScale = (1.0f);
+                        circles[targetIndex].GetComponent<Rigidbody2D>().gravityScale = 1.0f;
                         circles[targetIndex].GetComponent<SequenceMouseEvent>().enabled = false;
                     });
                 });
