@@ -59,7 +59,7 @@ public class TheColoredCircles : MainGameScript
     public float Y_angle = 0.0f;
     public float JumpPower = 0.0f;
     public float goDuration = 0.0f;
-    private int index;
+    private int clickOrderIndex;
     private Vector3 circleGoPosition;
 
     #endregion
@@ -89,7 +89,7 @@ public class TheColoredCircles : MainGameScript
 
         giraffeBody.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += CircleEntered;
 
-        frame.transform.DOMoveX(8.0f, (1.5f)).SetEase(Ease.Linear);
+        frame.transform.DOMoveX(8.0f, 1.5f).SetEase(Ease.Linear);
 
         DoCircleSetup();
 
@@ -129,7 +129,7 @@ public class TheColoredCircles : MainGameScript
 
             // usedCircles is sorted, so the correct click is always the circle with the
             // next-smallest index.
-            if (circles[targetIndex].CurrentChildIndex == usedCircles[index])
+            if (circles[targetIndex].CurrentChildIndex == usedCircles[clickOrderIndex])
             {
                 sManager.Play(clickFXClip);
                 circles[targetIndex].gameObject.GetOrAddComponent<ColliderEventSystem>().ColliderEntered += CircleEntered;
@@ -137,22 +137,22 @@ public class TheColoredCircles : MainGameScript
                 // Each throw shifts the landing point 0.05 further right of the head child, so
                 // circles do not land on the same spot.
                 X_angles -= 0.05f;
-                circleGoPosition = new Vector3(giraffeHead.transform.GetChild(1).transform.position.x - X_angles, giraffeHead.transform.position.y + (Y_angle));
+                circleGoPosition = new Vector3(giraffeHead.transform.GetChild(1).transform.position.x - X_angles, giraffeHead.transform.position.y + Y_angle);
                 Debug.Log("Good Click");
-                Vector3 newTransform = new Vector3(circles[targetIndex].transform.position.x + 4.0f, circles[targetIndex].transform.position.y, 0);
-                Tucan.transform.position = newTransform;
-                Vector3 dir = new Vector3(0, 0, -10);
-                Vector3 dir2 = new Vector3(0, 0, 10);
+                Vector3 tucanPosition = new Vector3(circles[targetIndex].transform.position.x + 4.0f, circles[targetIndex].transform.position.y, 0);
+                Tucan.transform.position = tucanPosition;
+                Vector3 clockwiseTilt = new Vector3(0, 0, -10);
+                Vector3 counterClockwiseTilt = new Vector3(0, 0, 10);
 
-                Tucan.transform.GetChild(1).transform.DORotate(dir2, 0.2f).SetEase(Ease.Linear);
-                Tucan.transform.GetChild(0).transform.DORotate(dir, 0.2f).SetEase(Ease.Linear).SetDelay(.5f).OnComplete(() =>
+                Tucan.transform.GetChild(1).transform.DORotate(counterClockwiseTilt, 0.2f).SetEase(Ease.Linear);
+                Tucan.transform.GetChild(0).transform.DORotate(clockwiseTilt, 0.2f).SetEase(Ease.Linear).SetDelay(.5f).OnComplete(() =>
                 {
                     TrowTheCircle(targetIndex);
                 });
                 Tucan.transform.DOMoveX(10.5f, 0.5f).SetEase(Ease.Linear).SetDelay(.5f);
-                // index only advances on a correct click, so a wrong click leaves the same circle
-                // as the target.
-                index++;
+                // clickOrderIndex only advances on a correct click, so a wrong click leaves the same
+                // circle as the target.
+                clickOrderIndex++;
             }
             else
             {
@@ -164,7 +164,7 @@ public class TheColoredCircles : MainGameScript
 
                 Vector3 direction = new Vector3(0, 0, -10);
 
-                giraffeHead.transform.GetChild(1).transform.DOPunchRotation(direction, 2, 4, (2f));
+                giraffeHead.transform.GetChild(1).transform.DOPunchRotation(direction, 2, 4, 2f);
                 StartCoroutine(ResetHead());
 
                 // A wrong click costs a life; canClick comes back through ResetHead after 2
@@ -190,7 +190,7 @@ public class TheColoredCircles : MainGameScript
     void DoCircleSetup()
     {
         int index = 0;
-        int GetCollorIndex = 0;
+        int colorIndex = 0;
         foreach (ObjectSequence circle in circles)
         {
             do
@@ -198,11 +198,11 @@ public class TheColoredCircles : MainGameScript
 
                 // Range with int arguments leaves out the max, so only the first four colour pairs
                 // (0..3) are picked here.
-                GetCollorIndex = UnityEngine.Random.Range(0, (CircleCollor.Length - 1));
+                colorIndex = UnityEngine.Random.Range(0, CircleCollor.Length - 1);
 
-            } while (usedCollorIndex.Contains(GetCollorIndex));
+            } while (usedCollorIndex.Contains(colorIndex));
 
-            usedCollorIndex.Add(GetCollorIndex);
+            usedCollorIndex.Add(colorIndex);
             // Clearing after four colours lets colours repeat once all four have been used, so
             // more than four circles still get colours.
             if (usedCollorIndex.Count >= 4)
@@ -224,8 +224,8 @@ public class TheColoredCircles : MainGameScript
             {
                 circles[index].CurrentChild.transform.GetChild(i).gameObject.SetActive(false);
             }
-            circles[index].CurrentChild.transform.GetChild(CircleCollor[GetCollorIndex]).gameObject.SetActive(true);
-            circles[index].CurrentChild.transform.GetChild(CircleCollor[GetCollorIndex] + (1)).gameObject.SetActive(true);
+            circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex]).gameObject.SetActive(true);
+            circles[index].CurrentChild.transform.GetChild(CircleCollor[colorIndex] + 1).gameObject.SetActive(true);
 
             index++;
         }
@@ -237,9 +237,9 @@ public class TheColoredCircles : MainGameScript
         Asked++;
         // Every toucan child turns back; the first to finish starts the throw, so the reparent, move
         // and jump are started once.
-        for (int i = 0; i < (Tucan.transform.childCount); i++)
+        for (int i = 0; i < Tucan.transform.childCount; i++)
         {
-            Tucan.transform.GetChild(i).transform.DORotate(Vector3.zero, 0.1f).SetEase(Ease.Linear).SetDelay((0.2f)).OnComplete(() =>
+            Tucan.transform.GetChild(i).transform.DORotate(Vector3.zero, 0.1f).SetEase(Ease.Linear).SetDelay(0.2f).OnComplete(() =>
             {
                 if (circles[targetIndex].transform.parent == Tucan.transform) return;
                 circles[targetIndex].transform.parent = Tucan.transform;
@@ -250,13 +250,13 @@ public class TheColoredCircles : MainGameScript
                     {
                         sManager.Play(goodFXClip);
                         Vector3 dir = new Vector3(0, 0, -5);
-                        int rand = Random.Range(3, 6);
-                        circles[targetIndex].transform.DOPunchRotation(dir, 2, rand, 1.0f);
+                        int vibrato = Random.Range(3, 6);
+                        circles[targetIndex].transform.DOPunchRotation(dir, 2, vibrato, 1.0f);
                         Instantiate(GoodEffect, circles[targetIndex].transform.position, transform.rotation);
                         // After landing the circle becomes a solid body with gravity, and clicks
                         // on it stop.
                         circles[targetIndex].GetComponent<BoxCollider2D>().isTrigger = false;
-                        circles[targetIndex].GetComponent<Rigidbody2D>().gravityScale = (1.0f);
+                        circles[targetIndex].GetComponent<Rigidbody2D>().gravityScale = 1.0f;
                         circles[targetIndex].GetComponent<SequenceMouseEvent>().enabled = false;
                     });
                 });
