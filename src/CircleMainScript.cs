@@ -86,11 +86,11 @@ public class CircleMainScript : MainGameScript
 		CircleNumberStartPosition = CircleNumber.transform.position;
 		CircleNumberGoPosition = new Vector3((CircleNumber.transform.position.x - 24), CircleNumber.transform.position.y);
 		CircleNumber.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += DelfinEntered;
-		CircleNumber.GetOrAddComponent<MouseEventSystem>().MouseEvent += CircleNumberEntered;
+		CircleNumber.GetOrAddComponent<MouseEventSystem>().MouseEvent += CircleNumberClicked;
 		DoStart();
 	}
 
-	private void CircleNumberEntered(GameObject target, MouseEventType type)
+	private void CircleNumberClicked(GameObject target, MouseEventType type)
 	{
 		if(type == MouseEventType.MOUSE_CLICKED && dolfin.canClick)
 		{
