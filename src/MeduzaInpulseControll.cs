@@ -156,14 +156,14 @@ public class MeduzaInpulseControll : MainGameScript
         {
             int currentKeyIndex = System.Array.IndexOf(keys, target);
 
-            ObjectSequence numberseq1 = keys[currentKeyIndex].transform.GetChild(0).gameObject.GetComponent<ObjectSequence>();
-            ObjectSequence numberseq2 = keys[currentKeyIndex].transform.GetChild(1).gameObject.GetComponent<ObjectSequence>();
+            ObjectSequence firstDigit = keys[currentKeyIndex].transform.GetChild(0).gameObject.GetComponent<ObjectSequence>();
+            ObjectSequence secondDigit = keys[currentKeyIndex].transform.GetChild(1).gameObject.GetComponent<ObjectSequence>();
             // A two-digit key has both digit children active and is read as tens*10+ones. A
             // one-digit key had its second child turned off in GetNumber. For example, digits 2
             // and 7 give 27.
             if (keys[currentKeyIndex].transform.GetChild(0).gameObject.activeSelf == true && keys[currentKeyIndex].transform.GetChild(1).gameObject.activeSelf == true)
             {
-                if ((int)(numberseq1.CurrentChildIndex * 10 + numberseq2.CurrentChildIndex) == orderedNumbers[listNumbersIndex])
+                if ((int)(firstDigit.CurrentChildIndex * 10 + secondDigit.CurrentChildIndex) == orderedNumbers[listNumbersIndex])
                 {
                     keyClick = false;
                     colloredKeys[currentKeyIndex].transform.DOMove(sortKeys[sortIndex++].transform.position, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
@@ -192,7 +192,7 @@ public class MeduzaInpulseControll : MainGameScript
                 }
 
             }
-            else if (numberseq1.CurrentChildIndex == orderedNumbers[listNumbersIndex])
+            else if (firstDigit.CurrentChildIndex == orderedNumbers[listNumbersIndex])
             {
                 keyClick = false;
                 colloredKeys[currentKeyIndex].transform.DOMove(sortKeys[sortIndex++].transform.position, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
