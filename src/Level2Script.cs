@@ -94,10 +94,9 @@ public class Level2Script : MainGameScript
                 keys[keyTarget].transform.parent = colloredKeys[keyTarget].transform;
                 keys[keyTarget].transform.rotation = Quaternion.Euler(Vector3.zero);
                 keys[keyTarget].transform.GetChild(2).GetComponent<SpriteRenderer>().sortingLayerName = "foreground6";
-                var key = keys[keyTarget].GetComponentsInChildren<ObjectSequence>();
-                foreach (var k in key)
+                foreach (var digits in keys[keyTarget].GetComponentsInChildren<ObjectSequence>())
                 {
-                    k.CurrentChild.GetComponent<SpriteRenderer>().sortingLayerName = "foreground6";
+                    digits.CurrentChild.GetComponent<SpriteRenderer>().sortingLayerName = "foreground6";
                 }
             });
             // The sorting phase starts once the number of keys collected reaches cadruKeys.Length,
@@ -142,14 +141,14 @@ public class Level2Script : MainGameScript
         if (type == MouseEventType.MouseDown && keyClick)
         {
             var currentKeyIndex = System.Array.IndexOf(keys, target);
-            var firstKey = keys[currentKeyIndex].transform.GetChild(0).gameObject.GetComponent<ObjectSequence>();
-            var secondKey = keys[currentKeyIndex].transform.GetChild(1).gameObject.GetComponent<ObjectSequence>();
+            var firstDigit = keys[currentKeyIndex].transform.GetChild(0).gameObject.GetComponent<ObjectSequence>();
+            var secondDigit = keys[currentKeyIndex].transform.GetChild(1).gameObject.GetComponent<ObjectSequence>();
             if (keys[currentKeyIndex].transform.GetChild(0).gameObject.activeSelf && keys[currentKeyIndex].transform.GetChild(1).gameObject.activeSelf)
             {
 
                 // Two-digit value is tens digit times 10 plus units digit; for example, child
                 // indexes 2 and 7 give 27.
-                if ((int)(firstKey.CurrentChildIndex * 10 + secondKey.CurrentChildIndex) == orderedNumbers[listNumbersIndex] && keyClick)
+                if ((int)(firstDigit.CurrentChildIndex * 10 + secondDigit.CurrentChildIndex) == orderedNumbers[listNumbersIndex] && keyClick)
                 {
                     // keyClick stays off until the move tween ends, so a second click cannot be
                     // counted during the move.
@@ -186,7 +185,7 @@ public class Level2Script : MainGameScript
             }
             else
             {
-                if ((int)firstKey.CurrentChildIndex == orderedNumbers[listNumbersIndex] && keyClick)
+                if ((int)firstDigit.CurrentChildIndex == orderedNumbers[listNumbersIndex] && keyClick)
                 {
                     keyClick = false;
                     colloredKeys[currentKeyIndex].transform.DOMove(sortKeys[sortIndex++].transform.position, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
@@ -235,13 +234,13 @@ public class Level2Script : MainGameScript
     public int GetNumber()
     {
         string numberIndexString = numberIndex.ToString();
-        char[] charArray = numberIndexString.ToCharArray();
+        char[] digitChars = numberIndexString.ToCharArray();
 
         if (numberIndex >= 10)
         {
             for (int i = 0; i < numberIndexString.Length; i++)
             {
-                int number = int.Parse(charArray[i].ToString());
+                int number = int.Parse(digitChars[i].ToString());
                 keysChildSequence[i].setCurrentChildIndex(number);
             }
 
@@ -295,10 +294,10 @@ public class Level2Script : MainGameScript
             else
             {
                 StartCoroutine(BadHead());
-                Vector3 pos1 = new Vector3(player.transform.position.x, player.transform.position.y + 10);
+                Vector3 positionToMove = new Vector3(player.transform.position.x, player.transform.position.y + 10);
                 // The jellyfish floats up 10 units after a 1 s delay, then Respawn waits a further
                 // 2 s before putting it back.
-                player.transform.DOMove(pos1, 1f).SetEase(Ease.Linear).SetDelay(1).OnComplete(() =>
+                player.transform.DOMove(positionToMove, 1f).SetEase(Ease.Linear).SetDelay(1).OnComplete(() =>
                 {
                     StartCoroutine(Respawn());
                 });
