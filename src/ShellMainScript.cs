@@ -42,7 +42,7 @@ public class ShellMainScript : MainGameScript
     private List<int> usedLetters = new List<int>();
     private List<int> usedPositions = new List<int>();
     private int MaxActivatedFrames;
-    private string str;
+    private string word;
     private int frameIndex = -1;
     private List<int> collectedShells = new List<int>();
     private int shellsGoodIndex = 0;
@@ -107,12 +107,12 @@ public class ShellMainScript : MainGameScript
         Objects.setCurrentChildIndex(objectIndex);
 
         int i=0;
-        str=Objects.CurrentChild.name;
+        word=Objects.CurrentChild.name;
         shellGoodPositionRandom.randomRule.Reset();
         // One shell per letter, with no shell drawn twice, so the object name can be no longer
         // than shells.Length minus one, leaving room for the bomb. usedPositions keeps spelling
         // order: entry 0 holds the shell for the first letter.
-        for (i = 0; i < str.Length; i++)
+        for (i = 0; i < word.Length; i++)
         {
             goodShellIndex = shellGoodPositionRandom.getRandom();
             usedPositions.Add(goodShellIndex);
@@ -123,7 +123,7 @@ public class ShellMainScript : MainGameScript
                 // Letter children are matched by exact GameObject name, so the object's name and
                 // the letter children must use the same characters and casing. A letter with no
                 // matching child leaves that shell showing its previous letter.
-                if (shellChildLetter.transform.GetChild(j).name == str[i].ToString())
+                if (shellChildLetter.transform.GetChild(j).name == word[i].ToString())
                 {
                     goodIndexOfChildLetter = j;
                     // Recording the correct letters keeps filler shells from showing a letter of
@@ -137,7 +137,7 @@ public class ShellMainScript : MainGameScript
 
         // Frames are only switched on here and never off, so after a longer word the extra frames
         // stay visible in later rounds.
-        MaxActivatedFrames = str.Length;
+        MaxActivatedFrames = word.Length;
         for (int count = 0; count < MaxActivatedFrames; count++)
         {
             frames[count].SetActive(true);
