@@ -179,7 +179,7 @@ public class ShellMainScript : MainGameScript
     /// A collected shell counts only if it matches the next letter in spelling order. Letters out
     /// of order are ignored without penalty, and any other shell costs a life.
     /// </summary>
-    private void OnDolphinEnter(ColliderEventSystem eventTarget, UnityEngine.Collider2D other)
+    private void OnDolphinEnter(ColliderEventSystem eventTarget, Collider2D other)
     {
         if (other.name.Contains("Delfin") && canCollide)
         {
