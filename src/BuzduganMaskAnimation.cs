@@ -39,8 +39,8 @@ public class BuzduganMaskAnimation : MonoBehaviour
         yield return new WaitForSeconds(3);
         for (int i = 0; i < buzdugane.Length; i++)
         {
-            Vector3 new_p = new Vector3(buzdugane[i].transform.position.x, buzdugane[i].transform.position.y - 2);
-            buzdugane[i].transform.DOMove(new_p, 1).SetEase(Ease.Linear);
+            Vector3 loweredPosition = new Vector3(buzdugane[i].transform.position.x, buzdugane[i].transform.position.y - 2);
+            buzdugane[i].transform.DOMove(loweredPosition, 1).SetEase(Ease.Linear);
             // The wait starts at 2 s and drops 0.1 s per prop; with more than 20 props it reaches
             // zero or below and the rest move at once.
             yield return new WaitForSeconds(speed);
