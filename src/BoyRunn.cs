@@ -112,7 +112,7 @@ public class BoyRunn : MainGameScript
             // speed is zeroed only after the one second fade, so the runner keeps moving while it
             // fades.
             transform.GetComponent<SpriteRenderer>().DOFade(0, 1f).SetEase(Ease.Linear).OnComplete(() => { speed = 0; });
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
 
     }
@@ -179,12 +179,12 @@ public class BoyRunn : MainGameScript
             StartCoroutine(RevivePoints());
             GetComponent<Animator>().enabled = false;
 
-            // Respawn still starts when lives run out, so die(0) runs alongside the pending
+            // Respawn still starts when lives run out, so die(DIE_FLAGS.END_GAME) runs alongside the pending
             // coroutine.
             if (lifeHud.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
             }
         }
     }

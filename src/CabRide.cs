@@ -117,7 +117,7 @@ public class CabRide : MainGameScript {
         if(asked >= toAsk)
         {
             Debug.Log("end game good!");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
             return;
         }
 
@@ -177,7 +177,7 @@ public class CabRide : MainGameScript {
                         if (lifeHUD.decreaseLifes() <= 0)
                         {
                             Debug.Log("END GAME BAD");
-                            die(0);
+                            die(DIE_FLAGS.END_GAME);
                         }
 					}
 				}

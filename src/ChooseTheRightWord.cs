@@ -193,7 +193,7 @@ public class ChooseTheRightWord : MainGameScript
 				                if (Asked >= ToAsk)
 				                {
 					                Debug.Log("END GAME GOOD!!!");
-					                die(1);
+					                die(DIE_FLAGS.COMPLETE_LEVEL);
 					                canClick = false;
 				                }
 				                else
@@ -217,7 +217,7 @@ public class ChooseTheRightWord : MainGameScript
 					CancelInvoke();
 					StopAllCoroutines();
 					Debug.Log("END GAME BAD");
-					die(0);
+					die(DIE_FLAGS.END_GAME);
 				}
 				else
 				{

@@ -173,7 +173,7 @@ public class CircleMainScript : MainGameScript
 					CancelInvoke();
 					StopAllCoroutines();
 					Debug.Log("END GAME BAD");
-					die(0);
+					die(DIE_FLAGS.END_GAME);
 				}
                 else
                 {
@@ -191,14 +191,14 @@ public class CircleMainScript : MainGameScript
 
 	private void DoStart()
 	{
-		// This check runs before the round setup and die(1) does not return, so Started = false is
+		// This check runs before the round setup and die(DIE_FLAGS.COMPLETE_LEVEL) does not return, so Started = false is
 		// what stops a new round from being dealt.
 		if (Asked >= ToAsk)
 		{
 			Started = false;
 			dolfin.canClick = false;
 			Debug.Log("END GAME GOOD");
-			die(1);
+			die(DIE_FLAGS.COMPLETE_LEVEL);
 		}
 		if (Started)
 		{

@@ -154,7 +154,7 @@ public class CoconutSimonSays : MainGameScript
                         if (lifeHud.decreaseLifes() <= 0)
                         {
                             Debug.Log("END GAME BAD");
-                            die(0);
+                            die(DIE_FLAGS.END_GAME);
                         }
                     }
                 }
@@ -178,7 +178,7 @@ public class CoconutSimonSays : MainGameScript
                 currentCount++;
                 if (currentCount > maxDificulty)
                 {
-                    die(1);
+                    die(DIE_FLAGS.COMPLETE_LEVEL);
                     Debug.Log("end game good");
                     return;
                 }

@@ -368,7 +368,7 @@ public class ColorMover : MainGameScript
             }
             yield return new WaitForSeconds(2);
             Debug.Log("end game good!");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
         else
         {
@@ -376,7 +376,7 @@ public class ColorMover : MainGameScript
             {
                 canClick = false;
                 Debug.Log("end game bad");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
             }
         }
 

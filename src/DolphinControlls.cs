@@ -118,7 +118,7 @@ public class DolphinControlls : MainGameScript
             canClick = false;
             StopAllCoroutines();
             Debug.Log("END GAME BAD");
-            die(0);
+            die(DIE_FLAGS.END_GAME);
             return;
         }
 
@@ -191,7 +191,7 @@ public class DolphinControlls : MainGameScript
             
             StopAllCoroutines();
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
         else
         {

@@ -134,7 +134,7 @@ public class FairwaySolitairGame : MainGameScript
                     if (lifeHUD.decreaseLifes() <= 0)
                     {
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                     }
                 }
             }
@@ -187,7 +187,7 @@ public class FairwaySolitairGame : MainGameScript
                 initLevel();
             } else
             {
-                die(1);
+                die(DIE_FLAGS.COMPLETE_LEVEL);
                 canClick = false;
                 Debug.Log("end game good");
             }

@@ -337,7 +337,7 @@ public class FishMainScript : MainGameScript {
                     StopAllCoroutines();
                     lightOB.SetActive(false);
                     Debug.Log("END GAME BAD");
-                    die(0);
+                    die(DIE_FLAGS.END_GAME);
 
 
                 }
@@ -414,7 +414,7 @@ public class FishMainScript : MainGameScript {
                                                {
                                                    Debug.Log("END GAME GOOD");
                                                    canClick = false;
-                                                   die(1);
+                                                   die(DIE_FLAGS.COMPLETE_LEVEL);
                                                }
                                                else
                                                {

@@ -195,7 +195,7 @@ public class GatherResourceOnMars : MainGameScript
     void EndGame(ParticleSystemEvent target)
     {
         Debug.Log("END GAME BAD");
-        die(0);
+        die(DIE_FLAGS.END_GAME);
     }
     public void DestroyEnemy()
     {
@@ -248,7 +248,7 @@ public class GatherResourceOnMars : MainGameScript
     void EndGameGood(ParticleSystemEvent target)
     {
         Debug.Log("END GAME GOOD");
-        die(1);
+        die(DIE_FLAGS.COMPLETE_LEVEL);
     }
 
 }

@@ -53,7 +53,7 @@ public class HedgehogPlatformer : MainGameScript {
         // life.
         if (lifeHUD.decreaseLifes() <= 0) { //fail
             Debug.Log("END GAME BAD");
-            die(0);
+            die(DIE_FLAGS.END_GAME);
             return;
         }
         // Revive runs when the angel reaches y = 8; duration is angelHedgehogFlySpeed seconds, so
@@ -88,6 +88,6 @@ public class HedgehogPlatformer : MainGameScript {
 
     private void GoodEffectDone(ParticleSystemEvent target) {
         Debug.Log("END GAME GOOD");
-        die(1);
+        die(DIE_FLAGS.COMPLETE_LEVEL);
     }
 }

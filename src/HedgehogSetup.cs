@@ -74,7 +74,7 @@ public class HedgehogSetup : MainGameScript
                 canClick = false;
                 StopAllCoroutines();
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
                 return;
             }
 
@@ -94,7 +94,7 @@ public class HedgehogSetup : MainGameScript
                 canClick = false;
                 StopAllCoroutines();
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
                 return;
             }
 
@@ -230,6 +230,6 @@ public class HedgehogSetup : MainGameScript
 
     public void endGameGood()
     {
-        die(1);
+        die(DIE_FLAGS.COMPLETE_LEVEL);
     }
 }

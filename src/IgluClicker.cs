@@ -7,6 +7,7 @@ using EduUtils.GameUtil;
 using EduUtils.Sound;
 using DG.Tweening;
 using EduUtils.Common;
+using EduUtils.Interface;
 using System.Collections;
 
 /// <summary>
@@ -140,7 +141,7 @@ public class IgluClicker : EduUtils.Interface.MainGameScript
                         StopAllCoroutines();
 
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                     }
                 }
             }
@@ -170,7 +171,7 @@ public class IgluClicker : EduUtils.Interface.MainGameScript
         if(placed >= igluBricks.Length)
         {
             Debug.Log("End game good!");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
     }
 

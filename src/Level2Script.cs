@@ -178,7 +178,7 @@ public class Level2Script : MainGameScript
                         canClick = false;
                         StopAllCoroutines();
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                         return;
                     }
                 }
@@ -211,7 +211,7 @@ public class Level2Script : MainGameScript
                         canClick = false;
                         StopAllCoroutines();
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                         return;
                     }
                 }
@@ -222,7 +222,7 @@ public class Level2Script : MainGameScript
                 keyClick = false;
                 StopAllCoroutines();
                 Debug.Log("END GAME GOOD");
-                die(1);
+                die(DIE_FLAGS.COMPLETE_LEVEL);
             }
         }
     }
@@ -288,7 +288,7 @@ public class Level2Script : MainGameScript
                 canClick = false;
                 StopAllCoroutines();
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
 
             }
             else

@@ -90,7 +90,7 @@ public class LineDragerLevelManager : MainGameScript {
             currentLevelIndex++;
             if (currentLevelIndex >= levels.Length) {
                 Debug.Log("end game good");
-                die(1);
+                die(DIE_FLAGS.COMPLETE_LEVEL);
                 return;
             }
             Invoke("renderLevel", 1);
@@ -99,6 +99,6 @@ public class LineDragerLevelManager : MainGameScript {
 
     public void EndGame() {
         Debug.Log("end game bad");
-        die(0);
+        die(DIE_FLAGS.END_GAME);
     }
 }

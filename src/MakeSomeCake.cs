@@ -166,7 +166,7 @@ public class MakeSomeCake : MainGameScript {
         // On the last life the game ends and no smoke effect or reset follows.
         if (lifeHUD.decreaseLifes() <= 0) {
             Debug.Log("END GAME BAD");
-            die(0);
+            die(DIE_FLAGS.END_GAME);
             return;
         }
         ParticleSystemCleaner pcs = Instantiate(smokeEffectPrefab, owenTransform.position, Quaternion.identity);
@@ -201,7 +201,7 @@ public class MakeSomeCake : MainGameScript {
         // asked is counted in putQ, so with toAsk = 3 the game ends after the third cake.
         if (asked >= toAsk) {
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         } else {
             putQ();
         }

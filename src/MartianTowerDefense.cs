@@ -278,7 +278,7 @@ public class MartianTowerDefense : MainGameScript
     {
         Debug.Log("END GAME BAD");
         // Ending only after the explosion effect finishes lets it play out.
-        die(0);
+        die(DIE_FLAGS.END_GAME);
     }
     void GridCellClicked(GameObject target, MouseEventType type)
     {
@@ -563,7 +563,7 @@ public class MartianTowerDefense : MainGameScript
         if (nrOfRound > rounds)
         {
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
             return;
         }
         foreach (GameObject t in towers)

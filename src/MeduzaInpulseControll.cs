@@ -185,7 +185,7 @@ public class MeduzaInpulseControll : MainGameScript
                         canClick = false;
                         StopAllCoroutines();
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                         return;
                     }
 
@@ -215,7 +215,7 @@ public class MeduzaInpulseControll : MainGameScript
                     canClick = false;
                     StopAllCoroutines();
                     Debug.Log("END GAME BAD");
-                    die(0);
+                    die(DIE_FLAGS.END_GAME);
                     return;
                 }
 
@@ -317,7 +317,7 @@ public class MeduzaInpulseControll : MainGameScript
                 canClick = false;
                 StopAllCoroutines();
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
             }
             else
             {

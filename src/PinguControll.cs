@@ -8,7 +8,7 @@ using UnityEngine;
 using DG.Tweening;
 /// <summary>
 /// Penguin player: jumps between ice floes, fills the progress bar by collecting fish and loses a
-/// life on walrus hits; the game ends through die(1) or die(0).
+/// life on walrus hits; the game ends through die(DIE_FLAGS.COMPLETE_LEVEL) or die(DIE_FLAGS.END_GAME).
 /// </summary>
 public class PinguControll : MainGameScript
 {
@@ -68,7 +68,7 @@ public class PinguControll : MainGameScript
 			Debug.Log("END GAME GOOD");
 			canClick = false;
 			transform.gameObject.SetActive(false);
-			die(1);
+			die(DIE_FLAGS.COMPLETE_LEVEL);
 			return;
 		}
 
@@ -87,7 +87,7 @@ public class PinguControll : MainGameScript
 					Debug.Log("END GAME GOOD");
 					canClick = false;
 					transform.gameObject.SetActive(false);
-					die(1);
+					die(DIE_FLAGS.COMPLETE_LEVEL);
 				}
 			});
 			// The effect is spawned at the position read before this Destroy, which only takes
@@ -101,13 +101,13 @@ public class PinguControll : MainGameScript
 			
 			Debug.Log("Bad");
 			sManager.Play(badFXClip);
-			// On the last life the walrus is left in place and die(0) ends the game.
+			// On the last life the walrus is left in place and die(DIE_FLAGS.END_GAME) ends the game.
 			if (lifeHUD.decreaseLifes() <= 0)
 			{
 				canClick = false;
 				StopAllCoroutines();
 				Debug.Log("END GAME BAD");
-				die(0);
+				die(DIE_FLAGS.END_GAME);
 			}
             else
             {

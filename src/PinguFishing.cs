@@ -121,7 +121,7 @@ public class PinguFishing : MainGameScript
 
                 Debug.Log("END GAME BAD");
 
-                die(0);
+                die(DIE_FLAGS.END_GAME);
 
                 return;
             }
@@ -272,7 +272,7 @@ public class PinguFishing : MainGameScript
     }
 
     /// <summary>
-    /// die(1) waits for the reward particles to finish instead of being called here.
+    /// die(DIE_FLAGS.COMPLETE_LEVEL) waits for the reward particles to finish instead of being called here.
     /// </summary>
     private void EndGame()
     {
@@ -286,6 +286,6 @@ public class PinguFishing : MainGameScript
     {
         Debug.Log("END GAME GOOD");
 
-        die(1);
+        die(DIE_FLAGS.COMPLETE_LEVEL);
     }    
 }

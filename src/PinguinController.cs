@@ -92,7 +92,7 @@ public class PinguinController : MainGameScript
 
                 Debug.Log("END GAME BAD");
 
-                die(0);
+                die(DIE_FLAGS.END_GAME);
 
                 return;
             }
@@ -145,7 +145,7 @@ public class PinguinController : MainGameScript
 
                 Debug.Log("END GAME BAD");
 
-                die(0);
+                die(DIE_FLAGS.END_GAME);
             }
             else
             {
@@ -249,7 +249,7 @@ public class PinguinController : MainGameScript
         {
             Debug.Log("END GAME GOOD");
             
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         });
     }
 

@@ -56,7 +56,7 @@ public class RainingOnParrotLevelManager : MainGameScript
         if(currentLevelIndex >= levels.Length) {
             Debug.Log("End game good!");
 
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
             return;
         }
 
@@ -125,7 +125,7 @@ public class RainingOnParrotLevelManager : MainGameScript
                     currentLevel = null;
                 }
                 
-                die(0);
+                die(DIE_FLAGS.END_GAME);
             }
         }
         else {

@@ -73,7 +73,7 @@ public class RotateGridPoperLevelManager : MainGameScript
         else
         {
             Debug.Log("End game good!");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
     }
 

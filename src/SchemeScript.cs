@@ -7,6 +7,7 @@ using EduUtils.GameUtil;
 using EduUtils.Sound;
 using DG.Tweening;
 using EduUtils.Common;
+using EduUtils.Interface;
 
 /// <summary>
 /// Diagram-matching game: pick the diagram matching the shown image; correct picks grow the fire,
@@ -112,7 +113,7 @@ public class SchemeScript : EduUtils.Interface.MainGameScript
                         {
                             Debug.Log("END GAME GOOD");
                             canClick = false;
-                            die(1);
+                            die(DIE_FLAGS.COMPLETE_LEVEL);
                         }
                         else
                         {
@@ -134,7 +135,7 @@ public class SchemeScript : EduUtils.Interface.MainGameScript
                         CancelInvoke();
 
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                         return;
                     }
 

@@ -126,7 +126,7 @@ public class SearchForMissingItems : MainGameScript {
             CanClick = false;
             CancelInvoke();
             Debug.Log("END GAME GOOD !!!");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
         else
         {

@@ -53,7 +53,7 @@ public class SevenSeas : MainGameScript
 		{
 			mainTween.Kill(false);
 			Debug.Log("END GAME BAD");
-			die(0);
+			die(DIE_FLAGS.END_GAME);
 		}
 		else
 		{
@@ -87,6 +87,6 @@ public class SevenSeas : MainGameScript
 	private void EndGame()
 	{
 		Debug.Log("end game good!");
-		die(1);
+		die(DIE_FLAGS.COMPLETE_LEVEL);
 	}
 }

@@ -10,7 +10,7 @@ using EduUtils.Events;
 
 /// <summary>
 /// Minigame controller: each round places one correct shape on one of four circles and decoys on
-/// the rest. Asked counts rounds started and ends the game with die(1) once it reaches ToAsk. Every
+/// the rest. Asked counts rounds started and ends the game with die(DIE_FLAGS.COMPLETE_LEVEL) once it reaches ToAsk. Every
 /// third correct answer advances SequenceIndex, which picks the layout (1, 2 or 3 reference
 /// shapes).
 /// </summary>
@@ -358,14 +358,14 @@ public class SheepFormSelection : MainGameScript
 
                     // Running out of lives ends the game at once. CancelInvoke and
                     // StopAllCoroutines first stop any pending DoStart or ClipperReturn so they
-                    // cannot restart play after die(0).
+                    // cannot restart play after die(DIE_FLAGS.END_GAME).
                     int nrOfLives = lifeHUD.decreaseLifes();
                     if (nrOfLives <= 0)
                     {
                         CancelInvoke();
                         StopAllCoroutines();
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                     }
                     else
                     {
@@ -414,7 +414,7 @@ public class SheepFormSelection : MainGameScript
         {
             Debug.Log("END GAME BAD!!!");
             canClick = false;
-            die(0);
+            die(DIE_FLAGS.END_GAME);
         }
         else
         {
@@ -436,7 +436,7 @@ public class SheepFormSelection : MainGameScript
         {
             Debug.Log("END GAME GOOD!!!");
             canClick = false;
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
             return;
         }
         else

@@ -65,7 +65,7 @@ public class SheepRun : MainGameScript
 	{
 		stopGame();
 		Debug.Log("end game good!");
-		die(1);
+		die(DIE_FLAGS.COMPLETE_LEVEL);
 	}
 
 	/// <summary>
@@ -85,7 +85,7 @@ public class SheepRun : MainGameScript
 		{
 			stopGame();
 			Debug.Log("end game bad!");
-			die(0);
+			die(DIE_FLAGS.END_GAME);
 		}
 	}
 

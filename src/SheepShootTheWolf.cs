@@ -170,7 +170,7 @@ public class SheepShootTheWolf : MainGameScript
 			{
 				ShootingSheeps[i].transform.rotation = Quaternion.identity;
 			}
-			die(1);
+			die(DIE_FLAGS.COMPLETE_LEVEL);
 			return;
 		}
 		if (firstSheepSelected)

@@ -11,7 +11,7 @@ using UnityEngine;
 /// <summary>
 /// Drives the sheep counting game: first a click on a sheep group (sheepWoods) arms the number logs
 /// (NumberWoods), then a click on a log is checked against how many sheep jumped. Wrong answers
-/// cost a life and at zero lives the game ends with die(0).
+/// cost a life and at zero lives the game ends with die(DIE_FLAGS.END_GAME).
 /// </summary>
 public class SheepWoodJumps : MainGameScript
 {
@@ -115,7 +115,7 @@ public class SheepWoodJumps : MainGameScript
 
                             StopAllCoroutines();
                             Debug.Log("END GAME BAD");
-                            die(0);
+                            die(DIE_FLAGS.END_GAME);
                             return;
                         }
 
@@ -167,7 +167,7 @@ public class SheepWoodJumps : MainGameScript
                             WoodClick = false;
                             StopAllCoroutines();
                             Debug.Log("END GAME BAD");
-                            die(0);
+                            die(DIE_FLAGS.END_GAME);
                             return;
                         }
 
@@ -295,7 +295,7 @@ public class SheepWoodJumps : MainGameScript
                             WoodClick = false;
                             StopAllCoroutines();
                             Debug.Log("END GAME BAD");
-                            die(0);
+                            die(DIE_FLAGS.END_GAME);
                             return;
                         }
 
@@ -344,7 +344,7 @@ public class SheepWoodJumps : MainGameScript
                                 WoodClick = false;
                                 StopAllCoroutines();
                                 Debug.Log("END GAME BAD");
-                                die(0);
+                                die(DIE_FLAGS.END_GAME);
                                 return;
                             }
                             // The wrong log is turned off, so the same wrong number cannot be
@@ -386,7 +386,7 @@ public class SheepWoodJumps : MainGameScript
                                 WoodClick = false;
                                 StopAllCoroutines();
                                 Debug.Log("END GAME BAD");
-                                die(0);
+                                die(DIE_FLAGS.END_GAME);
                                 return;
                             }
                             NumberWoods[targetIndex].GetComponent<BoxCollider2D>().enabled = false;
@@ -413,7 +413,7 @@ public class SheepWoodJumps : MainGameScript
                         rell.canClick = false;
                         CanClick = false;
                         WoodClick = false;
-                        die(1);
+                        die(DIE_FLAGS.COMPLETE_LEVEL);
                     }
 
                     else

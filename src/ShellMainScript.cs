@@ -220,7 +220,7 @@ public class ShellMainScript : MainGameScript
                                     shells[index].GetComponentInChildren<ObjectSequence>().CurrentChild.GetComponent<SpriteRenderer>().DOFade(0f, 0.5f).SetEase(Ease.Linear);
                                 }
 
-                                die(1);
+                                die(DIE_FLAGS.COMPLETE_LEVEL);
                             }
                             else
                             {
@@ -265,7 +265,7 @@ public class ShellMainScript : MainGameScript
                     CancelInvoke();
                     StopAllCoroutines();
                     Debug.Log("END GAME BAD");
-                    die(0);
+                    die(DIE_FLAGS.END_GAME);
                     return;
                 }
                 // The wrong shell's collider is disabled so it costs at most one life.

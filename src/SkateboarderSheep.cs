@@ -259,7 +259,7 @@ public class SkateboarderSheep : MainGameScript
 
                         canClick = false;
                         Debug.Log("END GAME BAD");
-                        die(0);
+                        die(DIE_FLAGS.END_GAME);
                     }
                     else
                     {
@@ -401,7 +401,7 @@ public class SkateboarderSheep : MainGameScript
         {
             //end game
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
         else
         {

@@ -61,7 +61,7 @@ public class SkiGame : MainGameScript
 
                 Debug.Log("END GAME BAD");
 
-                die(0);
+                die(DIE_FLAGS.END_GAME);
             }
         }
     }
@@ -116,6 +116,6 @@ public class SkiGame : MainGameScript
     {
         Debug.Log("end game good!");
 
-        die(1);
+        die(DIE_FLAGS.COMPLETE_LEVEL);
     }
 }

@@ -172,7 +172,7 @@ public class TheColoredCircles : MainGameScript
                 if (lifeHUD.decreaseLifes() <= 0)
                 {
                     Debug.Log("END GAME BAD!!!");
-                    die(0);
+                    die(DIE_FLAGS.END_GAME);
                 }
             }
         }
@@ -269,7 +269,7 @@ public class TheColoredCircles : MainGameScript
         if (!stop)
         {
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
     }
 }

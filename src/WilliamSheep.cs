@@ -219,7 +219,7 @@ public class WilliamSheep : MainGameScript
                 // over.
                 CancelInvoke();
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(DIE_FLAGS.END_GAME);
 
             }
             else
@@ -246,7 +246,7 @@ public class WilliamSheep : MainGameScript
         else
         {
             Debug.Log("end game good!");
-            die(1);
+            die(DIE_FLAGS.COMPLETE_LEVEL);
         }
     }
 

@@ -2,6 +2,7 @@ using System.Collections;
 using DG.Tweening;
 using EduUtils.Events;
 using EduUtils.Visual;
+using EduUtils.Interface;
 using UnityEngine;
 
 public class WolfRunner : MonoBehaviour
@@ -59,7 +60,7 @@ public class WolfRunner : MonoBehaviour
 			{
 				Debug.Log("END GAME BAD!!!");
 				canInvoke = false;
-				mainScript.die(0);
+				mainScript.die(DIE_FLAGS.END_GAME);
 				return;
 			}
 		}
