@@ -67,7 +67,7 @@ public class LineDragerLevelManager : MainGameScript {
         // The old instance is destroyed so only one level is alive and only one LevelDone
         // subscription stays active.
         if (currentLevel != null) {
-            currentLevel.LevelDone -= levelDone;
+            currentLevel.LevelDone -= CurrentLevel_LevelDone;
             Destroy(currentLevel.gameObject);
         }
         currentLevel = Instantiate(levels[currentLevelIndex]);
@@ -75,14 +75,14 @@ public class LineDragerLevelManager : MainGameScript {
 
         pause.SetActive(false);
         start.SetActive(true);
-        currentLevel.LevelDone += levelDone;
+        currentLevel.LevelDone += CurrentLevel_LevelDone;
     }
 
     /// <summary>
     /// A failed level is rebuilt at the same index after 1 second. A win moves to the next index,
     /// and after the last level the game ends.
     /// </summary>
-    private void levelDone(bool won) {
+    private void CurrentLevel_LevelDone(bool won) {
         if (!won) {
             Debug.Log("level end bad!");
             Invoke("renderLevel", 1);
