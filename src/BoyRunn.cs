@@ -179,8 +179,8 @@ public class BoyRunn : MainGameScript
             StartCoroutine(RevivePoints());
             GetComponent<Animator>().enabled = false;
 
-            // Respawn still starts when lives run out, so die(DIE_FLAGS.END_GAME) runs alongside the pending
-            // coroutine.
+            // Respawn still starts when lives run out, so die(DIE_FLAGS.END_GAME) runs alongside the
+            // pending coroutine.
             if (lifeHud.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD");

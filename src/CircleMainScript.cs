@@ -191,8 +191,8 @@ public class CircleMainScript : MainGameScript
 
 	private void DoStart()
 	{
-		// This check runs before the round setup and die(DIE_FLAGS.COMPLETE_LEVEL) does not return, so Started = false is
-		// what stops a new round from being dealt.
+		// This check runs before the round setup and die(DIE_FLAGS.COMPLETE_LEVEL) does not return, so
+		// Started = false is what stops a new round from being dealt.
 		if (Asked >= ToAsk)
 		{
 			Started = false;

@@ -8,7 +8,8 @@ using UnityEngine;
 using DG.Tweening;
 /// <summary>
 /// Penguin player: jumps between ice floes, fills the progress bar by collecting fish and loses a
-/// life on walrus hits; the game ends through die(DIE_FLAGS.COMPLETE_LEVEL) or die(DIE_FLAGS.END_GAME).
+/// life on walrus hits; the game ends through die(DIE_FLAGS.COMPLETE_LEVEL) or
+/// die(DIE_FLAGS.END_GAME).
 /// </summary>
 public class PinguControll : MainGameScript
 {

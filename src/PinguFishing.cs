@@ -272,7 +272,8 @@ public class PinguFishing : MainGameScript
     }
 
     /// <summary>
-    /// die(DIE_FLAGS.COMPLETE_LEVEL) waits for the reward particles to finish instead of being called here.
+    /// die(DIE_FLAGS.COMPLETE_LEVEL) waits for the reward particles to finish instead of being called
+    /// here.
     /// </summary>
     private void EndGame()
     {

@@ -10,9 +10,9 @@ using EduUtils.Events;
 
 /// <summary>
 /// Minigame controller: each round places one correct shape on one of four circles and decoys on
-/// the rest. Asked counts rounds started and ends the game with die(DIE_FLAGS.COMPLETE_LEVEL) once it reaches ToAsk. Every
-/// third correct answer advances SequenceIndex, which picks the layout (1, 2 or 3 reference
-/// shapes).
+/// the rest. Asked counts rounds started and ends the game with die(DIE_FLAGS.COMPLETE_LEVEL) once
+/// it reaches ToAsk. Every third correct answer advances SequenceIndex, which picks the layout (1, 2
+/// or 3 reference shapes).
 /// </summary>
 public class SheepFormSelection : MainGameScript
 {
